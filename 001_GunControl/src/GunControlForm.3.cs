@@ -1,0 +1,553 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Talvevex.Communication;
+using Talvevex.CFSoftware;
+using Telerik.WinControls.UI;
+
+
+namespace GunControl
+{
+
+    /// <summary>
+    /// Gun Control Electronic allows to perform electronic control over guns and motorized release tools.
+    /// </summary>
+    public partial class GunControlForm : RadForm
+    {
+        /// <summary>
+        /// Handles the Enable Fire Button Click event.
+        /// Prompts the user to confirm they wish to proceed with the Enable Fire sequence.
+        /// Then initiates the Enable Fire sequence, if confirmed.
+        /// </summary>
+        private void btnEnableFire_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Logger.WriteEmptyLineOperator();
+                // Defaults to Yes, so a node that is neither a ReleaseToolBallisticNode nor a
+                // MotorizedReleaseToolNode skips confirmation and goes straight on.
+                DialogResult dlgRet = DialogResult.Yes;
+                // c9f1dd32d3070e8ae53f9c127a033cd6a is 1-based and ActiveString is 0-based, so a
+                // value of 3 selects ActiveString[2]. Handlers clear it to 0 once a sequence ends.
+                int intGunIdx = c9f1dd32d3070e8ae53f9c127a033cd6a - 1;
+
+                ToolNode activeNode = AppContext.Session.ActiveString[intGunIdx];
+
+                if (activeNode is ReleaseToolBallisticNode)
+                {
+                    // Ask user if they really want to proceed with Enable Fire sequence.
+                    dlgRet = MessageBox.Show(TextFormatter.Format("You are about to fire this gun: {0} '{1}'.\n\nDo you want to proceed?",
+                                                activeNode.ToString(),
+                                                activeNode.Name),
+                                               "Enable Fire",
+                                               MessageBoxButtons.YesNo,
+                                               MessageBoxIcon.Question);
+                }
+                else if (activeNode is MotorizedReleaseToolNode)
+                {
+                    // Confirm it's ok to open the Motorized Release Tool
+                    dlgRet = MessageBox.Show(TextFormatter.Format("You are about to release this tool: {0} '{1}'.\n\nDo you want to proceed?",
+                                                                 activeNode.ToString(),
+                                                                 activeNode.Name),
+                                                                 "Open Motorized Release Tool",
+                                                                 MessageBoxButtons.YesNo,
+                                                                 MessageBoxIcon.Question);
+                }
+
+                // Nothing starts if the operator declines or AreToolsBusy() reports true. Busy
+                // tools are checked only after the prompt has been answered.
+                if ((dlgRet == DialogResult.Yes) && !AreToolsBusy())
+                {
+                    SelectGunCtl_RdoB_None();
+
+                    // Only the node whose Id matches c4fdee3094c0e23b224d0357c456366c9 may
+                    // proceed. Any other node gets the "cannot be fired" message.
+                    if (activeNode.Id == this.c4fdee3094c0e23b224d0357c456366c9)
+                    {
+                        this.c94448b3ab55abc77d3a193cb69cd96f2 = false;
+                        // Clears readouts and c94448b3ab55abc77d3a193cb69cd96f2 before the
+                        // sequence, so no values from a previous run remain on screen.
+                        ResetPowerData();
+
+                        if (activeNode is GunNode)
+                        {
+                            // Only GunNode instances are marked EnablingFire. A release tool keeps
+                            // its current state until ResetToolStates runs in its Done handler.
+                            SetToolState(intGunIdx, ToolState.EnablingFire, true);
+                        }
+
+                        // Set before the sequence starts, so a later Abort click can replace it
+                        // with Phase6 before the Done handler reads it.
+                        this.CurrentFormState = FormState.Phase0;
+                        if (activeNode is MotorizedReleaseToolNode)
+                        {
+                            AppContext.DataDisplay.WriteConsole("Open Contoso Release Tool - Electronic - Start");
+                            Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Open Contoso Release Tool - Electronic");
+                            AppContext.Session.OpenERT(activeNode,
+                                                       this.c9c5006fede165ec245ec020b0ae00967,
+                                                       OpenERTSequence_Done);
+                        }
+                        else
+                        {
+                            AppContext.DataDisplay.WriteConsole("Enable Fire - Start");
+                            // If this is a normal fire sequence or a band replacement, log the operator and 
+                            // get going.
+                            Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Enable Fire");
+                            // EnableFire takes the 1-based number itself, while OpenERT takes the
+                            // node.
+                            AppContext.Session.EnableFire(c9f1dd32d3070e8ae53f9c127a033cd6a,
+                                                          this.c9c5006fede165ec245ec020b0ae00967,
+                                                          EnableFire_Done,
+                                                          EnableFire_Started);
+                        }
+                    }
+                    else
+                    {
+                        // Lead Switch cannot be fired
+                        MessageBox.Show(TextFormatter.Format("This switch cannot be fired: {0} '{1}'.",
+                                                              activeNode.ToString(),
+                                                              activeNode.Name),
+                                                              "Enable Fire",
+                                                              MessageBoxButtons.OK,
+                                                              MessageBoxIcon.Hand);
+                    }
+                }
+            }
+            catch { }
+        }
+        /// <summary>
+        /// Handles the GUN ENABLED Event.
+        /// Disables the Enable Fire button.
+        /// </summary>
+        private void EnableFire_Started(object objSender, EventArgs objEventArgs)
+        {
+            if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+            {
+                // Control.Invoke blocks the calling thread until this handler finishes on the UI
+                // thread, so the sequence's callback thread waits here. The return stops the body
+                // running a second time on the worker thread.
+                EventHandler<EventArgs> objTmpEvent = EnableFire_Started;
+                this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
+                return;
+            }
+            // Disable the Enable Fire button.
+            this.ce0a206a9133f6edd294a77d46538a352.Enabled = false;
+
+        }
+
+        /// <summary>
+        /// Handles the end of the Open Release Tool sequence.
+        /// Shows the release tool window on success, or reports the error.
+        /// </summary>
+        private void OpenERTSequence_Done(object objSender, SequenceGenericEventArgs objEventArgs)
+        {
+            if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+            {
+                EventHandler<SequenceGenericEventArgs> objTmpEvent = OpenERTSequence_Done;
+                this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
+                return;
+            }
+
+            if (objEventArgs.SequencePassed)
+            {
+                // The cast requires the selected slot to still hold a MotorizedReleaseToolNode.
+                // The index is read here, before it is cleared to 0 further down.
+                MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.c9f1dd32d3070e8ae53f9c127a033cd6a - 1];
+
+                this.CurrentFormState = FormState.Phase11;
+                this.c58c9c733cc7274e00bf2650ab6049ec1.RefreshAllNodes();
+                // The string is saved before the modal window opens, so the refreshed node states
+                // are persisted even if the window is never closed normally.
+                AppContext.Session.ActiveString.Save();
+
+                using (ReleaseToolWindow display = new ReleaseToolWindow(true, releaseTool,
+                                                                          this.cb3b35a75b42fd0913fe837c7f65a0a9b,
+                                                                          this.c39c5437a0ea917e3c4697ed574192bba,
+                                                                          this.cad86b714da5b4f29566608b1c62381ef))
+                {
+                    // Places the window at the top-left corner of whichever screen shows this
+                    // form.
+                    Rectangle screenBounds = Screen.FromControl(this).Bounds;
+                    display.SetBounds(screenBounds.X, screenBounds.Y, display.Width, display.Height);
+                    display.StartPosition = FormStartPosition.Manual;
+
+                    display.ShowDialog();
+
+                    // Runs whenever the window closes, however it was closed.
+                    releaseTool.ReleaseState = ERTState.Ready;
+                }
+
+                System.GC.Collect(3, GCCollectionMode.Forced);
+                System.GC.WaitForPendingFinalizers();
+
+                this.CurrentFormState = FormState.Phase2;
+                // Tool states and the index are cleared only after releaseTool has been read and
+                // the window has closed.
+                ResetToolStates();
+
+                // Clear the current to fire value
+                this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+
+                Logger.WriteOperator("Contoso Release Tool - Electronic", TextFormatter.Format("{0} - Done", releaseTool.ToString()));
+                Logger.WriteOperatorSequenceEnd("Contoso Release Tool - Electronic");
+            }
+            else
+            {
+                Logger.WriteOperator(FileManager.Version, "Contoso Release Tool - Electronic");
+
+                // Phase6 means the operator pressed Abort while this sequence was running, so the
+                // Abort sequence is issued and AbortSequence_Done returns the form to Phase2.
+                if (this.CurrentFormState == FormState.Phase6)
+                {
+                    AppContext.Session.Abort(AbortSequence_Done);
+                }
+                else
+                {
+                    MessageBox.Show(objEventArgs.ErrorMessage,
+                                    "Contoso Release Tool - Electronic",
+                                    MessageBoxButtons.OK,
+                                    MessageBoxIcon.Hand);
+                    this.CurrentFormState = FormState.Phase2;
+                }
+
+                Logger.WriteOperatorSequenceEnd("Open Contoso Release Tool - Electronic");
+            }
+
+            // Warrior reading is stopped on both pass and failure.
+            if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+            {
+                //Stop reading Warrior information
+                AppContext.DataDisplay.StartReadingWarriorData(false);
+            }
+
+            // log sequence completion state to message window
+            AppContext.DataDisplay.WriteConsole("End of Open Contoso Release Tool - Electronic");
+        }
+
+        /// <summary>
+        /// Handles the end of the Attach Release Tool sequence.
+        /// Shows the release tool window on success, or reports the error.
+        /// </summary>
+        private void AttachERTSequence_Done(object objSender, SequenceGenericEventArgs objEventArgs)
+        {
+            if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+            {
+                EventHandler<SequenceGenericEventArgs> objTmpEvent = AttachERTSequence_Done;
+                this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
+                return;
+            }
+
+            if (objEventArgs.SequencePassed)
+            {
+                // Same rule as the open handler: the selected slot must hold a
+                // MotorizedReleaseToolNode, and it is read before the index is cleared.
+                MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.c9f1dd32d3070e8ae53f9c127a033cd6a - 1];
+
+                this.CurrentFormState = FormState.Phase12;
+                this.c58c9c733cc7274e00bf2650ab6049ec1.RefreshAllNodes();
+                AppContext.Session.ActiveString.Save();
+
+                using (ReleaseToolWindow display = new ReleaseToolWindow(false, releaseTool,
+                                                                          this.cb3b35a75b42fd0913fe837c7f65a0a9b,
+                                                                          this.c39c5437a0ea917e3c4697ed574192bba,
+                                                                          this.cad86b714da5b4f29566608b1c62381ef))
+                {
+                    Rectangle screenBounds = Screen.FromControl(this).Bounds;
+                    display.SetBounds(screenBounds.X, screenBounds.Y, display.Width, display.Height);
+                    display.StartPosition = FormStartPosition.Manual;
+
+                    display.ShowDialog();
+
+                    // The window was built with false here, where the open handler passes true.
+                    // The state returns to Ready once it closes.
+                    releaseTool.ReleaseState = ERTState.Ready;
+                }
+
+                System.GC.Collect(3, GCCollectionMode.Forced);
+                System.GC.WaitForPendingFinalizers();
+
+                this.CurrentFormState = FormState.Phase2;
+                ResetToolStates();
+
+                // Clear the current to fire value
+                this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+
+                Logger.WriteOperator("Contoso Release Tool - Electronic", TextFormatter.Format("{0} - Done", releaseTool.ToString()));
+                Logger.WriteOperatorSequenceEnd("Contoso Release Tool - Electronic");
+            }
+            else
+            {
+                Logger.WriteOperator(FileManager.Version, "Contoso Release Tool - Electronic");
+
+                if (this.CurrentFormState == FormState.Phase6)
+                {
+                    AppContext.Session.Abort(AbortSequence_Done);
+                }
+                else
+                {
+                    MessageBox.Show(objEventArgs.ErrorMessage,
+                                    "Contoso Release Tool - Electronic",
+                                    MessageBoxButtons.OK,
+                                    MessageBoxIcon.Hand);
+                    this.CurrentFormState = FormState.Phase2;
+                }
+
+                Logger.WriteOperatorSequenceEnd("Open Contoso Release Tool - Electronic");
+            }
+
+            if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+            {
+                //Stop reading Warrior information
+                AppContext.DataDisplay.StartReadingWarriorData(false);
+            }
+
+            // log sequence completion state to message window
+            AppContext.DataDisplay.WriteConsole("End of Attach Contoso Release Tool - Electronic");
+        }
+
+        /// <summary>
+        /// Handles the ENABLE FIRE DONE Event.
+        /// Records the status of the sequence and resets the display.
+        /// </summary>
+        private void EnableFire_Done(object objSender, PSEventArgs objEventArgs)
+        {
+            try
+            {
+                if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+                {
+                    EventHandler<PSEventArgs> objTmpEvent = EnableFire_Done;
+                    // Invoke is synchronous, so the sequence callback thread stays blocked while
+                    // the plot window below is open as a modal dialog.
+                    this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
+                    return;
+                }
+                // Stop the progress bar updates.
+                ResetProgressBar();
+
+                if (objEventArgs.SequencePassed)
+                {
+                    // Set the Voltage, Current, and Current Max fields   
+                    UpdateReadings(objEventArgs.Voltage, objEventArgs.CurrentNow, 0, false);
+                    // Keeps the 0-based index in c4b8776c89c4ecf1ae7b4029f5c74875f, because
+                    // c9f1dd32d3070e8ae53f9c127a033cd6a is zeroed while the plot window is still
+                    // in use.
+                    this.c4b8776c89c4ecf1ae7b4029f5c74875f = this.c9f1dd32d3070e8ae53f9c127a033cd6a - 1;
+                    GunNode node = (GunNode)AppContext.Session.ActiveString[this.c4b8776c89c4ecf1ae7b4029f5c74875f];
+
+                    // Marked fired before Save, so the persisted string records the shot even if
+                    // the plot window fails.
+                    node.SetFired();
+
+                    this.CurrentFormState = FormState.Phase7;
+                    this.c58c9c733cc7274e00bf2650ab6049ec1.RefreshAllNodes();
+
+                    AppContext.Session.ActiveString.Save();
+                    Logger.WriteOperator("Enable Fire", "Switch " + node.ToString() + " - Fired");
+                    Logger.WriteOperatorSequenceEnd("Enable Fire");
+
+                    using (GunPlotForm display = new GunPlotForm(this.c4b8776c89c4ecf1ae7b4029f5c74875f))
+                    {
+                        display.SetBounds(Screen.FromControl(this).Bounds.X, Screen.FromControl(this).Bounds.Y,
+                                          display.Width, display.Height);
+                        display.StartPosition = FormStartPosition.Manual;
+
+                        display.ShowDialog();
+
+                        System.GC.Collect(3, GCCollectionMode.Forced);
+                        System.GC.WaitForPendingFinalizers();
+
+                        this.CurrentFormState = FormState.Phase2;
+                        ResetToolStates();
+
+                        // Clear the current to fire value
+                        this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+
+                        // Automation starts only if the plot window reports success, the automated
+                        // setting is on, and the fired node is neither a PlugNode nor an
+                        // H1PlugNode.
+                        if (display.IsSuccessful && AppContext.Session.AppSettings.Data.IsGunControlAutomated
+                            && !(node is PlugNode) && !(node is H1PlugNode))
+                        {
+                            // These two controls stay disabled while the automation timer is
+                            // pending.
+                            this.c6a48961698285e3843ee2f40501fb5a1.Enabled = false;
+                            this.c6910573ebb1dee70dd19ac5f4a80fb4e.Enabled = false;
+                            
+                            StartTimerControlAutomation();
+                        }
+                    }
+                }
+                else
+                {
+
+                    // The PS sequence has resulted in failure.
+                    // Report the error.
+                    Logger.WriteOperator(FileManager.Version, "Error found in the Gun Fire sequence. " + objEventArgs.ErrorMessage);
+
+                    // Phase6 is set only by GunTestAbort_Click, so a failure after the operator
+                    // pressed Abort issues the Abort sequence, and AbortSequence_Done resets the
+                    // form instead of an error box being shown.
+                    if (this.CurrentFormState == FormState.Phase6)
+                    {
+                        AppContext.Session.Abort(AbortSequence_Done);
+                    }
+                    else
+                    {
+                        ErrorForm.ShowError("Enable Fire Error", objEventArgs.ErrorMessage, "", 0);
+
+                        // Re-runs the on-the-fly toggle handler, so the controls it sets are
+                        // restored before the form goes back to Phase2.
+                        OnTheFlyToggled(this, EventArgs.Empty);
+                        // Return the state of the form to neutral.
+                        this.CurrentFormState = FormState.Phase2;
+                    }
+
+                    Logger.WriteOperatorSequenceEnd("Enable Fire");
+                }
+                if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+                {
+                    //Stop reading Warrior information
+                    AppContext.DataDisplay.StartReadingWarriorData(false);
+                }
+
+                // log sequence completion state to message window
+                AppContext.DataDisplay.WriteConsole("End of Enable Fire");
+            }
+            catch { }
+        }
+
+        private void StartTimerControlAutomation()
+        {
+            // The label shows the Phase0 name while the timer is pending, even though
+            // CurrentFormState is already Phase2.
+            this.cb6d7969f35c91d9796f60cd7218963a5.Text = GetStateName(FormState.Phase0);
+            // The interval depends on whether the active string contains a SafetySubNode:
+            // c650244875ac769aa6f27016bbf6c2226 if it does, ca2b565fb1b6cb03b2c84f13b8131613b if
+            // not.
+            this.ce5a1d3f07faf0f04c21e0aaafbb840db.Interval = AppContext.Session.ActiveString.IsToolFound(typeof(SafetySubNode)) ? c650244875ac769aa6f27016bbf6c2226 : ca2b565fb1b6cb03b2c84f13b8131613b;
+            this.ce5a1d3f07faf0f04c21e0aaafbb840db.Start();
+        }
+
+        /// <summary>
+        /// Handles the clicks of the Abort Test button.  Stops the automation timer if it is running.
+        /// Also ends any other operations that might be in progress.
+        /// </summary>
+        private void GunTestAbort_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                //Set the selection to "None"
+                SelectGunCtl_RdoB_None();
+                // Selection and index are cleared first, so no Done handler can act on the old
+                // slot after the abort.
+                this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+
+                // Save the abort state.
+                this.CurrentFormState = FormState.Phase6;
+
+                ResetProgressBar();
+                ResetPowerData();
+
+                if (AppContext.Session.AppSettings.Data.IsGunControlAutomated)
+                {
+                    // The timer is only started when automation is enabled, so it is only stopped
+                    // under the same setting.
+                    this.ce5a1d3f07faf0f04c21e0aaafbb840db.Stop();
+                }
+
+                // See if an operation is in progress that we need to cancel.
+                if (AppContext.Session.IsOperationInProgress)
+                {
+                    // An operation in progress is cancelled instead. If that makes its sequence
+                    // fail, the Done handler sees Phase6 and issues the Abort sequence itself.
+                    AppContext.Session.AbortOperation();
+                }
+                else
+                {
+                    AppContext.Session.Abort(AbortSequence_Done);
+                }
+
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Handles the Abort Sequence Done event.  Reports the results that we do know.
+        /// </summary>
+        private void AbortSequence_Done(object objSender, AbortDoneEventArgs objEventArgs)
+        {
+            // Any control created on this form's thread answers InvokeRequired the same way, so
+            // this checks a different control from the other handlers.
+            if (this.ce0a206a9133f6edd294a77d46538a352.InvokeRequired)
+            {
+                // It's on another thread, so we have to wrap in a delegate and call it.
+                EventHandler<AbortDoneEventArgs> objTmpEvent = AbortSequence_Done;
+                this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
+                return;
+            }
+            
+
+            if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+            {
+                //Stop reading Warrior information
+                AppContext.DataDisplay.StartReadingWarriorData(false);
+            }
+
+            // Clear the current to fire value
+            this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+            // The form returns to Phase2 whether the abort passed or failed.
+            this.CurrentFormState = FormState.Phase2;
+
+            ResetToolStates();
+            
+            if (objEventArgs.SequencePassed)
+            {
+                // Power is marked off and readings are refreshed only on a passed abort. On
+                // failure the readouts keep their last values.
+                this.c58c9c733cc7274e00bf2650ab6049ec1.PowerOn = false;
+
+                // Update the power data
+                UpdateReadings(objEventArgs.Voltage, objEventArgs.CurrentNow, objEventArgs.CurrentMax, false);
+            }
+            else
+            {
+                // report the error.
+                CurrentFormState = FormState.Phase2;
+                Logger.WriteOperator(FileManager.Version, "Error found in Abort Sequence. " + objEventArgs.ErrorMessage);
+            }
+
+            // update message window
+            Logger.WriteOperatorSequenceEnd("Sequence Abort");
+            // log sequence completion state to message window
+            AppContext.DataDisplay.WriteConsole("End of Abort");
+
+           
+        }
+
+        private void UpdateCurrentnStateUI()
+        {
+            this.cb6d7969f35c91d9796f60cd7218963a5.Text = GetStateName(CurrentFormState);
+        }
+
+        private void ResetProgressBar()
+        {
+            // Both values are zeroed so neither segment keeps progress from the last sequence.
+            this.cac786aa9bb74591382b99686f77df417.Value1 = 0;
+            this.cac786aa9bb74591382b99686f77df417.Value2 = 0;
+            this.cac786aa9bb74591382b99686f77df417.Text = "Ready";
+        }
+
+        private void ResetPowerData()
+        {
+            this.c0454973233892864318bbaf5433e3adb.Text = TextFormatter.Format("0 V");
+            this.c5aafa16466348c12e528fcf0526dcd9e.Text = TextFormatter.Format("0 mA");
+            this.c6f3eab1ab5a988ee7fa67d51cff2c0a1.ForeColor = Color.Black;
+            // The stored maximum is zeroed together with the "Max: 0 mA" text, so the label and
+            // field stay in step.
+            this.ce982846c873d1511f34c29eb9b91aedc = 0;
+            this.c6f3eab1ab5a988ee7fa67d51cff2c0a1.Text = TextFormatter.Format("Max: 0 mA");
+        }
+    }
+
+}

@@ -1,0 +1,417 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using Telerik.WinControls.Data;
+using Telerik.WinControls;
+using Telerik.WinControls.UI;
+using Talvevex.GenericHIDUSB;
+using Talvevex.Communication;
+
+namespace GunControl
+{
+    public partial class GunControlForm : Telerik.WinControls.UI.RadForm
+    {
+
+        private void UpdateToolStatus()
+        {
+            // Voltage and temperature labels are shared between the safety sub and the motorized
+            // release tool, so either tool being present shows them.
+            bool isSafetySubFound = AppContext.Session.ActiveString.IsToolFound(typeof(Talvevex.Communication.SafetySubNode));
+            bool isMotorizedReleaseToolFound = AppContext.Session.ActiveString.IsToolFound(typeof(Talvevex.Communication.MotorizedReleaseToolNode));
+            ElementVisibility vis = (isSafetySubFound || isMotorizedReleaseToolFound) ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            cycleLabel.Visibility =
+                hintLabel.Visibility =
+                    sixthSeparator.Visibility =
+                        seventhSeparator.Visibility =
+                            vis;
+            
+            if (isSafetySubFound || isMotorizedReleaseToolFound)
+            {
+                // Placeholders stay until a reading arrives through the six-argument
+                // UpdateReadings, which the tooltip tells the user is triggered by a Gun Check or
+                // Skip.
+                cycleLabel.Text = string.Format("Tool: {0} V", "NaN");
+                hintLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} {1}", "NaN", AppContext.Session.AppSettings.Data.IsTemperatureInCelsius ? "°C" : "°F");
+
+                // When both tools are present the labels show whichever reported last, so the
+                // tooltip says "most recent" instead of naming one tool.
+                if (isSafetySubFound && isMotorizedReleaseToolFound == true)
+                {
+                    cycleLabel.ToolTipText = "Most recent Voltage for Safety Sub/Talvevex Release Tool - Electronic.";
+                    hintLabel.ToolTipText = "Most recent Temperature for Safety Sub/Talvevex Release Tool - Electronic.";
+                }
+                else if (isSafetySubFound)
+                {
+                    cycleLabel.ToolTipText = "Safety Sub Voltage.";
+                    hintLabel.ToolTipText = "Safety Sub Temperature.";
+                }
+                else
+                {
+                    cycleLabel.ToolTipText = "Voltage for Talvevex Release Tool - Electronic.";
+                    hintLabel.ToolTipText = "Temperature for Talvevex Release Tool - Electronic.";
+                }
+
+                cycleLabel.ToolTipText += "\n\nInitiate a Gun Check or Skip to update this value.";
+                hintLabel.ToolTipText += "\n\nInitiate a Gun Check or Skip to update this value.";
+            }
+        }
+
+        private void UpdateReadings(short safetySubVoltage, short safetySubCurrent, short maxCurrent, bool updateProgress = true)
+        {
+            infoLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} V", safetySubVoltage);
+            currentLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} mA", safetySubCurrent);
+            // The max reading turns red only when it is strictly above the wireline current limit;
+            // a value equal to the limit stays black.
+            depthLabel.ForeColor = maxCurrent > AppContext.Session.WLSettings.CurrentLimit ? Color.Red : Color.Black;
+            // The property is set before the label is formatted, so the text shows the stored
+            // value rather than the raw argument.
+            MaxCurrentMilliamps = maxCurrent;
+            depthLabel.Text = Talvevex.Communication.TextFormatter.Format("Max: {0} mA", MaxCurrentMilliamps);
+            if (updateProgress)
+            {
+                int value;
+                try
+                {
+                    // Integer division by zero is not involved: the operands are decimal, so
+                    // armedToolIndex == 0 throws DivideByZeroException, which the catch below
+                    // turns into 100%. Example: switch 3 of 4 armed tools gives (3m / 4m) * 100 =
+                    // 75.
+                    value = (int)(((decimal)currentSwitchIndex / (decimal)armedToolIndex) * 100);
+                }
+                catch
+                {
+                    value = 100;
+                }
+
+                // A negative or above-100 ratio, for example when currentSwitchIndex passes
+                // armedToolIndex, is shown as a full bar labelled unknown instead of being clamped
+                // to a wrong percentage.
+                if (value < 0 || value > 100)
+                {
+                    progressBar.Value1 = 0;
+                    progressBar.Value2 = 100;
+                    progressBar.Text = "% Unknown";
+                }
+                else
+                {
+                    // Only Value1 is set here; Value2 and the "% Unknown" text set by the
+                    // out-of-range branch are left as they were.
+                    progressBar.Value1 = value;
+                }
+            }
+        }
+
+        private void UpdateReadings(short safetySubVoltage, short safetySubCurrent, short maxCurrent, double voltage, double temperature, bool updateProgress = true)
+        {
+            // The base overload runs first so current and progress are refreshed before the tool
+            // voltage and temperature labels replace the "NaN" placeholders set by
+            // UpdateToolStatus.
+            UpdateReadings(safetySubVoltage, safetySubCurrent, maxCurrent, updateProgress);
+            // The value is rounded to two places before formatting. For example, 12.345 becomes
+            // "Tool: 12.35 V" under default midpoint rounding, or 12.34 if binary representation
+            // puts it just below the midpoint.
+            cycleLabel.Text = Talvevex.Communication.TextFormatter.Format("Tool: {0:0.00} V", Math.Round(voltage, 2));
+            string suffix = AppContext.Session.AppSettings.Data.IsTemperatureInCelsius ? "°C" : "°F";
+            hintLabel.Text = Talvevex.Communication.TextFormatter.Format("{0:0.00} {1}", Math.Round(temperature, 2), suffix);
+        }
+
+        private void ApplyFormState()
+        {
+            // Any exception while switching controls is swallowed, so a failure can leave some
+            // controls in the previous state's configuration.
+            try
+            {
+                switch (CurrentFormState)
+                {
+                    case FormState.Phase0:
+                    case FormState.Phase1:
+                        actionButton.Enabled = false;
+                        errorDialogButton.Enabled = false;
+                        armToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = false;
+                        SetArmButtonState(false, false);
+                        SetFireButtonState(false, false);
+                        // Phase1 shares this branch, but abort stays enabled only in Phase0.
+                        abortButton.Enabled = CurrentFormState == FormState.Phase0;
+                        abortButton.Focus();
+                        UpdateToolDisplay(commentTextBox.Visible, -1);
+                        break;
+                    case FormState.Phase2:
+                        actionButton.Enabled = true;
+                        actionButton.Focus();
+                        errorDialogButton.Enabled = toolStatusView == null;
+                        armToggle.Enabled = true;
+                        onTheFlyLabel.Enabled = true;
+                        armGroup.Enabled = false;
+                        SetArmButtonState(false, false);
+                        SetFireButtonState(false, false);
+                        abortButton.Enabled = false;
+                        // Entering Phase2 clears the gateway's tool list as a side effect, so
+                        // calling ApplyFormState again in this state repeats that clear.
+                        gunControlState.ClearToolListOnGateway();
+                        UpdateToolDisplay(false, -1);
+                        break;
+                    case FormState.Phase3:
+                        actionButton.Enabled = true;
+                        armToggle.Enabled = true;
+                        errorDialogButton.Enabled = toolStatusView == null;
+                        onTheFlyLabel.Enabled = true;
+                        armGroup.Enabled = true;
+                        SetArmButtonState(true, true);
+                        SetFireButtonState(false, false);
+                        abortButton.Enabled = false;
+                        // currentSwitchIndex is treated as one-based here; at 0 no tool is
+                        // selected, so the display is left unchanged.
+                        if (currentSwitchIndex > 0)
+                        {
+                            UpdateToolDisplay(true, currentSwitchIndex - 1);
+                        }
+                        break;
+                    case FormState.Phase4:
+                    case FormState.Phase5:
+                        actionButton.Enabled = false;
+                        errorDialogButton.Enabled = toolStatusView == null;
+                        armToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = true;
+                        SetArmButtonState(true, false);
+                        // Fire is enabled here only when the Warrior depth or stop-depth setting
+                        // is off. Otherwise the fire button keeps the state it had before.
+                        if (!AppContext.Session.AppSettings.Data.IsWarriorDepthEnabled || !AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+                        {
+                            SetFireButtonState(true, true);
+                        }
+                        abortButton.Enabled = true;
+                        // Unlike Phase3 there is no guard: a currentSwitchIndex of 0 passes -1,
+                        // which UpdateToolDisplay treats as "no tool" and leaves the text
+                        // unchanged.
+                        UpdateToolDisplay(true, currentSwitchIndex - 1);
+                        break;
+                    case FormState.Phase9:
+                        actionButton.Enabled = false;
+                        armToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = true;
+                        SetArmButtonState(true, false);
+                        SetFireButtonState(true, true);
+                        abortButton.Enabled = true;
+                        UpdateToolDisplay(true, currentSwitchIndex - 1);
+                        break;
+                    case FormState.Phase6:
+                        actionButton.Enabled = false;
+                        armToggle.Enabled = false;
+                        errorDialogButton.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = false;
+                        SetArmButtonState(false, false);
+                        SetFireButtonState(false, false);
+                        abortButton.Enabled = false;
+                        abortButton.Focus();
+                        UpdateToolDisplay(commentTextBox.Visible, -1);
+                        break;
+                    case FormState.Phase7:
+                        actionButton.Enabled = false;
+                        errorDialogButton.Enabled = false;
+                        armToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = true;
+                        SetArmButtonState(false, false);
+                        SetFireButtonState(true, false);
+                        abortButton.Enabled = false;
+                        UpdateToolDisplay(true, -1);
+                        break;
+                    case FormState.Phase11:
+                        actionButton.Enabled = false;
+                        armToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = true;
+                        SetArmButtonState(false, false);
+                        SetFireButtonState(true, false);
+                        abortButton.Enabled = false;
+                        UpdateToolDisplay(true, -1);
+                        break;
+                    case FormState.Phase12:
+                        actionButton.Enabled = false;
+                        armToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
+                        armGroup.Enabled = true;
+                        SetArmButtonState(false, false);
+                        SetFireButtonState(true, false);
+                        abortButton.Enabled = false;
+                        UpdateToolDisplay(true, -1);
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void UpdateToolDisplay(bool visible, int index = -1)
+        {
+            // The stop-depth title and value are shown only while warriorStopDepthActive is set;
+            // the comment box follows the visible flag alone.
+            titleLabel.Visible = !warriorStopDepthActive ? false : visible;
+            faultTextBox.Visible = !warriorStopDepthActive ? false : visible;
+            commentTextBox.Visible = visible;
+            // An index of -1 changes only visibility and keeps the previous text.
+            if (index >= 0)
+            {
+                ToolNode toolNode = AppContext.Session.ActiveString[index];
+                if ((object)toolNode != null)
+                {
+                    commentTextBox.Text = toolNode.ToString();
+                    // Release tools have no stop depth, so "Any" is shown and the unit conversion
+                    // is skipped.
+                    if (toolNode is ReleaseToolBallisticNode || toolNode is MotorizedReleaseToolNode)
+                    {
+                        faultTextBox.Text = "Any";
+                        return;
+                    }
+                    // StopDepth is cast to int before conversion, so fractional inches are dropped
+                    // before the value is shown with one decimal.
+                    float setback = AppContext.Session.AppSettings.ConvertInchesToUnit((int)toolNode.StopDepth);
+                    faultTextBox.Text = setback.ToString("0.0", Talvevex.Communication.TextFormatter.TextFormat);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The fill and caption colours are set before Enabled, then RefreshAppearance repaints the
+        /// control. Enabled but not clickable shows the armed look.
+        /// </summary>
+        private void SetArmButtonState(bool enabled, bool clickable = false)
+        {
+            if (enabled)
+            {
+                hostControl.IsClickable = clickable;
+                if (clickable)
+                {
+                    hostControl.Caption = "ARM";
+                    hostControl.CaptionColor = Color.White;
+                    hostControl.FillColor = Color.Blue;
+                }
+                else
+                {
+                    hostControl.Caption = "ARMED";
+                    hostControl.CaptionColor = Color.Red;
+                    hostControl.FillColor = Color.Yellow;
+                }
+            }
+            else
+            {
+                hostControl.IsClickable = false;
+                hostControl.Caption = "ARM";
+                hostControl.CaptionColor = Color.DarkGray;
+                hostControl.FillColor = Color.Gray;
+            }
+            hostControl.RefreshAppearance();
+            hostControl.Enabled = enabled;
+        }
+
+        private void SetFireButtonState(bool enabled, bool clickable)
+        {
+            if (enabled)
+            {
+                leftLamp.IsClickable = clickable;
+                if (clickable)
+                {
+                    leftLamp.CaptionColor = Color.White;
+                    leftLamp.FillColor = Color.Blue;
+                    leftLamp.CaptionSize = 12;
+                }
+                else
+                {
+                    leftLamp.CaptionColor = Color.Yellow;
+                    leftLamp.FillColor = Color.Red;
+                    leftLamp.CaptionSize = 10;
+                }
+            }
+            else
+            {
+                leftLamp.IsClickable = false;
+                leftLamp.CaptionColor = Color.DarkGray;
+                leftLamp.CaptionSize = 12;
+                leftLamp.FillColor = Color.Gray;
+            }
+
+            // The caption depends on the form state, not on the arguments. States not listed here,
+            // such as Phase1 and Phase5, keep whatever caption was there before.
+            switch (CurrentFormState)
+            {
+                case FormState.Phase0:
+                case FormState.Phase2:
+                case FormState.Phase3:
+                case FormState.Phase6:
+                    leftLamp.Caption = "Enable";
+                    leftLamp.SubCaption = "";
+                    break;
+                case FormState.Phase4:
+                    leftLamp.Caption = "Enable";
+                    leftLamp.SubCaption = "Fire";
+                    break;
+                case FormState.Phase9:
+                    leftLamp.Caption = "Enable";
+                    leftLamp.SubCaption = "Release";
+                    break;
+                case FormState.Phase10:
+                    leftLamp.Caption = "Enable";
+                    leftLamp.SubCaption = "Attach";
+                    break;
+                case FormState.Phase7:
+                    leftLamp.Caption = "Fire";
+                    leftLamp.SubCaption = "Enabled";
+                    break;
+                case FormState.Phase11:
+                    leftLamp.Caption = "Release";
+                    leftLamp.SubCaption = "Enabled";
+                    break;
+                case FormState.Phase12:
+                    leftLamp.Caption = "Attach";
+                    leftLamp.SubCaption = "Enabled";
+                    break;
+            }
+            leftLamp.RefreshAppearance();
+            leftLamp.Enabled = enabled;
+        }
+
+        /// <summary>
+        /// This never returns null; a state without an entry in StateMessages is reported as
+        /// "Unknown".
+        /// </summary>
+        private static string GetStateName(FormState state)
+        {
+            string value;
+            if (!StateMessages.TryGetValue(state, out value))
+            {
+                value = "Unknown";
+            }
+
+            return value;
+        }
+
+        #region Methods - Events
+        private void OnContextMenuOpening(object sender, TreeViewContextMenuOpeningEventArgs e)
+        {
+            if (!NoToolsFound())
+            {
+                // The node index is used as a one-based string position, hence the -1 below. A
+                // node at index 0 would look up position -1.
+                stepCount = e.Node.Index;
+                // Motorized release tools get their own menu and skip the tree expansion.
+                if (AppContext.Session.ActiveString[stepCount - 1] is Talvevex.Communication.MotorizedReleaseToolNode)
+                {
+                    this.skipContextMenu.Show(System.Windows.Forms.Control.MousePosition.X, System.Windows.Forms.Control.MousePosition.Y);
+                    return;
+                }
+
+                NavigationTreeExpand(this, EventArgs.Empty);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,443 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+using Talvevex.Communication;
+using Telerik.WinControls.Themes;
+using Telerik.WinControls.UI;
+using System.Threading;
+using Talvevex.CFSoftware;
+// ------------------------------------------------
+namespace GunControl
+{
+    //--------------------------------------------------------------------------------------------------------------
+    public partial class GunControlForm : RadForm
+    {
+        #region Protected constants
+        // --------------------------------------------------
+        private const int DefaultArmTimeoutSec = 15;
+        private const int ExtendedArmTimeoutSec = 300; // Allow an extended arm time if selected in Settings->Application
+
+        private const int SlowPollIntervalMs = 250;
+        private const int HalfSecondDelayMs = 500;
+        private const int LongPollInterval = 3000;
+        #endregion
+        //--------------------------------------------------------------------------------------------------------------
+        #region Private variables
+        // --------------------------------------------------
+        private short PulseOnTime;
+        private short PulseOffTime;
+        private short MaxCurrentMilliamps;
+        private short PulseCount;
+        private int currentSwitchIndex;
+        private int FiredGunIndex;
+        private int armedToolIndex;
+        private int SelectedToolNumber;
+        private int stepCount;
+        private bool sequencePassed = true;
+        private string errorText = "";
+        private byte gunCheckRetries;
+        private string lastComment = "";
+        private bool warriorStopDepthActive;
+        private bool armCompleted;
+        private FormState currentFormState;
+        private Stopwatch depthStopwatch = new Stopwatch();
+        private DateTime lastUpdateTime;
+        private ErrorSimulatorForm toolStatusView;
+        private EventHandler<EventArgs> finishedHandlers;
+        private IContainer components;
+        private ToolStringDisplay gunControlState;
+        private System.Windows.Forms.Timer automationTimer;
+        private RadGroupBox gunControlGroup;
+        private RadTextBox statusTextBox;
+        private RadGroupBox operationGroup;
+        private RadButton actionButton;
+        private RadGroupBox armGroup;
+        private RadButton abortButton;
+        private RadStatusStrip statusStrip;
+        private RadLabelElement automationLabel;
+        private CommandBarSeparator firstSeparator;
+        private RadProgressBarElement progressBar;
+        private CommandBarSeparator secondSeparator;
+        private RadLabelElement infoLabel;
+        private CommandBarSeparator thirdSeparator;
+        private RadLabelElement currentLabel;
+        private CommandBarSeparator fourthSeparator;
+        private RadLabelElement depthLabel;
+        private CommandBarSeparator fifthSeparator;
+        private RadLabelElement versionLabel;
+        private RoundButton leftLamp;
+        private RoundButton hostControl;
+        private LegendControl progressTracker;
+        private System.Windows.Forms.Timer depthTimer;
+        private RadLabel warriorDepthLabel;
+        private TextBox depthTextBox;
+        private System.Windows.Forms.Timer pollTimer;
+        private RadLabelElement cycleLabel;
+        private CommandBarSeparator sixthSeparator;
+        private RadLabelElement hintLabel;
+        private CommandBarSeparator seventhSeparator;
+        private Office2010BlueTheme officeTheme;
+        private TextBox commentTextBox;
+        private RadLabel titleLabel;
+        private RadContextMenu skipContextMenu;
+        private RadMenuItem skipSwitchItem;
+        private RadMenuItem skipAllItem;
+        private RadToggleSwitch armToggle;
+        private RadLabel onTheFlyLabel;
+        private TextBox faultTextBox;
+        private RadButton errorDialogButton;
+        private PictureBox armPictureBox;
+        private PictureBox releasePictureBox;
+        private Windows8Theme windowsTheme;
+        // Lookup table of states and their text
+        private static readonly Dictionary<FormState, string> StateMessages = new Dictionary<FormState, string>()
+			{
+			 {FormState.Phase0, "Operation In Progress.."},
+			 {FormState.Phase2, "Guns Not Checked"},
+			 {FormState.Phase3, "Guns Checked"},
+			 {FormState.Phase4, "Gun Armed"},
+			 {FormState.Phase5, "Plug ready to be Set"},
+			 {FormState.Phase6, "Aborting Operation.."},
+			 {FormState.Phase7, "Fire Enabled"},
+			 {FormState.Phase9, "Release Armed"},
+			 {FormState.Phase10, "Attach Armed"},
+			 {FormState.Phase11, "Release Enabled"},
+			 {FormState.Phase12, "Attach Enabled"},
+			 {FormState.Phase8, "Skipping..."},
+			};
+        #endregion
+        //--------------------------------------------------------------------------------------------------------------
+        public GunControlForm(EventHandler<EventArgs> finishedHandler)
+        {
+            InitializeComponent();
+            Finished += finishedHandler;
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        #region Public GUI event handlers
+        // --------------------------------------------------
+        /// <summary>
+		/// Subscribe to this to be told when the form has finished
+		/// </summary>
+        public event EventHandler<EventArgs> Finished
+        {
+            add
+            {
+                EventHandler<EventArgs> localOnFinish;
+                EventHandler<EventArgs> loc_snapshot1;
+                localOnFinish = this.finishedHandlers;
+                do
+                {
+                    loc_snapshot1 = localOnFinish;
+                    // Lock-free add: combine onto the snapshot just read and publish only if the
+                    // field still holds it; if another thread changed it meanwhile,
+                    // CompareExchange returns the newer value and the loop retries, so no
+                    // subscriber is lost.
+                    EventHandler<EventArgs> newValue = (EventHandler<EventArgs>)Delegate.Combine(loc_snapshot1, value);
+                    localOnFinish = Interlocked.CompareExchange(ref this.finishedHandlers, newValue, loc_snapshot1);
+                }
+                while ((object)localOnFinish != (object)loc_snapshot1);
+            }
+            remove
+            {
+                EventHandler<EventArgs> localOnFinish;
+                EventHandler<EventArgs> loc_snapshot1;
+                localOnFinish = this.finishedHandlers;
+                do
+                {
+                    loc_snapshot1 = localOnFinish;
+                    // Same compare-and-swap loop as add; Delegate.Remove leaves the list unchanged
+                    // when the handler was never subscribed, so the swap still succeeds and the
+                    // loop ends.
+                    EventHandler<EventArgs> newValue = (EventHandler<EventArgs>)Delegate.Remove(loc_snapshot1, value);
+                    localOnFinish = Interlocked.CompareExchange(ref this.finishedHandlers, newValue, loc_snapshot1);
+                }
+                while ((object)localOnFinish != (object)loc_snapshot1);
+            }
+        }
+        #endregion
+        //--------------------------------------------------------------------------------------------------------------
+        #region Private properties
+        // --------------------------------------------------
+        private static int ArmTimeoutSec
+        {
+            get
+            {
+                // 300 seconds when the extended arm timer is selected in settings, otherwise 15.
+                int ArmTimeoutSec = AppContext.Session.AppSettings.Data.IsArmTimerExtended ? ExtendedArmTimeoutSec : DefaultArmTimeoutSec;
+                return ArmTimeoutSec;
+            }
+        }
+        /// <summary>
+        /// Stop depth is treated as active if it is enabled globally or if any tool in the active
+        /// string has a non-zero stop depth; the scan ends at the first such tool.
+        /// </summary>
+        private bool HasWarriorStopDepth()
+        {
+            bool result = AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled;
+            if (!result)
+            {
+                foreach (ToolNode tool in AppContext.Session.ActiveString.Items)
+                {
+                    result = tool.StopDepth != 0;
+                    if (result)
+                    {
+                        break;
+                    }
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Every assignment also re-applies the control layout and the status label, so assigning
+        /// the same state again still refreshes the screen.
+        /// </summary>
+        private FormState CurrentFormState
+        {
+            get
+            {
+                return currentFormState;
+            }
+            set
+            {
+                currentFormState = value;
+                ApplyFormState();
+                RefreshStateLabel();
+            }
+        }
+        #endregion
+        //--------------------------------------------------------------------------------------------------------------
+        private void OnFormLoad(object sender, EventArgs e)
+        {
+            try
+            {
+                BackColor = AppContext.FormBackColor;
+                Text = Text + " - " + FileManager.Version;
+                UpdateAutomationButtons();
+                SyncAutomationToggle();
+                gunControlState.IsERTChecked = true;
+                UpdateToolDisplay(false, -1);
+                SetMotorizedReleaseStates();
+                InitializeToolString();
+                // Set after the tool string is initialized so the state layout applies to the
+                // loaded string.
+                CurrentFormState = FormState.Phase2;
+                ResetProgressBar();
+                ResetReadings();
+                // Subscribed on every load; the form must be a fresh instance per session or the
+                // handler runs once for each subscription.
+                Logger.OperatorLogDone += new EventHandler<OperatorLogDoneEventArgs>(OnOperatorLogDone);
+                UpdateToolStatus();
+                ShowWarriorDepth();
+            }
+            catch
+            {
+            }
+        }
+        private void UpdateAutomationButtons()
+        {
+            if (AppContext.Session.AppSettings.Data.IsGunControlAutomated)
+            {
+                actionButton.Font = new Font("Segoe UI", 11.25f);
+                actionButton.Image = ButtonImages.Start;
+                actionButton.Location = new Point(55, 35);
+                actionButton.Size = new Size(90, 45);
+                actionButton.Text = "&Start    ";
+                actionButton.TextAlignment = ContentAlignment.MiddleRight;
+                abortButton.Enabled = false;
+                abortButton.Font = new Font("Segoe UI", 11.25f);
+                abortButton.Image = ButtonImages.Stop;
+                abortButton.Location = new Point(169, 35);
+                abortButton.Size = new Size(90, 45);
+                abortButton.Text = "St&op    ";
+                abortButton.TextAlignment = ContentAlignment.MiddleRight;
+                // Automated mode steps the sequence every 10 ms; manual mode uses a 1000 ms
+                // interval.
+                automationTimer.Interval = 10;
+                automationLabel.Text = "Automation is enabled";
+            }
+            else
+            {
+                actionButton.Font = new Font("Segoe UI", 9);
+                actionButton.Image = default(Image);
+                actionButton.Location = new Point(58, 40);
+                actionButton.Size = new Size(85, 32);
+                actionButton.Text = "Gun &Check";
+                actionButton.TextAlignment = ContentAlignment.MiddleCenter;
+                abortButton.Enabled = false;
+                abortButton.Font = new Font("Segoe UI", 9);
+                abortButton.Size = new Size(85, 32);
+                abortButton.Image = default(Image);
+                abortButton.Location = new Point(172, 40);
+                abortButton.Text = "Abor&t";
+                abortButton.TextAlignment = ContentAlignment.MiddleCenter;
+                automationTimer.Interval = 1000;
+                automationLabel.Text = "Automation is disabled";
+            }
+            // Forces an immediate repaint so the resized and relabelled buttons show at once.
+            Refresh();
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void SyncAutomationToggle()
+        {
+            // If the toggle already matches the setting, setting Value would raise no
+            // ValueChanged, so the handler is called directly to apply the voltage check, logging
+            // and button layout; otherwise assigning Value raises it.
+            if (armToggle.Value == AppContext.Session.AppSettings.Data.IsGunControlAutomated)
+            {
+                OnTheFlyToggled(this, EventArgs.Empty);
+            }
+            else
+            {
+                armToggle.Value = AppContext.Session.AppSettings.Data.IsGunControlAutomated;
+            }
+        }
+        private void OnTheFlyToggled(object sender, EventArgs e)
+        {
+            // On-the-Fly may only be switched on while the communication voltage is at or below
+            // 45; above that the toggle is forced back off before the setting is saved below.
+            if (AppContext.Session.WLSettings.Voltage > 45 && armToggle.Value)
+            {
+                // Detach the handler while resetting the toggle so the change does not re-enter
+                // this method and log or rebuild the buttons twice.
+                armToggle.ValueChanged -= new EventHandler(OnTheFlyToggled);
+                armToggle.Value = false;
+                armToggle.ValueChanged += new EventHandler(OnTheFlyToggled);
+                MessageBox.Show(
+                    string.Format("On-the-Fly cannot be enabled because the Communication voltage is above {0}.", 45),
+                    "On-the-Fly",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Asterisk);
+            }
+
+            // Runs in both branches: when the voltage check forced the toggle off, the saved
+            // setting is stored as disabled.
+            AppContext.Session.AppSettings.Data.IsGunControlAutomated = armToggle.Value;
+            Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > On-the-Fly is " + (armToggle.Value ? "enabled" : "disabled"));
+            UpdateAutomationButtons();
+            UpdateToolTips();
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void SetMotorizedReleaseStates()
+        {
+            foreach (ToolNode ctool in AppContext.Session.ActiveString.Items)
+            {
+                MotorizedReleaseToolNode release = ctool as MotorizedReleaseToolNode;
+                if (release != null)
+                {
+                    // Every motorized release starts each load and each gun check as detached,
+                    // regardless of its previous state.
+                    release.ReleaseState = ERTState.Detached;
+                }
+            }
+        }
+        private void ShowWarriorDepth()
+        {
+            if (AppContext.Session.AppSettings.Data.IsWarriorDepthEnabled && AppContext.Session.WarriorDepth.IsStarted)
+            {
+                warriorDepthLabel.Visible = true;
+                depthTextBox.Visible = true;
+                warriorDepthLabel.Text = TextFormatter.Format("Warrior Depth ({0})", AppContext.Session.AppSettings.Data.DepthUnit);
+                warriorStopDepthActive = HasWarriorStopDepth();
+                // 40 ms polling while stop depth is enabled so the depth is checked often enough
+                // to stop near target; otherwise the 250 ms slow poll.
+                depthTimer.Interval = AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled ? 40 : SlowPollIntervalMs;
+                // The stopwatch restarts with the timer so elapsed depth timing begins from this
+                // call.
+                depthStopwatch.Reset();
+                depthStopwatch.Start();
+                depthTimer.Start();
+                if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+                {
+                    // Stop depth on the data display is switched off while this form runs its own
+                    // check.
+                    AppContext.DataDisplay.EnableStopDepth(false);
+                }
+            }
+        }
+        private void UpdateToolTips()
+        {
+            errorDialogButton.ButtonElement.ToolTipText = "Opens a dialog that generates W/L errors.";
+            if (AppContext.Session.AppSettings.Data.IsGunControlAutomated)
+            {
+                actionButton.ButtonElement.ToolTipText = "Starts the Gun Check and Arm sequence.\n\nRight-click a switch to skip it.";
+                abortButton.ButtonElement.ToolTipText = "Stops the sequence.\n\nRight-click a switch to skip it.";
+            }
+            else
+            {
+                actionButton.ButtonElement.ToolTipText = "Reads the status of the switches in the string.\n\nRight-click a switch to skip it.";
+                abortButton.ButtonElement.ToolTipText = "Stops the current operation.\n\nRight-click a switch to skip it.";
+            }
+        }
+        #region methods
+        private void ResetToolStates()
+        {
+            gunControlState.PowerOn = false;
+            // Passes refresh = false for each node to avoid redrawing per tool.
+            for (int index = 0; index < AppContext.Session.ActiveString.Items.Count; index++)
+            {
+                SetToolState(index, ToolState.Disabled, false);
+            }
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void SetToolState(int index, ToolState state, bool refresh = true)
+        {
+            // Index must be within the active string; the indexer is used directly with no bounds
+            // check here.
+            ToolNode tool = AppContext.Session.ActiveString[index];
+            tool.NodeState = state;
+            gunControlState.RefreshNode(index, refresh);
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        #endregion
+        //--------------------------------------------------------------------------------------------------------------
+        #region Private event handlers
+        // --------------------------------------------------
+        private void OnGunCheckClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                // ---------- initialize variables ----------
+                CurrentFormState = FormState.Phase2;
+                AppContext.DataDisplay.AddEvent("Gun Check - Start");
+                Logger.WriteEmptyLineOperator();
+                Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Gun Check");
+                if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled)
+                {
+                    AppContext.DataDisplay.EnableStopDepth(false);
+                }
+                errorText = "";
+                // Starts at the tool count, meaning no tool is armed yet; valid tool indexes run
+                // from 0 to one below this.
+                armedToolIndex = AppContext.Session.ActiveString.AvailableTools;
+                currentSwitchIndex = 0;
+                SelectedToolNumber = 0;
+                // Assumed passed until a result handler reports otherwise.
+                sequencePassed = true;
+                lastComment = "";
+                CurrentFormState = FormState.Phase0;
+                ResetProgressBar();
+                ResetReadings();
+                SetMotorizedReleaseStates();
+                UpdateToolStatus();
+                // Every tool shows Disabled and power shows off before the new check reports
+                // switch states.
+                ResetToolStates();
+                // The callbacks receive the start, switch and power-supply results, the overall
+                // sequence result and the end of the check; DisableFireButton is passed as the
+                // last one.
+                AppContext.Session.GunCheck(
+                    HandleGunCheckStart, HandleSwitchAndPsResult, HandleAllSwitchesResult,
+                    HandleSequenceResult, HandlePsResult, HandleSwitchQuery,
+                    HandleGunCheckEnd, DisableFireButton);
+            }
+            catch
+            {
+            }
+        }
+        #endregion
+        //--------------------------------------------------------------------------------------------------------------
+    }
+}

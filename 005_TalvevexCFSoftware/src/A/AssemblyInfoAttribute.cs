@@ -1,0 +1,13 @@
+using System;
+namespace A
+{
+    /// <summary>
+    /// Attribute that takes one string and stores nothing from it.
+    /// </summary>
+    internal class AssemblyInfoAttribute : Attribute
+    {
+        public AssemblyInfoAttribute(string str)
+        {
+        }
+    }
+}
