@@ -266,8 +266,8 @@ namespace Firmware
                         case (byte)RecordType.ExtendedSegmentAddress:
                             // Segment base is the 16-bit value shifted left 4: 0x1200 becomes
                             // 0x12000.
-                            high = (uint)((record.Data[0] << 16) & 0xFF0000);
-                            low = (uint)((record.Data[1] << 8) & 0xFF00);
+                            high = (uint)((record.Data[0] << 12) & 0xFF000);
+                            low = (uint)((record.Data[1] << 4) & 0xFF0);
                             record.SegmentBase = high | low;
                             record.LinearBase = 0;
                             break;
