@@ -24,6 +24,11 @@ namespace Talvevex.Communication
     }
 
     /// <summary>
+    /// Milliseconds to wait for the reply; 0 waits without limit.
+    /// </summary>
+    public int ReceiveTimeout { get; set; }
+
+    /// <summary>
     /// sends a packet and receives a reply
     /// </summary>
     public byte[] SendReceive(byte[] sendData)
@@ -35,6 +40,7 @@ namespace Talvevex.Communication
       try
       {
         tcpClient = new System.Net.Sockets.TcpClient();
+        tcpClient.ReceiveTimeout = this.ReceiveTimeout;
         tcpClient.Connect(this.hostname, this.port);
         networkStream = tcpClient.GetStream();
         // A new connection is made for each packet and carries one exchange.

@@ -68,9 +68,11 @@ namespace Talvevex.Communication
             get
             {
                 string folder = Path.GetPathRoot(AsmFolder);
-                if (!folder.EndsWith(@"\", StringComparison.OrdinalIgnoreCase))
+                // The root ends with the platform's separator, C:\ or /; a backslash added to / would
+                // make a UNC-like path under Mono.
+                if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
-                    folder += "\\";
+                    folder += Path.DirectorySeparatorChar;
                 }
 
                 return folder;

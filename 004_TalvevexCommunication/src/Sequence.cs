@@ -6,11 +6,168 @@ using System.Diagnostics;
 namespace Talvevex.Communication
 {
     /// <summary>
+    /// Base of the command sequences. The commands are sent one after another through the port.
+    /// Each reply is built as a Protocol A or B packet and checked, and PacketReceived is raised
+    /// exactly once per command, with a null packet when no valid reply came. The handler decides
+    /// whether to go on with SendNextCmd.
+    /// </summary>
+    public abstract class Sequence
+    {
+        /// <summary>
+        /// The delta current limit, in mA, used while no tool sets one.
+        /// </summary>
+        private const int DefaultDeltaCurrentLimit = 150;
+
+        private PerfUnitComPort m_Port;
+        private CommandId[] m_CommandIds;
+        private int m_SequenceIndex;
+
+        /// <summary>
+        /// Nothing is sent here; the subclass sets its fields and handlers, then calls
+        /// StartSequence.
+        /// </summary>
+        protected Sequence(ToolNode targetTool, PerfUnitComPort port, CommandId[] commandIds)
+        {
+            TargetTool = targetTool;
+            m_Port = port;
+            m_CommandIds = commandIds;
+            DeltaCurrentLimit = DefaultDeltaCurrentLimit;
+            SequencePassed = true;
+            ErrorMessage = "";
+            LogText = "";
+        }
+
+        /// <summary>
+        /// Raised once for every command sent.
+        /// </summary>
+        public event EventHandler<PacketReceivedEventArgs> PacketReceived;
+
+        public ToolNode TargetTool { get; private set; }
+
+        public bool SequencePassed { get; private set; }
+
+        /// <summary>
+        /// Holds the description of each failed command followed by the reason.
+        /// </summary>
+        public string ErrorMessage { get; private set; }
+
+        /// <summary>
+        /// The port-command log line of the last exchange, which the handler may extend.
+        /// </summary>
+        protected string LogText { get; set; }
+
+        protected int DeltaCurrentLimit { get; set; }
+
+        /// <summary>
+        /// Builds the command at the given position of the sequence.
+        /// </summary>
+        internal abstract Command CreateCommand(int currentSequenceIndex);
+
+        protected void StartSequence()
+        {
+            m_SequenceIndex = 0;
+            SendCmd();
+        }
+
+        protected void SendNextCmd()
+        {
+            m_SequenceIndex++;
+            SendCmd();
+        }
+
+        protected void SetError(string source, string message)
+        {
+            SequencePassed = false;
+            ErrorMessage = (ErrorMessage + " " + message).Trim();
+            Logger.WritePortCommands(source + ": " + message);
+        }
+
+        /// <summary>
+        /// Clears the error, so the sequence can still pass.
+        /// </summary>
+        protected void ResetError()
+        {
+            SequencePassed = true;
+            ErrorMessage = "";
+        }
+
+        protected void CheckDeltaCurrent(short deltaCurrent)
+        {
+            if (deltaCurrent > DeltaCurrentLimit)
+                SetError("CheckDeltaCurrent", "Delta Current of " + deltaCurrent + " mA exceeds the limit of " + DeltaCurrentLimit + " mA.");
+        }
+
+        private void SendCmd()
+        {
+            int index = m_SequenceIndex;
+            Command command = CreateCommand(index);
+            string description = Command.GetDescription(command.Id);
+            byte[] sent = command.GetRawPacketCopy();
+            byte[] received = m_Port.SendReceive(sent);
+            Command reply = null;
+
+            LogText = description + " Tx: " + BitConverter.ToString(sent) + " Rx: " + (received == null ? "-" : BitConverter.ToString(received));
+
+            if (received == null)
+                SetError(description, description + " - No response from the Perf Unit (Timeout).");
+            else
+            {
+                try
+                {
+                    // The reply is read in the protocol of the command sent; a bad CRC throws here.
+                    if (command.IsProtocolB)
+                        reply = new CommandProtocolB(received);
+                    else
+                        reply = new CommandProtocolA(received);
+
+                    string errors = reply.CheckPacket();
+                    if (errors.Length > 0)
+                        SetError(description, description + " - " + errors);
+                }
+                catch (ArgumentException ex)
+                {
+                    SetError(description, description + " - " + ex.Message);
+                }
+            }
+
+            if (PacketReceived != null)
+                PacketReceived(this, new PacketReceivedEventArgs(reply, index, index == m_CommandIds.Length - 1));
+        }
+    }
+
+    public class PacketReceivedEventArgs : EventArgs
+    {
+        public PacketReceivedEventArgs(Command packet, int sequenceIndex, bool isLast)
+        {
+            Packet = packet;
+            SequenceIndex = sequenceIndex;
+            IsLast = isLast;
+        }
+
+        /// <summary>
+        /// The checked reply, or null when none came.
+        /// </summary>
+        public Command Packet { get; private set; }
+
+        public int SequenceIndex { get; private set; }
+
+        public bool IsLast { get; private set; }
+    }
+
+    /// <summary>
     /// Runs one command, given by id, and blocks the calling thread until its response has been
     /// handled. The result is handed back through the out argument.
     /// </summary>
     public class SequenceGeneric : Sequence
     {
+        /// <summary>
+        /// Runs a command that addresses no tool.
+        /// </summary>
+        public SequenceGeneric(PerfUnitComPort port, CommandId command, out SequenceGenericEventArgs args)
+            : this(null, port, command, 0, out args)
+        {
+        }
+
         public SequenceGeneric(ToolNode tool, PerfUnitComPort port, CommandId protocolBCommand, byte switchStateId, out SequenceGenericEventArgs args)
             : base(tool, port, new CommandId[] { protocolBCommand })
         {

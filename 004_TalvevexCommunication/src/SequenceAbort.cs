@@ -30,14 +30,14 @@ namespace Talvevex.Communication
         {
             m_ShortCurrent = current;
 
-            PacketReceived += new EventHandler<SequenceArgsPacketReceived>(SequenceAbort_PacketReceived);
+            PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceAbort_PacketReceived);
             SequenceDone += sequenceDone;
             // The sequence starts from the constructor, so the handlers must be attached before
             // this call or the first reply could be missed.
             StartSequence();
         }
 
-        internal override Command GetSequenceCmd(int index)
+        internal override Command CreateCommand(int index)
         {
             CommandId id = m_CmdSequence[index];
             CommandProtocolA cmd = new CommandProtocolA(id);
@@ -49,7 +49,7 @@ namespace Talvevex.Communication
             return cmd;
         }
 
-        void SequenceAbort_PacketReceived(object sender, SequenceArgsPacketReceived e)
+        void SequenceAbort_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             if (e.Packet != null)
             {
@@ -103,7 +103,7 @@ namespace Talvevex.Communication
 
             // Abort continues regardless of SequencePassed, so the supply is still turned off
             // after an earlier error.
-            if (!e.LastSequenceDone)
+            if (!e.IsLast)
                 SendNextCmd();
             else
                 SequenceDone(this, new AbortDoneEventArgs(SequencePassed, ErrorMessage, m_ShortCurrent, m_ShortCurrentMax, m_ShortVoltage));

@@ -26,12 +26,12 @@ namespace Talvevex.Communication
             DeltaCurrentLimit = delta;
             m_CurrentLast = lastCurrent;
 
-            PacketReceived += new EventHandler<SequenceArgsPacketReceived>(SequenceDelta_PacketReceived);
+            PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceDelta_PacketReceived);
             SequenceDone += sequenceDone;
             StartSequence();
         }
 
-        internal override Command GetSequenceCmd(int index)
+        internal override Command CreateCommand(int index)
         {
             CommandId id = m_CmdSequence[index];
             Command cmd = new CommandProtocolA(id);
@@ -39,7 +39,7 @@ namespace Talvevex.Communication
             return cmd;
         }
 
-        void SequenceDelta_PacketReceived(object sender, SequenceArgsPacketReceived e)
+        void SequenceDelta_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             short deltaCurrent = 0;
             string logText = "";
@@ -103,7 +103,7 @@ namespace Talvevex.Communication
             }
 
             // Unlike abort and end, this stops at the first failed step and reports straight away.
-            if (!e.LastSequenceDone && SequencePassed)
+            if (!e.IsLast && SequencePassed)
                 SendNextCmd();
             else
                 SequenceDone(this, new PSEventArgs(SequencePassed, ErrorMessage, m_CurrentLast, m_CurrentMax, m_Voltage, deltaCurrent));

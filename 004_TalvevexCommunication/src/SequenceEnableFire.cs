@@ -50,12 +50,12 @@ namespace Talvevex.Communication
             m_FireCurrentLimit = fireCurrentLimit;
             m_ToolStateId = stateId;
 
-            PacketReceived += new EventHandler<SequenceArgsPacketReceived>(SequenceFire_PacketReceived);
+            PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceFire_PacketReceived);
             SequenceDone += sequenceDone;
             StartSequence();
         }
 
-        internal override Command GetSequenceCmd(int index)
+        internal override Command CreateCommand(int index)
         {
             Command cmd = null;
             CommandId id = m_CmdSequence[index];
@@ -85,7 +85,7 @@ namespace Talvevex.Communication
             return cmd;
         }
 
-        void SequenceFire_PacketReceived(object sender, SequenceArgsPacketReceived e)
+        void SequenceFire_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             string logText = "";
 
@@ -165,7 +165,7 @@ namespace Talvevex.Communication
                     Logger.WriteOperator(m_SequenceFireName, logText);
             }
 
-            if (!e.LastSequenceDone && SequencePassed)
+            if (!e.IsLast && SequencePassed)
                 SendNextCmd();
             else
                 SequenceDone(this, new PSEventArgs(SequencePassed, ErrorMessage, m_FireCurrentLimit, 0, m_Voltage, 0));

@@ -22,12 +22,12 @@ namespace Talvevex.Communication
         public SequenceEnd(PerfUnitComPort serialPort, EventHandler<SequenceEventArgs> sequenceDone)
             : base(null, serialPort, m_CmdSequence)
         {
-            PacketReceived += new EventHandler<SequenceArgsPacketReceived>(SequenceEnd_PacketReceived);
+            PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceEnd_PacketReceived);
             SequenceDone += sequenceDone;
             StartSequence();
         }
 
-        internal override Command GetSequenceCmd(int index)
+        internal override Command CreateCommand(int index)
         {
             CommandId id = m_CmdSequence[index];
             CommandProtocolA cmd = new CommandProtocolA(id);
@@ -35,7 +35,7 @@ namespace Talvevex.Communication
             return cmd;
         }
 
-        void SequenceEnd_PacketReceived(object sender, SequenceArgsPacketReceived e)
+        void SequenceEnd_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             // Nothing assigns op, so the operator message below is never written.
             string op = "";
@@ -73,7 +73,7 @@ namespace Talvevex.Communication
 
             // All four steps run even after an error so the supply always ends up disconnected and
             // off.
-            if (!e.LastSequenceDone)
+            if (!e.IsLast)
                 SendNextCmd();
             else
                 SequenceDone(this, new SequenceEventArgs(SequencePassed, ErrorMessage));

@@ -77,7 +77,7 @@ namespace Talvevex.Communication
         //------------------------------------------------------------------------------------------
         //  Override this function to build and return the commands for this sequence.
         //------------------------------------------------------------------------------------------
-        internal override Command GetSequenceCommand(Int32 sequenceIndex)
+        internal override Command CreateCommand(Int32 sequenceIndex)
         {
             // The sequence index must stay inside the command list. Adding or reordering commands
             // also means changing the case numbers in the packet handler.
@@ -156,7 +156,7 @@ namespace Talvevex.Communication
             }
 
             // Check if there are more commands to send (if not done, we will send next command)
-            bool done = (e.SequenceDone);
+            bool done = (e.IsLast);
             // A null packet still moves the sequence forward, so a missing reply never stops it
             // part way.
             if (!done)

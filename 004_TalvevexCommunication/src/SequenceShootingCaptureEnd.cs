@@ -85,7 +85,7 @@ namespace Talvevex.Communication
         //------------------------------------------------------------------------------------------
         //  Override this function to build and return the commands for this sequence.
         //------------------------------------------------------------------------------------------
-        internal override Command GetSequenceCommand(Int32 sequenceIndex)
+        internal override Command CreateCommand(Int32 sequenceIndex)
         {
             // The steps are the indexes into this list. The handler's cases 2, 3, 4, 6 and 7
             // depend on the order shown.
@@ -168,7 +168,7 @@ namespace Talvevex.Communication
             }
 
             // Check if there are more commands to send (if not done, we will send next command)
-            bool done = (e.SequenceDone);
+            bool done = (e.IsLast);
             // The handler moves on when the packet is null too, so one lost reply does not stall
             // the sequence.
             if (!done)

@@ -74,7 +74,7 @@ namespace Talvevex.Communication
         //------------------------------------------------------------------------------------------
         //  Override this function to build and return the commands for this sequence.
         //------------------------------------------------------------------------------------------
-        internal override Command GetSequenceCommand(Int32 sequenceIndex)
+        internal override Command CreateCommand(Int32 sequenceIndex)
         {
             CommandId commandId = sequenceCommandId[sequenceIndex];
 
@@ -110,7 +110,7 @@ namespace Talvevex.Communication
             Logger.WritePortCommands(LogText);
 
             // Check if there are more commands to send (if not done, we will send next command)
-            bool done = (e.SequenceDone);
+            bool done = (e.IsLast);
             if (!done)
             {
                 SendNextCmd();

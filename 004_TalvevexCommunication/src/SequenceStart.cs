@@ -94,7 +94,7 @@ namespace Talvevex.Communication
         //------------------------------------------------------------------------------------------
         //  Override this function to build and return the commands for this sequence.
         //------------------------------------------------------------------------------------------
-        internal override Command GetSequenceCommand(Int32 sequenceIndex)
+        internal override Command CreateCommand(Int32 sequenceIndex)
         {
             // Get the required commandId for the sequence index
             CommandId commandId = sequenceCommandId[sequenceIndex];
@@ -189,7 +189,7 @@ namespace Talvevex.Communication
 
             // Check if there are more commands to send (if not done, we will send next command).  Be sure that the last
             //      command did not fail as well.
-            bool done = (e.SequenceDone || (!base.SequencePassed));
+            bool done = (e.IsLast || (!base.SequencePassed));
             // Here, unlike in the capture sequences, any error stops the sequence straight away
             // and the remaining commands are not sent.
             if (!done)

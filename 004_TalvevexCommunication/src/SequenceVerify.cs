@@ -92,7 +92,7 @@ namespace Talvevex.Communication
         //------------------------------------------------------------------------------------------
         //  Override this function to build and return the commands for this sequence.
         //------------------------------------------------------------------------------------------
-        internal override Command GetSequenceCommand(Int32 sequenceIndex)
+        internal override Command CreateCommand(Int32 sequenceIndex)
         {
             // Get the required commandId for the sequence index
             CommandId commandId = sequenceCommandId[sequenceIndex];           
@@ -233,7 +233,7 @@ namespace Talvevex.Communication
 
             // Check if there are more commands to send (if not done, we will send next command).  Be sure that the last
             //      command did not fail as well.
-            bool done = (e.SequenceDone || (!base.SequencePassed));
+            bool done = (e.IsLast || (!base.SequencePassed));
             // An error at any step ends the sequence at once and reports what has been gathered so
             // far.
             if (!done)
