@@ -9,6 +9,7 @@ using Telerik.WinControls.RichTextEditor.UI;
 using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 using Talvevex.CFSoftware;
+using Color = System.Drawing.Color;
 
 namespace GunControl
 {
