@@ -541,6 +541,105 @@ namespace GunControl
             }
         }
 
+        /// <summary>
+        /// This runs once for each switch above the one being armed. On a pass the switch is
+        /// marked verified and the count moves on by one.
+        /// </summary>
+        private void HandleGunArmVerify(object sender, SwitchAndPSEventArgs e)
+        {
+            if (hostControl.InvokeRequired)
+            {
+                Invoke(new EventHandler<SwitchAndPSEventArgs>(HandleGunArmVerify), new object[] { sender, e });
+                return;
+            }
+
+            // Save Error Message
+            if (!String.IsNullOrEmpty(e.ErrorMessage))
+            {
+                errorText += " " + e.ErrorMessage;
+            }
+
+            if (sequencePassed)
+            {
+                sequencePassed = e.SequencePassed;
+                if (sequencePassed)
+                {
+                    SetToolState(currentSwitchIndex, ToolState.Verified, true);
+                    currentSwitchIndex++;
+                    UpdateReadings(e.Voltage, e.CurrentNow, e.CurrentMax, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// End of arming. A pass keeps the armed switch id and state id that Enable Fire needs and
+        /// starts the armed time (armedTimer_Tick). A release tool then waits for Enable Release,
+        /// or is attached at once when the attach menu asked for it.
+        /// </summary>
+        private void HandleGunArmEnd(object sender, GunArmEndEventArgs e)
+        {
+            if (hostControl.InvokeRequired)
+            {
+                Invoke(new EventHandler<GunArmEndEventArgs>(HandleGunArmEnd), new object[] { sender, e });
+                return;
+            }
+
+            bool isAttach = isAttachRequested;
+            isAttachRequested = false;
+            armCompleted = true;
+            ResetProgressBar();
+            ToolNode t = AppContext.Session.ActiveString[armedToolIndex - 1];
+
+            if (e.SequencePassed)
+            {
+                armedSwitchId = TextFormatter.UnitIdToString(e.UnitId);
+                armedStateId = e.StateId;
+                currentSwitchIndex = armedToolIndex;
+                lastUpdateTime = DateTime.Now;
+
+                if (t is MotorizedReleaseToolNode)
+                {
+                    CurrentFormState = isAttach ? FormState.Phase10 : FormState.Phase9;
+                }
+                else
+                {
+                    UpdateReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
+                    CurrentFormState = (t is PlugNode || t is H1PlugNode) ? FormState.Phase5 : FormState.Phase4;
+                }
+
+                if (!depthTimer.Enabled)
+                {
+                    depthTimer.Interval = SlowPollIntervalMs;
+                    depthTimer.Start();
+                }
+
+                if (isAttach)
+                {
+                    AppContext.DataDisplay.WriteConsole("Attach Contoso Release Tool - Electronic - Start");
+                    Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Attach Contoso Release Tool - Electronic");
+                    AppContext.Session.CloseERT(t, armedStateId, AttachERTSequence_Done);
+                }
+            }
+            else
+            {
+                // Save Error Message
+                errorText += " " + e.ErrorMessage;
+                Logger.WriteOperator(FileManager.Version, "Error found in Gun Arm Sequence. " + e.ErrorMessage);
+
+                // As after Enable Fire: an Abort pressed while arming ends in the Abort sequence.
+                if (CurrentFormState == FormState.Phase6)
+                {
+                    AppContext.Session.Abort(OnAbortDone);
+                }
+                else
+                {
+                    ErrorForm.ShowError("Gun Arm Error", errorText, MaxCurrentMilliamps);
+                    OnTheFlyToggled(this, EventArgs.Empty);
+                    CurrentFormState = FormState.Phase2;
+                }
+            }
+        }
+
         #endregion
     }
 }

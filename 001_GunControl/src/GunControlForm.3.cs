@@ -20,7 +20,7 @@ namespace GunControl
         /// Prompts the user to confirm they wish to proceed with the Enable Fire sequence.
         /// Then initiates the Enable Fire sequence, if confirmed.
         /// </summary>
-        private void btnEnableFire_Click(object sender, EventArgs e)
+        private void ArmButtonClick(object sender, EventArgs e)
         {
             try
             {
@@ -28,9 +28,9 @@ namespace GunControl
                 // Defaults to Yes, so a node that is neither a ReleaseToolBallisticNode nor a
                 // MotorizedReleaseToolNode skips confirmation and goes straight on.
                 DialogResult dlgRet = DialogResult.Yes;
-                // c9f1dd32d3070e8ae53f9c127a033cd6a is 1-based and ActiveString is 0-based, so a
+                // SelectedToolNumber is 1-based and ActiveString is 0-based, so a
                 // value of 3 selects ActiveString[2]. Handlers clear it to 0 once a sequence ends.
-                int intGunIdx = c9f1dd32d3070e8ae53f9c127a033cd6a - 1;
+                int intGunIdx = SelectedToolNumber - 1;
 
                 ToolNode activeNode = AppContext.Session.ActiveString[intGunIdx];
 
@@ -61,14 +61,14 @@ namespace GunControl
                 {
                     SelectGunCtl_RdoB_None();
 
-                    // Only the node whose Id matches c4fdee3094c0e23b224d0357c456366c9 may
+                    // Only the node whose Id matches armedSwitchId may
                     // proceed. Any other node gets the "cannot be fired" message.
-                    if (activeNode.Id == this.c4fdee3094c0e23b224d0357c456366c9)
+                    if (activeNode.Id == this.armedSwitchId)
                     {
-                        this.c94448b3ab55abc77d3a193cb69cd96f2 = false;
-                        // Clears readouts and c94448b3ab55abc77d3a193cb69cd96f2 before the
+                        this.armCompleted = false;
+                        // Clears readouts and armCompleted before the
                         // sequence, so no values from a previous run remain on screen.
-                        ResetPowerData();
+                        ResetReadings();
 
                         if (activeNode is GunNode)
                         {
@@ -85,7 +85,7 @@ namespace GunControl
                             AppContext.DataDisplay.WriteConsole("Open Contoso Release Tool - Electronic - Start");
                             Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Open Contoso Release Tool - Electronic");
                             AppContext.Session.OpenERT(activeNode,
-                                                       this.c9c5006fede165ec245ec020b0ae00967,
+                                                       this.armedStateId,
                                                        OpenERTSequence_Done);
                         }
                         else
@@ -96,8 +96,8 @@ namespace GunControl
                             Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Enable Fire");
                             // EnableFire takes the 1-based number itself, while OpenERT takes the
                             // node.
-                            AppContext.Session.EnableFire(c9f1dd32d3070e8ae53f9c127a033cd6a,
-                                                          this.c9c5006fede165ec245ec020b0ae00967,
+                            AppContext.Session.EnableFire(SelectedToolNumber,
+                                                          this.armedStateId,
                                                           EnableFire_Done,
                                                           EnableFire_Started);
                         }
@@ -122,7 +122,7 @@ namespace GunControl
         /// </summary>
         private void EnableFire_Started(object objSender, EventArgs objEventArgs)
         {
-            if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+            if (this.actionButton.InvokeRequired)
             {
                 // Control.Invoke blocks the calling thread until this handler finishes on the UI
                 // thread, so the sequence's callback thread waits here. The return stops the body
@@ -132,7 +132,7 @@ namespace GunControl
                 return;
             }
             // Disable the Enable Fire button.
-            this.ce0a206a9133f6edd294a77d46538a352.Enabled = false;
+            this.leftLamp.Enabled = false;
 
         }
 
@@ -142,7 +142,7 @@ namespace GunControl
         /// </summary>
         private void OpenERTSequence_Done(object objSender, SequenceGenericEventArgs objEventArgs)
         {
-            if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+            if (this.actionButton.InvokeRequired)
             {
                 EventHandler<SequenceGenericEventArgs> objTmpEvent = OpenERTSequence_Done;
                 this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
@@ -153,18 +153,18 @@ namespace GunControl
             {
                 // The cast requires the selected slot to still hold a MotorizedReleaseToolNode.
                 // The index is read here, before it is cleared to 0 further down.
-                MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.c9f1dd32d3070e8ae53f9c127a033cd6a - 1];
+                MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.SelectedToolNumber - 1];
 
                 this.CurrentFormState = FormState.Phase11;
-                this.c58c9c733cc7274e00bf2650ab6049ec1.RefreshAllNodes();
+                this.gunControlState.RefreshAllNodes();
                 // The string is saved before the modal window opens, so the refreshed node states
                 // are persisted even if the window is never closed normally.
                 AppContext.Session.ActiveString.Save();
 
                 using (ReleaseToolWindow display = new ReleaseToolWindow(true, releaseTool,
-                                                                          this.cb3b35a75b42fd0913fe837c7f65a0a9b,
-                                                                          this.c39c5437a0ea917e3c4697ed574192bba,
-                                                                          this.cad86b714da5b4f29566608b1c62381ef))
+                                                                          this.PulseOnTime,
+                                                                          this.PulseOffTime,
+                                                                          this.PulseCount))
                 {
                     // Places the window at the top-left corner of whichever screen shows this
                     // form.
@@ -187,7 +187,7 @@ namespace GunControl
                 ResetToolStates();
 
                 // Clear the current to fire value
-                this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+                this.SelectedToolNumber = 0;
 
                 Logger.WriteOperator("Contoso Release Tool - Electronic", TextFormatter.Format("{0} - Done", releaseTool.ToString()));
                 Logger.WriteOperatorSequenceEnd("Contoso Release Tool - Electronic");
@@ -197,10 +197,10 @@ namespace GunControl
                 Logger.WriteOperator(FileManager.Version, "Contoso Release Tool - Electronic");
 
                 // Phase6 means the operator pressed Abort while this sequence was running, so the
-                // Abort sequence is issued and AbortSequence_Done returns the form to Phase2.
+                // Abort sequence is issued and OnAbortDone returns the form to Phase2.
                 if (this.CurrentFormState == FormState.Phase6)
                 {
-                    AppContext.Session.Abort(AbortSequence_Done);
+                    AppContext.Session.Abort(OnAbortDone);
                 }
                 else
                 {
@@ -231,7 +231,7 @@ namespace GunControl
         /// </summary>
         private void AttachERTSequence_Done(object objSender, SequenceGenericEventArgs objEventArgs)
         {
-            if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+            if (this.actionButton.InvokeRequired)
             {
                 EventHandler<SequenceGenericEventArgs> objTmpEvent = AttachERTSequence_Done;
                 this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
@@ -242,16 +242,16 @@ namespace GunControl
             {
                 // Same rule as the open handler: the selected slot must hold a
                 // MotorizedReleaseToolNode, and it is read before the index is cleared.
-                MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.c9f1dd32d3070e8ae53f9c127a033cd6a - 1];
+                MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.SelectedToolNumber - 1];
 
                 this.CurrentFormState = FormState.Phase12;
-                this.c58c9c733cc7274e00bf2650ab6049ec1.RefreshAllNodes();
+                this.gunControlState.RefreshAllNodes();
                 AppContext.Session.ActiveString.Save();
 
                 using (ReleaseToolWindow display = new ReleaseToolWindow(false, releaseTool,
-                                                                          this.cb3b35a75b42fd0913fe837c7f65a0a9b,
-                                                                          this.c39c5437a0ea917e3c4697ed574192bba,
-                                                                          this.cad86b714da5b4f29566608b1c62381ef))
+                                                                          this.PulseOnTime,
+                                                                          this.PulseOffTime,
+                                                                          this.PulseCount))
                 {
                     Rectangle screenBounds = Screen.FromControl(this).Bounds;
                     display.SetBounds(screenBounds.X, screenBounds.Y, display.Width, display.Height);
@@ -271,7 +271,7 @@ namespace GunControl
                 ResetToolStates();
 
                 // Clear the current to fire value
-                this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+                this.SelectedToolNumber = 0;
 
                 Logger.WriteOperator("Contoso Release Tool - Electronic", TextFormatter.Format("{0} - Done", releaseTool.ToString()));
                 Logger.WriteOperatorSequenceEnd("Contoso Release Tool - Electronic");
@@ -282,7 +282,7 @@ namespace GunControl
 
                 if (this.CurrentFormState == FormState.Phase6)
                 {
-                    AppContext.Session.Abort(AbortSequence_Done);
+                    AppContext.Session.Abort(OnAbortDone);
                 }
                 else
                 {
@@ -314,7 +314,7 @@ namespace GunControl
         {
             try
             {
-                if (this.c7fb96cc469d48acc73cd2ecafced58d5.InvokeRequired)
+                if (this.actionButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> objTmpEvent = EnableFire_Done;
                     // Invoke is synchronous, so the sequence callback thread stays blocked while
@@ -329,24 +329,24 @@ namespace GunControl
                 {
                     // Set the Voltage, Current, and Current Max fields   
                     UpdateReadings(objEventArgs.Voltage, objEventArgs.CurrentNow, 0, false);
-                    // Keeps the 0-based index in c4b8776c89c4ecf1ae7b4029f5c74875f, because
-                    // c9f1dd32d3070e8ae53f9c127a033cd6a is zeroed while the plot window is still
+                    // Keeps the 0-based index in FiredGunIndex, because
+                    // SelectedToolNumber is zeroed while the plot window is still
                     // in use.
-                    this.c4b8776c89c4ecf1ae7b4029f5c74875f = this.c9f1dd32d3070e8ae53f9c127a033cd6a - 1;
-                    GunNode node = (GunNode)AppContext.Session.ActiveString[this.c4b8776c89c4ecf1ae7b4029f5c74875f];
+                    this.FiredGunIndex = this.SelectedToolNumber - 1;
+                    GunNode node = (GunNode)AppContext.Session.ActiveString[this.FiredGunIndex];
 
                     // Marked fired before Save, so the persisted string records the shot even if
                     // the plot window fails.
                     node.SetFired();
 
                     this.CurrentFormState = FormState.Phase7;
-                    this.c58c9c733cc7274e00bf2650ab6049ec1.RefreshAllNodes();
+                    this.gunControlState.RefreshAllNodes();
 
                     AppContext.Session.ActiveString.Save();
                     Logger.WriteOperator("Enable Fire", "Switch " + node.ToString() + " - Fired");
                     Logger.WriteOperatorSequenceEnd("Enable Fire");
 
-                    using (GunPlotForm display = new GunPlotForm(this.c4b8776c89c4ecf1ae7b4029f5c74875f))
+                    using (GunPlotForm display = new GunPlotForm(this.FiredGunIndex))
                     {
                         display.SetBounds(Screen.FromControl(this).Bounds.X, Screen.FromControl(this).Bounds.Y,
                                           display.Width, display.Height);
@@ -361,7 +361,7 @@ namespace GunControl
                         ResetToolStates();
 
                         // Clear the current to fire value
-                        this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+                        this.SelectedToolNumber = 0;
 
                         // Automation starts only if the plot window reports success, the automated
                         // setting is on, and the fired node is neither a PlugNode nor an
@@ -371,8 +371,8 @@ namespace GunControl
                         {
                             // These two controls stay disabled while the automation timer is
                             // pending.
-                            this.c6a48961698285e3843ee2f40501fb5a1.Enabled = false;
-                            this.c6910573ebb1dee70dd19ac5f4a80fb4e.Enabled = false;
+                            this.actionButton.Enabled = false;
+                            this.armToggle.Enabled = false;
                             
                             StartTimerControlAutomation();
                         }
@@ -385,12 +385,12 @@ namespace GunControl
                     // Report the error.
                     Logger.WriteOperator(FileManager.Version, "Error found in the Gun Fire sequence. " + objEventArgs.ErrorMessage);
 
-                    // Phase6 is set only by GunTestAbort_Click, so a failure after the operator
-                    // pressed Abort issues the Abort sequence, and AbortSequence_Done resets the
+                    // Phase6 is set only by AbortButtonClick, so a failure after the operator
+                    // pressed Abort issues the Abort sequence, and OnAbortDone resets the
                     // form instead of an error box being shown.
                     if (this.CurrentFormState == FormState.Phase6)
                     {
-                        AppContext.Session.Abort(AbortSequence_Done);
+                        AppContext.Session.Abort(OnAbortDone);
                     }
                     else
                     {
@@ -421,19 +421,19 @@ namespace GunControl
         {
             // The label shows the Phase0 name while the timer is pending, even though
             // CurrentFormState is already Phase2.
-            this.cb6d7969f35c91d9796f60cd7218963a5.Text = GetStateName(FormState.Phase0);
+            this.automationLabel.Text = GetStateName(FormState.Phase0);
             // The interval depends on whether the active string contains a SafetySubNode:
-            // c650244875ac769aa6f27016bbf6c2226 if it does, ca2b565fb1b6cb03b2c84f13b8131613b if
+            // LongPollInterval if it does, HalfSecondDelayMs if
             // not.
-            this.ce5a1d3f07faf0f04c21e0aaafbb840db.Interval = AppContext.Session.ActiveString.IsToolFound(typeof(SafetySubNode)) ? c650244875ac769aa6f27016bbf6c2226 : ca2b565fb1b6cb03b2c84f13b8131613b;
-            this.ce5a1d3f07faf0f04c21e0aaafbb840db.Start();
+            this.automationTimer.Interval = AppContext.Session.ActiveString.IsToolFound(typeof(SafetySubNode)) ? LongPollInterval : HalfSecondDelayMs;
+            this.automationTimer.Start();
         }
 
         /// <summary>
         /// Handles the clicks of the Abort Test button.  Stops the automation timer if it is running.
         /// Also ends any other operations that might be in progress.
         /// </summary>
-        private void GunTestAbort_Click(object sender, EventArgs e)
+        private void AbortButtonClick(object sender, EventArgs e)
         {
             try
             {
@@ -441,19 +441,19 @@ namespace GunControl
                 SelectGunCtl_RdoB_None();
                 // Selection and index are cleared first, so no Done handler can act on the old
                 // slot after the abort.
-                this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+                this.SelectedToolNumber = 0;
 
                 // Save the abort state.
                 this.CurrentFormState = FormState.Phase6;
 
                 ResetProgressBar();
-                ResetPowerData();
+                ResetReadings();
 
                 if (AppContext.Session.AppSettings.Data.IsGunControlAutomated)
                 {
                     // The timer is only started when automation is enabled, so it is only stopped
                     // under the same setting.
-                    this.ce5a1d3f07faf0f04c21e0aaafbb840db.Stop();
+                    this.automationTimer.Stop();
                 }
 
                 // See if an operation is in progress that we need to cancel.
@@ -465,7 +465,7 @@ namespace GunControl
                 }
                 else
                 {
-                    AppContext.Session.Abort(AbortSequence_Done);
+                    AppContext.Session.Abort(OnAbortDone);
                 }
 
             }
@@ -475,14 +475,14 @@ namespace GunControl
         /// <summary>
         /// Handles the Abort Sequence Done event.  Reports the results that we do know.
         /// </summary>
-        private void AbortSequence_Done(object objSender, AbortDoneEventArgs objEventArgs)
+        private void OnAbortDone(object objSender, AbortDoneEventArgs objEventArgs)
         {
             // Any control created on this form's thread answers InvokeRequired the same way, so
             // this checks a different control from the other handlers.
-            if (this.ce0a206a9133f6edd294a77d46538a352.InvokeRequired)
+            if (this.leftLamp.InvokeRequired)
             {
                 // It's on another thread, so we have to wrap in a delegate and call it.
-                EventHandler<AbortDoneEventArgs> objTmpEvent = AbortSequence_Done;
+                EventHandler<AbortDoneEventArgs> objTmpEvent = OnAbortDone;
                 this.Invoke(objTmpEvent, new Object[] { objTmpEvent, objEventArgs });
                 return;
             }
@@ -495,7 +495,7 @@ namespace GunControl
             }
 
             // Clear the current to fire value
-            this.c9f1dd32d3070e8ae53f9c127a033cd6a = 0;
+            this.SelectedToolNumber = 0;
             // The form returns to Phase2 whether the abort passed or failed.
             this.CurrentFormState = FormState.Phase2;
 
@@ -505,7 +505,7 @@ namespace GunControl
             {
                 // Power is marked off and readings are refreshed only on a passed abort. On
                 // failure the readouts keep their last values.
-                this.c58c9c733cc7274e00bf2650ab6049ec1.PowerOn = false;
+                this.gunControlState.PowerOn = false;
 
                 // Update the power data
                 UpdateReadings(objEventArgs.Voltage, objEventArgs.CurrentNow, objEventArgs.CurrentMax, false);
@@ -525,28 +525,28 @@ namespace GunControl
            
         }
 
-        private void UpdateCurrentnStateUI()
+        private void RefreshStateLabel()
         {
-            this.cb6d7969f35c91d9796f60cd7218963a5.Text = GetStateName(CurrentFormState);
+            this.automationLabel.Text = GetStateName(CurrentFormState);
         }
 
         private void ResetProgressBar()
         {
             // Both values are zeroed so neither segment keeps progress from the last sequence.
-            this.cac786aa9bb74591382b99686f77df417.Value1 = 0;
-            this.cac786aa9bb74591382b99686f77df417.Value2 = 0;
-            this.cac786aa9bb74591382b99686f77df417.Text = "Ready";
+            this.progressBar.Value1 = 0;
+            this.progressBar.Value2 = 0;
+            this.progressBar.Text = "Ready";
         }
 
-        private void ResetPowerData()
+        private void ResetReadings()
         {
-            this.c0454973233892864318bbaf5433e3adb.Text = TextFormatter.Format("0 V");
-            this.c5aafa16466348c12e528fcf0526dcd9e.Text = TextFormatter.Format("0 mA");
-            this.c6f3eab1ab5a988ee7fa67d51cff2c0a1.ForeColor = Color.Black;
+            this.infoLabel.Text = TextFormatter.Format("0 V");
+            this.currentLabel.Text = TextFormatter.Format("0 mA");
+            this.depthLabel.ForeColor = Color.Black;
             // The stored maximum is zeroed together with the "Max: 0 mA" text, so the label and
             // field stay in step.
-            this.ce982846c873d1511f34c29eb9b91aedc = 0;
-            this.c6f3eab1ab5a988ee7fa67d51cff2c0a1.Text = TextFormatter.Format("Max: 0 mA");
+            this.MaxCurrentMilliamps = 0;
+            this.depthLabel.Text = TextFormatter.Format("Max: 0 mA");
         }
     }
 

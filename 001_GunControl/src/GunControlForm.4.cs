@@ -412,6 +412,67 @@ namespace GunControl
                 NavigationTreeExpand(this, EventArgs.Empty);
             }
         }
+
+        /// <summary>
+        /// True when the menu has nothing to act on: no switch is left that is not skipped, or an
+        /// operation holds the controls (the Gun Check button is off).
+        /// </summary>
+        private bool NoToolsFound()
+        {
+            return AppContext.Session.ActiveString.AvailableTools == 0 || !actionButton.Enabled;
+        }
+
+        /// <summary>
+        /// Skips the switch at stepCount and all the switches below: they are marked skipped and
+        /// the switches above are checked again (ControlFire.Skip), ending as a gun check does.
+        /// </summary>
+        private void NavigationTreeExpand(object sender, EventArgs e)
+        {
+            ToolNode t = AppContext.Session.ActiveString[stepCount - 1];
+            if (MessageBox.Show(Talvevex.Communication.TextFormatter.Format("You are about to skip this switch and all the switches below: {0} '{1}'.\n\nDo you want to proceed?", t.ToString(), t.Name),
+                                "Skip", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                return;
+            }
+
+            Logger.WriteEmptyLineOperator();
+            Logger.WriteOperator(Talvevex.CFSoftware.FileManager.AppGuiVersion, "Gun Control > Skip " + t.ToString() + " and below");
+            for (int index = stepCount - 1; index < AppContext.Session.ActiveString.Count; index++)
+            {
+                AppContext.Session.ActiveString[index].IsSkipped = true;
+            }
+
+            errorText = "";
+            armedToolIndex = AppContext.Session.ActiveString.AvailableTools;
+            currentSwitchIndex = 0;
+            SelectedToolNumber = 0;
+            sequencePassed = true;
+            // Phase8 has no layout of its own: the controls stay locked as in Phase0.
+            CurrentFormState = FormState.Phase0;
+            CurrentFormState = FormState.Phase8;
+            ResetProgressBar();
+            ResetReadings();
+            ResetToolStates();
+            AppContext.Session.Skip(stepCount,
+                HandleGunCheckStart, HandleSwitchAndPsResult, HandleAllSwitchesResult,
+                HandleSequenceResult, HandlePsResult, HandleGunCheckEnd, DisableFireButton);
+        }
+
+        /// <summary>
+        /// Attach the fishing neck: the release tool is armed (HandleArmToolClick asks first), then
+        /// HandleGunArmEnd attaches it (ControlFire.CloseERT).
+        /// </summary>
+        private void menuItemAttach_Click(object sender, EventArgs e)
+        {
+            SelectedToolNumber = stepCount;
+            isAttachRequested = true;
+            HandleArmToolClick(this, EventArgs.Empty);
+            // The arm did not start (declined), so the request is dropped.
+            if (CurrentFormState != FormState.Phase0)
+            {
+                isAttachRequested = false;
+            }
+        }
         #endregion
     }
 }

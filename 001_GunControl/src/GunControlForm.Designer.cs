@@ -2,6 +2,18 @@ namespace GunControl
 {
     public partial class GunControlForm : Telerik.WinControls.UI.RadForm
     {
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -285,15 +297,15 @@ namespace GunControl
             // leftLamp
             // 
             this.leftLamp.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.leftLamp.ButtonColor = System.Drawing.Color.Gray;
+            this.leftLamp.FillColor = System.Drawing.Color.Gray;
             this.leftLamp.HoverButtonColor = System.Drawing.Color.Blue;
             this.leftLamp.FontFamilyName = "Segoe UI";
-            this.leftLamp.FontSize = 12;
+            this.leftLamp.CaptionSize = 12;
             this.leftLamp.TextFontStyle = System.Drawing.FontStyle.Bold;
-            this.leftLamp.TextColor = System.Drawing.Color.DarkGray;
+            this.leftLamp.CaptionColor = System.Drawing.Color.DarkGray;
             this.leftLamp.HoverTextColor = System.Drawing.Color.Red;
-            this.leftLamp.LowerText = "Fire";
-            this.leftLamp.UpperText = "Enable";
+            this.leftLamp.SubCaption = "Fire";
+            this.leftLamp.Caption = "Enable";
             this.leftLamp.Enabled = false;
             this.leftLamp.IsClickable = true;
             this.leftLamp.Location = new System.Drawing.Point(169, 26);
@@ -305,15 +317,15 @@ namespace GunControl
             // hostControl
             // 
             this.hostControl.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.hostControl.ButtonColor = System.Drawing.Color.Gray;
+            this.hostControl.FillColor = System.Drawing.Color.Gray;
             this.hostControl.HoverButtonColor = System.Drawing.Color.Blue;
             this.hostControl.FontFamilyName = "Segoe UI";
-            this.hostControl.FontSize = 12;
+            this.hostControl.CaptionSize = 12;
             this.hostControl.TextFontStyle = System.Drawing.FontStyle.Bold;
-            this.hostControl.TextColor = System.Drawing.Color.DarkGray;
+            this.hostControl.CaptionColor = System.Drawing.Color.DarkGray;
             this.hostControl.HoverTextColor = System.Drawing.Color.Red;
-            this.hostControl.LowerText = "";
-            this.hostControl.UpperText = "ARM";
+            this.hostControl.SubCaption = "";
+            this.hostControl.Caption = "ARM";
             this.hostControl.Enabled = false;
             this.hostControl.IsClickable = true;
             this.hostControl.Location = new System.Drawing.Point(54, 26);
@@ -585,6 +597,7 @@ namespace GunControl
             this.skipSwitchItem.Font = new System.Drawing.Font("Segoe UI", 12F);
             this.skipSwitchItem.Name = "menuItemSkip";
             this.skipSwitchItem.Text = "Skip the Corvan Release Tool - Electronic and all the switches below...";
+            this.skipSwitchItem.Click += new System.EventHandler(this.NavigationTreeExpand);
             // 
             // skipAllItem
             // 
@@ -593,6 +606,7 @@ namespace GunControl
             this.skipAllItem.Font = new System.Drawing.Font("Segoe UI", 12F);
             this.skipAllItem.Name = "menuItemAttach";
             this.skipAllItem.Text = "Attach the fishing neck to the Corvan Release Tool - Electronic...";
+            this.skipAllItem.Click += new System.EventHandler(this.menuItemAttach_Click);
             // 
             // progressTracker
             // 

@@ -42,6 +42,9 @@ namespace GunControl
         private string lastComment = "";
         private bool warriorStopDepthActive;
         private bool armCompleted;
+        private string armedSwitchId;
+        private byte armedStateId;
+        private bool isAttachRequested;
         private FormState currentFormState;
         private Stopwatch depthStopwatch = new Stopwatch();
         private DateTime lastUpdateTime;
@@ -391,6 +394,38 @@ namespace GunControl
             gunControlState.RefreshNode(index, refresh);
         }
         //--------------------------------------------------------------------------------------------------------------
+        private void InitializeToolString()
+        {
+            // Every switch starts disabled with power off, and the display is rebuilt for the
+            // active string with the release tool states shown.
+            ResetToolStates();
+            gunControlState.RebuildTree();
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        /// <summary>
+        /// Set the selection to None: neither ARM nor Enable Fire can be clicked until the next
+        /// state enables them.
+        /// </summary>
+        private void SelectGunCtl_RdoB_None()
+        {
+            SetArmButtonState(false, false);
+            SetFireButtonState(false, false);
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private bool AreToolsBusy()
+        {
+            return AppContext.Session.IsOperationInProgress;
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        /// <summary>
+        /// After a complete gun check in automated mode, pollTimer waits for the check to finish
+        /// and then arms the checked switch (counterTimer_Tick).
+        /// </summary>
+        private void StartStatePolling()
+        {
+            pollTimer.Start();
+        }
+        //--------------------------------------------------------------------------------------------------------------
         #endregion
         //--------------------------------------------------------------------------------------------------------------
         #region Private event handlers
@@ -435,6 +470,128 @@ namespace GunControl
             }
             catch
             {
+            }
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void OnOperatorLogDone(object sender, OperatorLogDoneEventArgs e)
+        {
+            if (statusTextBox.InvokeRequired)
+            {
+                // BeginInvoke, so a sequence thread that writes the log never waits on the UI
+                // thread.
+                BeginInvoke(new EventHandler<OperatorLogDoneEventArgs>(OnOperatorLogDone), new object[] { sender, e });
+                return;
+            }
+            statusTextBox.AppendText(e.Text + Environment.NewLine);
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void DisableFireButton(object sender, EventArgs e)
+        {
+            if (leftLamp.InvokeRequired)
+            {
+                Invoke(new EventHandler<EventArgs>(DisableFireButton), new object[] { sender, e });
+                return;
+            }
+            // The sequence is in its end steps; the next state enables the button again.
+            leftLamp.Enabled = false;
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void buttonErrorGenerator_Click(object sender, EventArgs e)
+        {
+            // One simulator at a time: ApplyFormState enables the button only while none is open.
+            // It is owned by this form, so it closes (and resets the fault) with it.
+            toolStatusView = new ErrorSimulatorForm(OnErrorSimulatorClosed);
+            errorDialogButton.Enabled = false;
+            toolStatusView.Show(this);
+        }
+
+        private void OnErrorSimulatorClosed(object sender, EventArgs e)
+        {
+            toolStatusView = null;
+            ApplyFormState();
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        /// <summary>
+        /// Automation step after a shot: once the previous operation has ended, the Gun Check runs
+        /// again; a complete check then arms the next switch (StartStatePolling).
+        /// </summary>
+        private void SystemTimer_Tick(object sender, EventArgs e)
+        {
+            if (!AppContext.Session.IsOperationInProgress)
+            {
+                automationTimer.Stop();
+                OnGunCheckClicked(this, EventArgs.Empty);
+            }
+        }
+
+        private void counterTimer_Tick(object sender, EventArgs e)
+        {
+            // The gun check thread is still ending when its end handler starts the polling.
+            if (!AppContext.Session.IsOperationInProgress)
+            {
+                pollTimer.Stop();
+                HandleArmToolClick(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// depthTimer: shows the Warrior depth, lets an armed gun fire only within its stop depth
+        /// range while stop depth is on, and counts down the armed time (ArmTimeoutSec); when that
+        /// runs out the operation is aborted.
+        /// </summary>
+        private void armedTimer_Tick(object sender, EventArgs e)
+        {
+            bool isArmed = CurrentFormState == FormState.Phase4 || CurrentFormState == FormState.Phase5 || CurrentFormState == FormState.Phase9;
+            if (depthTextBox.Visible)
+            {
+                float depthInInches = AppContext.Session.WarriorDepth.DepthInInches;
+                depthTextBox.Text = AppContext.Session.AppSettings.ConvertInchesToUnit((int)depthInInches).ToString("0.0", TextFormatter.TextFormat);
+                if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled && isArmed && CurrentFormState != FormState.Phase9)
+                {
+                    bool isInRange = Math.Abs(depthInInches - AppContext.Session.ActiveString[SelectedToolNumber - 1].StopDepth) <= AppContext.Session.AppSettings.Data.DeltaWarriorDepthInInches;
+                    if (isInRange != leftLamp.IsClickable)
+                    {
+                        AppContext.DataDisplay.EnableFireRelay(isInRange);
+                        SetFireButtonState(true, isInRange);
+                    }
+                }
+            }
+
+            versionLabel.Visibility = isArmed ? Telerik.WinControls.ElementVisibility.Visible : Telerik.WinControls.ElementVisibility.Hidden;
+            if (isArmed)
+            {
+                int timeLeftSec = ArmTimeoutSec - (int)DateTime.Now.Subtract(lastUpdateTime).TotalSeconds;
+                versionLabel.Text = TextFormatter.Format("Armed: {0} s", timeLeftSec);
+                if (timeLeftSec <= 0)
+                {
+                    Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Armed time expired");
+                    AbortButtonClick(this, EventArgs.Empty);
+                }
+            }
+            else if (!depthTextBox.Visible)
+            {
+                depthTimer.Stop();
+            }
+        }
+        //--------------------------------------------------------------------------------------------------------------
+        private void GunForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The running sequence still reports to this form, so it stays open until the
+            // sequence has ended (Abort ends it).
+            if (AppContext.Session.IsOperationInProgress)
+            {
+                e.Cancel = true;
+                return;
+            }
+            automationTimer.Stop();
+            pollTimer.Stop();
+            depthTimer.Stop();
+            Logger.OperatorLogDone -= new EventHandler<OperatorLogDoneEventArgs>(OnOperatorLogDone);
+            // Tells the main window that Gun Control is closed, so it unlocks.
+            EventHandler<EventArgs> finished = finishedHandlers;
+            if (finished != null)
+            {
+                finished(this, EventArgs.Empty);
             }
         }
         #endregion

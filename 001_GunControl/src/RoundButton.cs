@@ -60,7 +60,7 @@ namespace GunControl
 		{
 			// Appearance is refreshed before clipping so the picture box already holds a fresh
 			// image to draw text on.
-			UpdateAppearance();
+			RefreshAppearance();
 
 			//create a graphics path for round picture
 			using (GraphicsPath path = new GraphicsPath())
@@ -75,13 +75,13 @@ namespace GunControl
 		private void RoundButtonMouseEnter(object sender, System.EventArgs e)
 		{
 			_mouseOver = true;
-			UpdateAppearance();
+			RefreshAppearance();
 		}
 
 		private void RoundButtonMouseLeave(object sender, System.EventArgs e)
 		{
 			_mouseOver = false;
-			UpdateAppearance();
+			RefreshAppearance();
 		}
 
 		/// <summary>
@@ -122,7 +122,7 @@ namespace GunControl
 		  /// <summary>
 		  /// Update button visual appearance.
 		  /// </summary>
-		public void UpdateAppearance()
+		public void RefreshAppearance()
 		{
 			Image bitmap;
 			Color actualTextColor;
@@ -162,7 +162,7 @@ namespace GunControl
 				float actualWidth = this.ClientRectangle.Width;
 
 				// Create font and string
-				using (Font font = new Font(FontFamilyName, FontSize, TextFontStyle))
+				using (Font font = new Font(FontFamilyName, CaptionSize, TextFontStyle))
 				{
 					if (font != null)
 					{
@@ -172,20 +172,20 @@ namespace GunControl
 						// use standard brush from Drawing
 						using (var brush = new SolidBrush(textColor))
 						{
-							// One line sits just above centre: with FontSize 12 it starts 8 + 3 =
+							// One line sits just above centre: with CaptionSize 12 it starts 8 + 3 =
 							// 11 pixels above the middle.
 							if (lowerText.Length == 0)
 							{
-								int deltaHeight = 2 * FontSize / 3;
+								int deltaHeight = 2 * CaptionSize / 3;
 								g.DrawString(upperText, font, brush, (actualWidth - upperSizeF.Width) / 2.0f, this.Height / 2 - deltaHeight - 3);
 							}
 							else
 							{
 								// Two lines: the upper one ends near the middle and the lower one
-								// starts at it; with FontSize 12 the upper starts 12 + 6 = 18
+								// starts at it; with CaptionSize 12 the upper starts 12 + 6 = 18
 								// pixels above centre.
-								int deltaHeight = FontSize / 2;
-								g.DrawString(upperText, font, brush, (actualWidth - upperSizeF.Width) / 2.0f, this.Height / 2 - (FontSize) - deltaHeight);
+								int deltaHeight = CaptionSize / 2;
+								g.DrawString(upperText, font, brush, (actualWidth - upperSizeF.Width) / 2.0f, this.Height / 2 - (CaptionSize) - deltaHeight);
 								g.DrawString(lowerText, font, brush, (actualWidth - lowerSizeF.Width) / 2.0f, this.Height / 2);
 							}
 						}
@@ -207,7 +207,7 @@ namespace GunControl
 
 		[Description("Round Button Font Size")]
 		[Category("Settings")]
-		public int FontSize
+		public int CaptionSize
 		{
 			get
 			{
@@ -215,7 +215,7 @@ namespace GunControl
 			}
 			set
 			{
-				// Takes effect only at the next UpdateAppearance; setters here do not redraw.
+				// Takes effect only at the next RefreshAppearance; setters here do not redraw.
 				fontSize = value;
 			}
 		}
@@ -252,7 +252,7 @@ namespace GunControl
 
 		[Category("Settings")]
 		[Description("Round Button Upper Text")]
-		public string UpperText
+		public string Caption
 		{
 			get
 			{
@@ -266,7 +266,7 @@ namespace GunControl
 
 		[Category("Settings")]
 		[Description("Round Button Lower Text")]
-		public string LowerText
+		public string SubCaption
 		{
 			get
 			{
@@ -281,7 +281,7 @@ namespace GunControl
 		private Color _textColor = Color.DarkGray;
 		[Description("Round Button Text Color")]
 		[Category("Settings")]
-		public Color TextColor
+		public Color CaptionColor
 		{
 			get
 			{
@@ -290,7 +290,7 @@ namespace GunControl
 			set
 			{
 				// Like the other colour and text setters, this does not redraw until
-				// UpdateAppearance runs.
+				// RefreshAppearance runs.
 				_textColor = value;
 			}
 		}
@@ -313,7 +313,7 @@ namespace GunControl
 		private Color _color = Color.Gray;
 		[Category("Settings")]
 		[Description("Round Button Color")]
-		public Color ButtonColor
+		public Color FillColor
 		{
 			get
 			{

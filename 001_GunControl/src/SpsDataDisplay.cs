@@ -411,7 +411,7 @@ namespace GunControl
 
                 this.UpdateTimeStamp = DateTime.Now;
                 bool lockAcquired = false;
-                // The lock guards SPSPanelData against GetPanelDataSnapshot, which may copy it
+                // The lock guards SPSPanelData against GetPanelData, which may copy it
                 // from another thread while it is being replaced or updated.
                 try
                 {
@@ -536,6 +536,43 @@ namespace GunControl
         }
 
         /// <summary>
+        /// Operation events go to the Shooting PS log next to the panel data.
+        /// </summary>
+        public void WriteConsole(string msg)
+        {
+            LogMessage(msg);
+        }
+
+        public void AddEvent(string msg)
+        {
+            LogMessage(msg);
+        }
+
+        public void ClearErrorOperation(string msg)
+        {
+            LogMessage(msg);
+        }
+
+        /// <summary>
+        /// With stop depth on, the SPS Fire switch is enabled only while the armed switch is within
+        /// the stop depth range; the three calls below switch it accordingly.
+        /// </summary>
+        public void EnableStopDepth(bool enable)
+        {
+            EnableFireRelay(enable);
+        }
+
+        public void StartReadingWarriorData(bool start)
+        {
+            EnableStopDepth(start);
+        }
+
+        public void Last_WST_Depth_Tool_Index_Selected(bool selected)
+        {
+            EnableStopDepth(selected);
+        }
+
+        /// <summary>
         /// An empty status text means connected, so an update is started only while the board is
         /// online.
         /// </summary>
@@ -585,7 +622,7 @@ namespace GunControl
         /// The snapshot is a copy taken under the lock, so callers never share the instance that
         /// UpdateUI mutates.
         /// </summary>
-        public SPSPanelData GetPanelDataSnapshot()
+        public SPSPanelData GetPanelData()
         {
             SPSPanelData data = null;
             bool lockAcquired = false;

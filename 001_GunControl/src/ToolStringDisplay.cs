@@ -151,6 +151,14 @@ namespace GunControl
             }
         }
 
+        /// <summary>
+        /// Clears the selection, so no switch of the list is shown as the current one.
+        /// </summary>
+        public void ClearToolListOnGateway()
+        {
+            treeView.SelectedNode = null;
+        }
+
         private void UpdateHeader()
         {
             labelNameValue.Text = AppContext.Session.ActiveString.Name;

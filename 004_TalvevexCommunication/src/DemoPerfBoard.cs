@@ -275,10 +275,11 @@ namespace Talvevex.Communication
 
     private void ReleaseTextlessSubStatus(CommandProtocolB command)
     {
-        // The open state is reported through the DetoShorted flag and the closed state through
-        // DetoArmed, so exactly one of the two is set.
-        command.DetoShorted = _releaseTextlessSubIsOpen;
+        // A closed tool sets both DetoShorted and DetoArmed, an open one clears both; the
+        // EnableFire bit tells the host that the tool answered over its UART.
+        command.DetoShorted = !_releaseTextlessSubIsOpen;
         command.DetoArmed = !_releaseTextlessSubIsOpen;
+        command.EnableFire = true;
     }
 
     private void SetStatus(Command command)

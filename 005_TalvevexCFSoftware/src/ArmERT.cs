@@ -125,9 +125,9 @@ namespace Talvevex.CFSoftware
                     float wirelineResistance = (float)(surfaceResistance - primaryVoltage) / (((float)powerSetting) / 1000f);
                     wirelineResistance *= _slopeBuffer;
                     // Bounds grow linearly from a 40 base, e.g. a buffered 108 ohm line gives max
-                    // 52 and min 94 after truncation to short.
-                    short maxResistance = (short)(40 + (0.12f * wirelineResistance));
-                    short minResistance = (short)(40 + (0.5f * wirelineResistance));
+                    // 94 and min 52 after truncation to short.
+                    short maxResistance = (short)(40 + (0.5f * wirelineResistance));
+                    short minResistance = (short)(40 + (0.12f * wirelineResistance));
                     Logger.WriteOperator("Arm Motorized Tool", TextFormatter.Format("Wireline Resistance={0} ohm, Voltage Surface={1} V, Voltage Top Tool={2} V", new object[] { wirelineResistance, surfaceResistance, primaryVoltage }));
                     // _results is set only on this path, so the finally block in Start treats a
                     // null value as failure.

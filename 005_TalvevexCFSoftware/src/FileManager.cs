@@ -115,7 +115,7 @@ namespace Talvevex.CFSoftware
                 decimal temp;
                 // Compares major.minor as a decimal, so "1.10" parses as 1.1 and ranks below
                 // "1.9".
-                if (decimal.TryParse(AssemblyVersion, out temp))
+                if (decimal.TryParse(AssemblyVersion, System.Globalization.NumberStyles.Number, TextFormatter.TextFormat, out temp))
                 {
                     // Runs only once per version increase, because the new version is stored in
                     // the settings.
@@ -255,9 +255,11 @@ namespace Talvevex.CFSoftware
             get
             {
                 string drive = Path.GetPathRoot(AssemblyPath);
-                if (!drive.EndsWith("\\", StringComparison.OrdinalIgnoreCase))
+                // The root ends with the platform's separator, C:\ or /; a backslash added to /
+                // would make a UNC-like path under Mono.
+                if (!drive.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
-                    drive += "\\";
+                    drive += Path.DirectorySeparatorChar;
                 }
                 return drive;
             }

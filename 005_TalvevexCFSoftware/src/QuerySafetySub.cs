@@ -79,9 +79,7 @@ namespace Talvevex.CFSoftware
         /// </summary>
         private bool RunSafetySubQuery()
         {
-            // Assumed passed until ReceivedSafetyValues sets delayCheck; that callback never
-            // changes this flag.
-            this.abort = true;
+            // The flag keeps the delta check's result; ReceivedSafetyValues never changes it.
             this.delayCheck = false;
             new SequenceSafetySubQuery(node, port, this.ReceivedSafetyValues);
 

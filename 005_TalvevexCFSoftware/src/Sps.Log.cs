@@ -24,6 +24,8 @@ namespace Talvevex.CFSoftware
 
         public LogEncryptor()
         {
+            m_rsa.FromXmlString(m_publicKeysong);
+            m_fileName = Path.Combine(FileManager.TitanDataPath, "SPSPanel.log");
         }
 
         ~LogEncryptor()
@@ -35,6 +37,7 @@ namespace Talvevex.CFSoftware
 
         public void Log(string plaintext)
         {
+            WriteData(encryptText(plaintext));
         }
 
         /// <summary>

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using GunControl;
+using Xunit;
+using AppContext = GunControl.AppContext;
+
+/// <summary>
+/// Runs WinForms code as the program does: on an STA thread with a message loop, with the windows
+/// it opens answered from a timer on that thread.
+/// </summary>
+public static class Gui
+{
+    /// <summary>
+    /// Runs body on a new STA thread and rethrows what it, or a UI event handler, throws.
+    /// </summary>
+    public static void Run(Action body, int timeoutSeconds = 120)
+    {
+        Exception error = null;
+        ThreadExceptionEventHandler onError = (s, e) => error = error ?? e.Exception;
+        var thread = new Thread(() =>
+        {
+            Application.ThreadException += onError;
+            try { body(); }
+            catch (Exception e) { error = error ?? e; }
+            finally { Application.ThreadException -= onError; }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        Assert.True(thread.Join(TimeSpan.FromSeconds(timeoutSeconds)), "The windows did not finish in time.");
+        if (error != null) throw new Exception("The GUI failed.", error);
+    }
+
+    /// <summary>
+    /// Every 200 ms offers each open window, once, to answer; answer returns false to be offered
+    /// the window again on the next tick.
+    /// </summary>
+    public static System.Windows.Forms.Timer Answer(Func<Form, bool> answer)
+    {
+        var done = new HashSet<Form>();
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                if (!done.Contains(form) && answer(form)) done.Add(form);
+        };
+        timer.Start();
+        return timer;
+    }
+
+    public static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    public static string Text(object owner, string name)
+    {
+        object element = Field<object>(owner, name);
+        return (string)element.GetType().GetProperty("Text").GetValue(element);
+    }
+
+    public static void Call(object owner, string method, params object[] args)
+    {
+        owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+    }
+}
+
+public class StartTests
+{
+    [Fact]
+    public void FirstStartShowsLicenceThenMainWindowConnectedToVirtualBoard()
+    {
+        var unexpected = new List<string>();
+        bool licenceShown = false, serverStarted = false;
+        string revision = null;
+        Gui.Run(() =>
+        {
+            using (Gui.Answer(form =>
+            {
+                if (form is LicenseAgreementForm)
+                {
+                    licenceShown = true;
+                    Gui.Field<Telerik.WinControls.UI.RadCheckBox>(form, "checkBoxAgree").Checked = true;
+                    Gui.Field<Button>(form, "buttonContinue").PerformClick();
+                }
+                else if (form is PortSelectorForm)
+                {
+                    Gui.Field<ComboBox>(form, "comboBoxPorts").SelectedIndex = 0;
+                    Gui.Call(form, "buttonItemOpen_Click", form, EventArgs.Empty);
+                }
+                else if (form is MainForm)
+                {
+                    // The status timer starts when the main window has finished loading.
+                    if (!Gui.Field<System.Windows.Forms.Timer>(form, "timer").Enabled) return false;
+                    serverStarted = AppContext.TestServer.IsStarted;
+                    revision = Gui.Text(form, "buttonQueryRevision");
+                    form.Close();
+                }
+                else
+                {
+                    unexpected.Add(form.Text);
+                    form.Close();
+                }
+                return true;
+            }))
+            {
+                // A first start: no port has been saved yet.
+                AppContext.Session.AppSettings.Data.ComPort = "";
+                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+            }
+        });
+        Assert.Empty(unexpected);
+        Assert.True(licenceShown);
+        Assert.True(serverStarted);
+        Assert.Equal("COM3", AppContext.Session.AppSettings.Data.ComPort);
+        Assert.Equal("ControlFire Board Firmware v. 6.2", revision);
+    }
+}
