@@ -158,7 +158,7 @@ namespace GunControl
             // LegendControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.groupBox);
             this.Margin = new System.Windows.Forms.Padding(0);
             this.Name = "ControlLegend";

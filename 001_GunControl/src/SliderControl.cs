@@ -295,7 +295,7 @@ namespace GunControl
 			// SliderControl
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
 			this.Controls.Add(this.labelText);
 			this.Controls.Add(this.scrollBar);
 			this.Controls.Add(this.textBoxValue);

@@ -949,7 +949,7 @@ namespace GunControl
             // SpsDataDisplay
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ContextMenuStrip = this.contextMenu;
             this.Controls.Add(this.labelPolarity);
             this.Controls.Add(this.labelStatus);

@@ -216,7 +216,7 @@ namespace GunControl
             // ToolStringDisplay
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.groupBox);
             this.Name = "ToolStringDisplay";
             this.RightToLeft = System.Windows.Forms.RightToLeft.No;

@@ -15,7 +15,9 @@ using AppContext = GunControl.AppContext;
 public static class Gui
 {
     /// <summary>
-    /// Runs body on a new STA thread and rethrows what it, or a UI event handler, throws.
+    /// Runs body on a new STA thread and rethrows what it, or a UI event handler, throws. Mono
+    /// starts AppContext when it compiles a method that names it, so a test names it only in
+    /// methods that run inside body, after Answer.
     /// </summary>
     public static void Run(Action body, int timeoutSeconds = 120)
     {
@@ -28,6 +30,7 @@ public static class Gui
             catch (Exception e) { error = error ?? e; }
             finally { Application.ThreadException -= onError; }
         });
+        thread.IsBackground = true;
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
         Assert.True(thread.Join(TimeSpan.FromSeconds(timeoutSeconds)), "The windows did not finish in time.");
@@ -36,7 +39,8 @@ public static class Gui
 
     /// <summary>
     /// Every 200 ms offers each open window, once, to answer; answer returns false to be offered
-    /// the window again on the next tick.
+    /// the window again on the next tick. The timer does not tick inside its own Tick, so an answer
+    /// that opens a modal window posts that step with BeginInvoke.
     /// </summary>
     public static System.Windows.Forms.Timer Answer(Func<Form, bool> answer)
     {
@@ -74,8 +78,8 @@ public class StartTests
     public void FirstStartShowsLicenceThenMainWindowConnectedToVirtualBoard()
     {
         var unexpected = new List<string>();
-        bool licenceShown = false, serverStarted = false;
-        string revision = null;
+        bool licenceShown = false;
+        string[] status = null;
         Gui.Run(() =>
         {
             using (Gui.Answer(form =>
@@ -95,8 +99,7 @@ public class StartTests
                 {
                     // The status timer starts when the main window has finished loading.
                     if (!Gui.Field<System.Windows.Forms.Timer>(form, "timer").Enabled) return false;
-                    serverStarted = AppContext.TestServer.IsStarted;
-                    revision = Gui.Text(form, "buttonQueryRevision");
+                    status = Status(form);
                     form.Close();
                 }
                 else
@@ -107,15 +110,26 @@ public class StartTests
                 return true;
             }))
             {
-                // A first start: no port has been saved yet.
-                AppContext.Session.AppSettings.Data.ComPort = "";
+                ForgetPort();
                 typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
             }
         });
         Assert.Empty(unexpected);
         Assert.True(licenceShown);
-        Assert.True(serverStarted);
-        Assert.Equal("COM3", AppContext.Session.AppSettings.Data.ComPort);
-        Assert.Equal("ControlFire Board Firmware v. 6.2", revision);
+        Assert.Equal(new[] { "True", "COM3", "ControlFire Board Firmware v. 6.2" }, status);
+    }
+
+    /// <summary>
+    /// A first start: no port has been saved yet.
+    /// </summary>
+    private static void ForgetPort()
+    {
+        AppContext.Session.AppSettings.Data.ComPort = "";
+    }
+
+    private static string[] Status(Form main)
+    {
+        return new[] { AppContext.TestServer.IsStarted.ToString(), AppContext.Session.AppSettings.Data.ComPort,
+                       Gui.Text(main, "buttonQueryRevision") };
     }
 }
