@@ -431,9 +431,9 @@ namespace GunControl
             string fileName = AppContext.Session.ActiveString.Name + "_" + AppContext.Session.ActiveString[selectedJobNode] ;
             DirectoryInfo folder = new DirectoryInfo(AppContext.Session.AppSettings.Data.JobFolderPath);
             // Plot files for a tool are named "<string>_<tool>*.csv" in the job folder; the last
-            // three matches in the returned order fill tabs 1 to 3, newest name last, so tab 1
+            // three matches in name order fill tabs 1 to 3, newest name last, so tab 1
             // gets files[n-1].
-            FileInfo[] files = folder.GetFiles(fileName + "*.csv");
+            FileInfo[] files = folder.GetFiles(fileName + "*.csv").OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToArray();
             int fileCount = files.Length;
             // Each branch pair covers every count: with 2 files, tabs 1 and 2 are filled and tab 3
             // is removed, and with 0 files tab 1 shows the no-data label.

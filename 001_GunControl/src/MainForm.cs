@@ -268,6 +268,8 @@ namespace GunControl {
                 if ( e != null && e.Node != null ) {
                     AppContext.Session.ActiveString.Open ( Path.Combine (
                         AppContext.Session.AppSettings.Data.JobFolderPath, e.Node.Text + ".gsi" ) );
+                    // The virtual board holds the switches of the string the operator works on.
+                    AppContext.TestServer.Open ( AppContext.Session.ActiveString.Tools );
                 }
                 controlToolString.RebuildTree ();
                 buttonVerify.Enabled = AppContext.Session.ActiveString.Count > 0;
@@ -562,9 +564,10 @@ namespace GunControl {
                 Cursor.Current = Cursors.WaitCursor;
                 var prefix = AppContext.Session.ActiveString.Name + "_" + e.Node.Text;
                 var _directoryInfo = new DirectoryInfo ( AppContext.Session.AppSettings.Data.JobFolderPath );
-                // When several CSV files match the prefix, the last one in GetFiles order is
-                // shown.
+                // When several CSV files match the prefix, the last one by name (the newest
+                // plot number) is shown; GetFiles gives them sorted only on some file systems.
                 var _fileInfos = _directoryInfo.GetFiles ( prefix + "*.csv" );
+                Array.Sort ( _fileInfos, ( a, b ) => string.CompareOrdinal ( a.Name, b.Name ) );
                 if ( _fileInfos.Length > 0 ) {
                     var filePath = _fileInfos[_fileInfos.Length - 1].FullName;
                     // The node index is passed minus one, so the first node maps to -1.

@@ -112,6 +112,7 @@ namespace GunControl
             // connection is caught within one or two ticks. Only the Seconds component is read, so
             // the span must stay under one minute.
             this.timer.Interval = OutOfRangeTimeSpan.Seconds * 1000;
+            this.timer.Start();
             ConfigureDevice();
             this.chart.BackColor = AppContext.ChartBackColor;
             ConfigureChart();

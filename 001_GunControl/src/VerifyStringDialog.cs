@@ -19,6 +19,7 @@ namespace GunControl
         private RadLabel labelStatus;
         private int switchesFound;
         private bool isSearching;
+        private string faultMessage = "";
 
         public VerifyStringDialog(short voltage, short currentLimit)
         {
@@ -33,7 +34,7 @@ namespace GunControl
             this.labelStatus.Text = TextFormatter.Format("Searching for {0} switches...", AppContext.Session.ActiveString.AvailableTools);
             // The virtual board holds the active string, as the well would.
             AppContext.TestServer.Open(AppContext.Session.ActiveString.Tools);
-            AppContext.Session.Scan(null, OnFindDone, null, null, OnEndDone);
+            AppContext.Session.Scan(null, OnFindDone, OnStepDone, OnStepDone, OnEndDone);
         }
 
         private void OnFindDone(object sender, QueryEventArgs e)
@@ -42,6 +43,19 @@ namespace GunControl
             {
                 this.switchesFound++;
                 ShowStatus(TextFormatter.Format("Found {0} of {1} switches", this.switchesFound, AppContext.Session.ActiveString.AvailableTools));
+            }
+            OnStepDone(sender, e);
+        }
+
+        /// <summary>
+        /// The end of the search carries no fault of its own, so the failing step's message is kept
+        /// for the error dialog, which picks its kind of fault from it.
+        /// </summary>
+        private void OnStepDone(object sender, SequenceEventArgs e)
+        {
+            if (!e.SequencePassed)
+            {
+                this.faultMessage = e.ErrorMessage;
             }
         }
 
@@ -69,7 +83,7 @@ namespace GunControl
             }
             else
             {
-                ErrorForm.ShowError("Verification Error", e.ErrorMessage,
+                ErrorForm.ShowError("Verification Error", (this.faultMessage + " " + e.ErrorMessage).Trim(),
                     TextFormatter.Format("Found {0} of {1} switches.", this.switchesFound, AppContext.Session.ActiveString.AvailableTools), 0);
             }
             this.Close();

@@ -268,6 +268,11 @@ namespace Talvevex.Communication
             case CommandId.ProtBMotorizedReleaseToolStatus:
                 this.ReleaseTextlessSubStatus(command);
                 break;
+            case CommandId.TIME:
+                // The queried tool answers with its unit id, which the arm of a release tool
+                // reports as the armed switch.
+                command.ToolUnitId = _toolString.ProtBShortMsgStatus30ma();
+                break;
             default:
                 break;
         }
