@@ -169,9 +169,13 @@ namespace Telerik.WinControls.UI
             treeView.ShowImage(node);
         }
 
-        /// <summary>Removes the nodes and their images.</summary>
+        /// <summary>
+        /// Removes the nodes and their images, leaving no selection (the base tree would select
+        /// each next node in turn as the selected one is removed).
+        /// </summary>
         public void Clear()
         {
+            treeView.SelectedNode = null;
             Nodes.Clear();
             treeView.ImageList?.Images.Clear();
         }
