@@ -14,7 +14,10 @@ namespace Talvevex.CFSoftware
             return false;
         }
 
-        public bool IsStarted { get; private set; }
+        public bool IsStarted
+        {
+            get { return false; }
+        }
 
         public float DepthInInches
         {
@@ -23,13 +26,11 @@ namespace Talvevex.CFSoftware
 
         public bool Start(string libraryFileName)
         {
-            IsStarted = false;
-            return IsStarted;
+            return false;
         }
 
         public void Stop()
         {
-            IsStarted = false;
         }
     }
 }

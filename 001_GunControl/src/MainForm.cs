@@ -567,7 +567,7 @@ namespace GunControl {
                 // When several CSV files match the prefix, the last one by name (the newest
                 // plot number) is shown; GetFiles gives them sorted only on some file systems.
                 var _fileInfos = _directoryInfo.GetFiles ( prefix + "*.csv" );
-                Array.Sort ( _fileInfos, ( a, b ) => string.CompareOrdinal ( a.Name, b.Name ) );
+                Array.Sort ( _fileInfos, ( a, b ) => string.Compare ( a.Name, b.Name, StringComparison.OrdinalIgnoreCase ) );
                 if ( _fileInfos.Length > 0 ) {
                     var filePath = _fileInfos[_fileInfos.Length - 1].FullName;
                     // The node index is passed minus one, so the first node maps to -1.

@@ -14,7 +14,6 @@ namespace Talvevex.GenericHIDUSB
         readonly int vid;
         readonly int pid;
         HidStream stream;
-        Thread receiver;
         volatile bool isReceiving;
 
         public event EventHandler<DataReceivedEventArgs> DataReceived;
@@ -57,8 +56,13 @@ namespace Talvevex.GenericHIDUSB
             return IsOpen;
         }
 
+        /// <summary>
+        /// Also ends reception: the receiving thread's read fails on the closed stream, and a
+        /// later StartReceivingData starts a new one.
+        /// </summary>
         public void Close()
         {
+            isReceiving = false;
             HidStream s = stream;
             stream = null;
             if (s != null) s.Close();
@@ -105,7 +109,7 @@ namespace Talvevex.GenericHIDUSB
         {
             if (isReceiving) return;
             isReceiving = true;
-            receiver = new Thread(() => { while (isReceiving && ReadData()) { } });
+            Thread receiver = new Thread(() => { while (isReceiving && ReadData()) { } });
             receiver.IsBackground = true;
             receiver.Start();
         }
