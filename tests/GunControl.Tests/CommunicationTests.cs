@@ -26,10 +26,7 @@ namespace GunControl.Tests
             settingsFile = settings.FileName;
             Directory.CreateDirectory(Path.GetDirectoryName(settingsFile));
             oldSettings = File.Exists(settingsFile) ? File.ReadAllBytes(settingsFile) : null;
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            settings.Data.PortNumber = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            settings.Data.PortNumber = TestSetup.FreePort();
             Assert.True(settings.Save());
 
             server = new DemoPerfTcpServer(IPAddress.Loopback.ToString(), 0);
@@ -40,10 +37,7 @@ namespace GunControl.Tests
         {
             if (server.IsStarted)
                 server.Stop();
-            if (oldSettings == null)
-                File.Delete(settingsFile);
-            else
-                File.WriteAllBytes(settingsFile, oldSettings);
+            TestSetup.Restore(settingsFile, oldSettings);
         }
 
         static List<ToolNode> Guns(int count)
@@ -54,14 +48,13 @@ namespace GunControl.Tests
             return guns;
         }
 
-        PSEventArgs StartString(int switches)
+        void StartString(int switches)
         {
             server.Create(switches);
             server.Start();
             PSEventArgs started = null;
             new SequenceStart(port, 30, 150, (s, e) => started = e);
             Assert.True(started.SequencePassed, started.ErrorMessage);
-            return started;
         }
 
         [Fact]

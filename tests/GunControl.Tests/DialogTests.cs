@@ -18,36 +18,6 @@ using AppContext = GunControl.AppContext;
 /// </summary>
 public class DialogTests
 {
-    /// <summary>
-    /// Starts the program, agrees to the licence and, once the main window has loaded, runs step on
-    /// it (posted, so it may open modal windows) and closes it; answer answers the other windows.
-    /// </summary>
-    static void OnMain(Action<MainForm> step, Func<Form, bool> answer)
-    {
-        Gui.Run(() =>
-        {
-            using (Gui.Answer(form =>
-            {
-                if (form is LicenseAgreementForm)
-                {
-                    Gui.Field<RadCheckBox>(form, "checkBoxAgree").Checked = true;
-                    Gui.Field<Button>(form, "buttonContinue").PerformClick();
-                }
-                else if (form is MainForm main)
-                {
-                    if (!Gui.Field<Timer>(form, "timer").Enabled) return false;
-                    main.BeginInvoke(new Action(() => { try { step(main); } finally { main.Close(); } }));
-                }
-                else return answer(form);
-                return true;
-            }))
-            {
-                AppContext.Session.AppSettings.Data.ComPort = "COM3";
-                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
-            }
-        });
-    }
-
     /// <summary>Shows a dialog modally as its callers do, with answer answering it.</summary>
     static void Show(Func<Form> dialog, Func<Form, bool> answer)
     {
@@ -64,7 +34,7 @@ public class DialogTests
     /// <summary>Answers a message box (Mono's message box form), keeping its text.</summary>
     static bool Reply(Form box, List<string> texts, DialogResult result = DialogResult.OK)
     {
-        texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+        texts.Add(Gui.Field<string>(box, "msgbox_text"));
         box.DialogResult = result;
         return true;
     }
@@ -80,9 +50,9 @@ public class DialogTests
         string[] files = new string[2];
         float mainVoltage = 0;
         int opened = 0;
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
-            string old = File.Exists(JobWscFile()) ? File.ReadAllText(JobWscFile()) : null;
+            byte[] old = File.Exists(JobWscFile()) ? File.ReadAllBytes(JobWscFile()) : null;
             File.WriteAllText(JobWscFile(), File.ReadAllText(FileManager.AssemblyPath + "WscSettings.xml").Replace("\"25\"", "\"30\"").Replace("\"120\"", "\"150\""));
             for (int i = 0; i < 2; i++)
             {
@@ -90,7 +60,7 @@ public class DialogTests
                 files[i] = File.ReadAllText(JobWscFile());
             }
             mainVoltage = Value(main, "sliderVoltage");
-            Restore(JobWscFile(), old);
+            TestSetup.Restore(JobWscFile(), old);
         }, form => form is WirelineSettingsForm && Post(form, () =>
         {
             Func<float[]> sliders = () => new[] { Value(form, "sliderCheckVoltage"), Value(form, "sliderCheckCurrent"), Value(form, "sliderFireCurrent") };
@@ -126,7 +96,7 @@ public class DialogTests
 
     static void SaveWireline(int volts, DialogResult reply, List<string> asked, out bool automated, out string file)
     {
-        string old = File.Exists(JobWscFile()) ? File.ReadAllText(JobWscFile()) : null;
+        byte[] old = File.Exists(JobWscFile()) ? File.ReadAllBytes(JobWscFile()) : null;
         File.WriteAllText(JobWscFile(), File.ReadAllText(FileManager.AssemblyPath + "WscSettings.xml").Replace("\"25\"", "\"20\""));
         AppContext.Session.AppSettings.Data.IsGunControlAutomated = true;
         Show(() => new WirelineSettingsForm(), form => form is WirelineSettingsForm ? Post(form, () =>
@@ -138,13 +108,7 @@ public class DialogTests
         automated = AppContext.Session.AppSettings.Data.IsGunControlAutomated;
         AppContext.Session.AppSettings.Data.IsGunControlAutomated = false;
         file = File.ReadAllText(JobWscFile());
-        Restore(JobWscFile(), old);
-    }
-
-    static void Restore(string file, string old)
-    {
-        if (old == null) File.Delete(file);
-        else File.WriteAllText(file, old);
+        TestSetup.Restore(JobWscFile(), old);
     }
 
     /// <summary>
@@ -178,7 +142,7 @@ public class DialogTests
         var asked = new List<string>();
         float shown = 0, afterDefault = 0;
         string file = null;
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
             AppContext.Session.AppSettings.Data.ReleaseToolElectronicVoltage = 40;
             AppContext.Session.AppSettings.Save();
@@ -201,7 +165,7 @@ public class DialogTests
     {
         var messages = new List<string>();
         object[] state = null;
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
             AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled = true;
             Gui.Call(main, "menuItemDownholdDepth_Click", main, EventArgs.Empty);
@@ -265,7 +229,7 @@ public class DialogTests
         int opened = 0;
         EventHandler<OperatorLogDoneEventArgs> logged = (s, e) => log.Add(e.Text);
         Logger.OperatorLogDone += logged;
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
             log.Clear();
             Gui.Call(main, "menuItemSelectPort_Click", main, EventArgs.Empty);
@@ -279,21 +243,15 @@ public class DialogTests
                 Gui.Call(form, "buttonItemOpen_Click", form, EventArgs.Empty);
                 return;
             }
-            StopBoard(true);
+            AppContext.TestServer.Stop();
             Gui.Call(form, "buttonItemAutoDetect_Click", form, EventArgs.Empty);
-            StopBoard(false);
+            AppContext.TestServer.Start();
             Gui.Call(form, "buttonItemAutoDetect_Click", form, EventArgs.Empty);
         }) : Reply(form, messages));
         Logger.OperatorLogDone -= logged;
         Assert.Equal(new[] { "Select a valid port.", "The Perf board does not respond on port COM3." }, messages.Take(2));
         Assert.StartsWith("Could not detect a ControlFire® Board.", messages[2]);
         Assert.Equal(2, log.Count(line => line.EndsWith("Connected to COM3, ControlFire Board Firmware v. 6.2")));
-    }
-
-    static void StopBoard(bool stop)
-    {
-        if (stop) AppContext.TestServer.Stop();
-        else AppContext.TestServer.Start();
     }
 
     [Fact]
@@ -303,7 +261,7 @@ public class DialogTests
         var files = new List<string>();
         string log = null, other = Path.Combine(Path.GetTempPath(), "Board Firmware.hex");
         File.Copy(FileManager.AssemblyPath + "ControlFire Board Firmware v.6.2.hex", other, true);
-        OnMain(main => Gui.Call(main, "menuItemSPSBoardBootloader_Click", main, EventArgs.Empty), form =>
+        Gui.OnMain(main => Gui.Call(main, "menuItemSPSBoardBootloader_Click", main, EventArgs.Empty), form =>
         {
             if (form is FirmwareUpdateForm)
                 return Post(form, () =>
@@ -316,9 +274,7 @@ public class DialogTests
                 });
             if (form.GetType().Name != "DialogForm") return Reply(form, messages);
             // Mono's file dialog: type the name and press Open.
-            var dialog = Gui.Field<FileDialog>(form, "owner");
-            Private<ComboBox>(typeof(FileDialog), dialog, "fileNameComboBox").Text = other;
-            Private<Button>(typeof(FileDialog), dialog, "openSaveButton").PerformClick();
+            Gui.TypeFileName(Gui.Field<FileDialog>(form, "owner"), other);
             return true;
         });
         Assert.Equal(new[] { FileManager.TitanDataPath + "ControlFire Board Firmware v.6.2.hex", other }, files);
@@ -335,7 +291,7 @@ public class DialogTests
     public void FirmwareCheckPromptAppearsOnlyBelowRevision62(string revision, bool asked)
     {
         bool shown = false;
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
             typeof(MainForm).GetField("_revision", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(main, revision);
             Gui.Call(main, "CheckPerfUnitFirmware");
@@ -353,7 +309,7 @@ public class DialogTests
     {
         var messages = new List<string>();
         string offered = null, status = null;
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
             var panel = Gui.Field<SpsDataDisplay>(main, "_spsdbDataDisplay");
             Gui.Call(panel, "menuClicked_UpdateFirmware", panel, EventArgs.Empty);
@@ -381,7 +337,7 @@ public class DialogTests
         var log = new List<string>();
         EventHandler<OperatorLogDoneEventArgs> logged = (s, e) => log.Add(e.Text);
         Logger.OperatorLogDone += logged;
-        OnMain(main => ErrorForm.ShowError("Gun Check Error", "Switch 2: The Delta Current is 25 mA", 0), form =>
+        Gui.OnMain(main => ErrorForm.ShowError("Gun Check Error", "Switch 2: The Delta Current is 25 mA", 0), form =>
         {
             if (!(form is ErrorForm))
             {
@@ -415,7 +371,7 @@ public class DialogTests
     public void ShootingPsPanelComesUpWithNoDeviceAndItsWatchdogFindsItOffline()
     {
         var state = new List<object>();
-        OnMain(main =>
+        Gui.OnMain(main =>
         {
             var panel = Gui.Field<SpsDataDisplay>(main, "_spsdbDataDisplay");
             state.Add(Gui.Field<Timer>(panel, "timer").Enabled);

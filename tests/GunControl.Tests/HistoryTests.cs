@@ -82,11 +82,6 @@ public class HistoryTests : IDisposable
         return Tree(history).Nodes.Cast<RadTreeNode>().Select(n => n.Text).OrderBy(n => n).ToArray();
     }
 
-    static T FileDialogField<T>(object dialog, string name)
-    {
-        return (T)typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-    }
-
     /// <summary>
     /// Runs act on a main window, made as the program makes it, while answer answers the windows
     /// that act opens.
@@ -141,9 +136,7 @@ public class HistoryTests : IDisposable
             object dialog = Gui.Field<object>(form, kind == "DialogForm" ? "owner" : "msgbox_text");
             if (dialog is SaveFileDialog)
             {
-                // Mono's file dialog takes the name from its own box, on its Save button.
-                FileDialogField<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                FileDialogField<Button>(dialog, "openSaveButton").PerformClick();
+                Gui.TypeFileName((FileDialog)dialog, path);
                 return true;
             }
             if (dialog is FolderBrowserDialog folderDialog)

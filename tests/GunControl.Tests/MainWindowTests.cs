@@ -15,39 +15,6 @@ using AppContext = GunControl.AppContext;
 /// </summary>
 public class MainWindowTests
 {
-    /// <summary>
-    /// Starts the program, agrees to the licence and, once the main window has loaded, runs job on
-    /// it (posted, so it may open modal windows) and closes it; answer answers the other windows.
-    /// </summary>
-    static void Start(Action<MainForm> job, Func<Form, bool> answer, Action<Form> licence = null)
-    {
-        Gui.Run(() =>
-        {
-            using (Gui.Answer(form =>
-            {
-                if (form is LicenseAgreementForm)
-                    form.BeginInvoke(new Action(() => (licence ?? Agree)(form)));
-                else if (form is MainForm main)
-                {
-                    if (!Gui.Field<Timer>(form, "timer").Enabled) return false;
-                    main.BeginInvoke(new Action(() => { try { job(main); } finally { main.Close(); } }));
-                }
-                else return answer(form);
-                return true;
-            }))
-            {
-                AppContext.Session.AppSettings.Data.ComPort = "COM3";
-                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
-            }
-        });
-    }
-
-    static void Agree(Form licence)
-    {
-        Gui.Field<RadCheckBox>(licence, "checkBoxAgree").Checked = true;
-        Gui.Field<Button>(licence, "buttonContinue").PerformClick();
-    }
-
     /// <summary>The text of a message box (Mono's message box form).</summary>
     static string Message(Form form)
     {
@@ -92,7 +59,7 @@ public class MainWindowTests
         string[] listed = null, selected = null;
         byte[] board = null;
         Func<Form, bool> answer = null;
-        Start(main =>
+        Gui.OnMain(main =>
         {
             answer = NewJob("Job7B", 4);
             Press(main, "buttonCreate");
@@ -113,7 +80,7 @@ public class MainWindowTests
     {
         var seen = new List<string>();
         string[] status = null;
-        Start(main => status = new[] { Gui.Text(main, "labelConnected"), AppContext.Session.AppSettings.Data.ComPort },
+        Gui.OnMain(main => status = new[] { Gui.Text(main, "labelConnected"), AppContext.Session.AppSettings.Data.ComPort },
             form =>
             {
                 seen.Add(form is LicenseTextForm ? Gui.Field<RichTextBox>(form, "textBoxLicense").Text.Split('\n')[0] : form.GetType().Name);
@@ -126,12 +93,12 @@ public class MainWindowTests
                 Gui.Call(licence, "buttonAbout_Click", licence, EventArgs.Empty);
                 Gui.Call(licence, "buttonLicense_Click", licence, EventArgs.Empty);
                 Gui.Field<RadCheckBox>(licence, "checkBoxOffline").Checked = true;
-                Agree(licence);
+                Gui.Agree(licence);
             });
         Assert.Equal(new[] { "Disconnected", "" }, status);
         Assert.Equal(new[] { "AboutDialog", "Software License Agreement" }, seen);
         status = null;
-        Start(main => status = new string[0], form => true, licence => licence.Close());
+        Gui.OnMain(main => status = new string[0], form => true, licence => licence.Close());
         Assert.Null(status);
         // Mono keeps a window closed from inside its Load among the open windows after its program has ended.
         foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -143,7 +110,7 @@ public class MainWindowTests
     {
         string name = null;
         var seen = new List<string>();
-        Start(main =>
+        Gui.OnMain(main =>
         {
             string data = FileManager.TitanDataPath, pick = data + "Job7Pick", made = data + "Job7Folder", old = AppContext.Session.AppSettings.Data.JobFolderPath;
             foreach (string dir in new[] { pick, made })
@@ -183,7 +150,7 @@ public class MainWindowTests
     {
         string source = Path.Combine(Path.GetTempPath(), "Job7Import"), other = FileManager.TitanDataPath + "Job7Other";
         var seen = new List<string>();
-        Start(main =>
+        Gui.OnMain(main =>
         {
             foreach (string file in Directory.GetFiles(AppContext.Session.AppSettings.Data.JobFolderPath, "Job7Imp*"))
                 File.Delete(file);
@@ -234,7 +201,7 @@ public class MainWindowTests
     {
         var seen = new List<string>();
         Func<Form, bool> answer = NewJob("Job7Verify", 3);
-        Start(main =>
+        Gui.OnMain(main =>
         {
             Press(main, "buttonCreate");
             answer = form => !(form is VerifyStringDialog) && Closer(seen)(form);
@@ -254,7 +221,7 @@ public class MainWindowTests
     {
         var seen = new List<string>();
         Func<Form, bool> answer = NewJob("Job7Plot", 2);
-        Start(main =>
+        Gui.OnMain(main =>
         {
             Press(main, "buttonCreate");
             string folder = AppContext.Session.AppSettings.Data.JobFolderPath;
@@ -274,7 +241,7 @@ public class MainWindowTests
     public void FirmwareButtonQueriesTheBoardAndPortButtonOpensThePortSelector()
     {
         var seen = new List<string>();
-        Start(main =>
+        Gui.OnMain(main =>
         {
             AppContext.TestServer.Stop();
             Gui.Call(main, "menuItemQueryFirmware_Click", main, EventArgs.Empty);
@@ -310,11 +277,8 @@ public class MainWindowTests
     public void MenuDemoSettingsMovesTheBoardAndThePortToTheNewPort()
     {
         var seen = new List<string>();
-        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Start(main =>
+        int port = TestSetup.FreePort();
+        Gui.OnMain(main =>
         {
             var settings = new Talvevex.Communication.DemoSettingsFile();
             int old = settings.Data.PortNumber;
@@ -339,7 +303,7 @@ public class MainWindowTests
     public void MenuSettingsFlipAndSaySoAndDeltaCurrentLimitsUpdateTheString()
     {
         var seen = new List<string>();
-        Start(main =>
+        Gui.OnMain(main =>
         {
             var data = AppContext.Session.AppSettings.Data;
             var old = new { data.IsGunControlAutomated, data.IsTemperatureInCelsius, data.IsArmTimerExtended, data.RegularSwitchesDeltaCurrent };
@@ -383,7 +347,7 @@ public class MainWindowTests
         var seen = new List<string>();
         var gunControlOpen = typeof(MainForm).GetProperty("IsGunControlOpen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         string settings = FileManager.TitanDataPath + "AppSettings.xml";
-        Start(main =>
+        Gui.OnMain(main =>
         {
             foreach (string item in new[] { "_helpMenuItem", "_troubleshootingMenuItem", "_aboutMenuItem" })
                 Menu(main, item);

@@ -31,10 +31,7 @@ namespace GunControl.Tests
             File.Delete(appSettingsFile);
 
             var settings = new DemoSettingsFile();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            settings.Data.PortNumber = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            settings.Data.PortNumber = TestSetup.FreePort();
             Assert.True(settings.Save());
             server = new DemoPerfTcpServer(IPAddress.Loopback.ToString(), 0);
             server.Start();
@@ -47,16 +44,8 @@ namespace GunControl.Tests
         public void Dispose()
         {
             server.Stop();
-            Restore(settingsFile, oldSettings);
-            Restore(appSettingsFile, oldAppSettings);
-        }
-
-        static void Restore(string file, byte[] old)
-        {
-            if (old == null)
-                File.Delete(file);
-            else
-                File.WriteAllBytes(file, old);
+            TestSetup.Restore(settingsFile, oldSettings);
+            TestSetup.Restore(appSettingsFile, oldAppSettings);
         }
 
         /// <summary>

@@ -55,6 +55,47 @@ public static class Gui
         return timer;
     }
 
+    /// <summary>
+    /// Starts the program, agrees to the licence (or runs licence on its window) and, once the main
+    /// window has loaded, runs job on it (posted, so it may open modal windows) and closes it;
+    /// answer answers the other windows.
+    /// </summary>
+    public static void OnMain(Action<MainForm> job, Func<Form, bool> answer, Action<Form> licence = null)
+    {
+        Run(() =>
+        {
+            using (Answer(form =>
+            {
+                if (form is LicenseAgreementForm)
+                    form.BeginInvoke(new Action(() => (licence ?? Agree)(form)));
+                else if (form is MainForm main)
+                {
+                    if (!Field<System.Windows.Forms.Timer>(form, "timer").Enabled) return false;
+                    main.BeginInvoke(new Action(() => { try { job(main); } finally { main.Close(); } }));
+                }
+                else return answer(form);
+                return true;
+            }))
+            {
+                AppContext.Session.AppSettings.Data.ComPort = "COM3";
+                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+            }
+        });
+    }
+
+    public static void Agree(Form licence)
+    {
+        Field<Telerik.WinControls.UI.RadCheckBox>(licence, "checkBoxAgree").Checked = true;
+        Field<Button>(licence, "buttonContinue").PerformClick();
+    }
+
+    /// <summary>Mono's file dialog takes the name from its own box, on its Open or Save button.</summary>
+    public static void TypeFileName(FileDialog dialog, string path)
+    {
+        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = path;
+        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+    }
+
     public static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
@@ -87,8 +128,7 @@ public class StartTests
                 if (form is LicenseAgreementForm)
                 {
                     licenceShown = true;
-                    Gui.Field<Telerik.WinControls.UI.RadCheckBox>(form, "checkBoxAgree").Checked = true;
-                    Gui.Field<Button>(form, "buttonContinue").PerformClick();
+                    Gui.Agree(form);
                 }
                 else if (form is PortSelectorForm)
                 {
