@@ -41,6 +41,7 @@ namespace GunControl
         private RadSplitButton buttonExport;
         private RadMenuButtonItem buttonItemExportToFolder;
         private RadMenuButtonItem buttonItemExportToZip;
+        private RadButton buttonOpenSpsPlot;
         private JobFolderSelector controlJobFolderSelector;
         #endregion
 
@@ -603,8 +604,9 @@ namespace GunControl
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     // Only CSV files directly inside the VIPlots folder are accepted; files in
-                    // other folders, including subfolders, are rejected with a message.
-                    if (Path.GetDirectoryName(openFileDialog.FileName) != openFileDialog.InitialDirectory)
+                    // other folders, including subfolders, are rejected with a message. Both sides
+                    // are compared in full form, as GetDirectoryName gives it.
+                    if (Path.GetDirectoryName(openFileDialog.FileName) != Path.GetFullPath(openFileDialog.InitialDirectory))
                     {
                         MessageBox.Show(TextFormatter.Format("Select a CSV file from folder {0}.", openFileDialog.InitialDirectory), "Open SPS Plot", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
@@ -642,6 +644,7 @@ namespace GunControl
             tabControl = new TabControl();
             tabSpsPlot = new TabPage();
             chartSps = new ShootingPsVIPlotChart();
+            buttonOpenSpsPlot = new RadButton();
             office2010BlueTheme = new Office2010BlueTheme();
             controlToolString = new ToolStringDisplay();
             chart2 = new TimeAxisVIPlotChart();
@@ -658,6 +661,7 @@ namespace GunControl
             ((ISupportInitialize)textBoxPortCommandsLog).BeginInit();
             tabControl.SuspendLayout();
             tabSpsPlot.SuspendLayout();
+            ((ISupportInitialize)buttonOpenSpsPlot).BeginInit();
             ((ISupportInitialize)this).BeginInit();
             SuspendLayout();
             //
@@ -819,6 +823,7 @@ namespace GunControl
             //
             // tabSpsPlot
             //
+            tabSpsPlot.Controls.Add(buttonOpenSpsPlot);
             tabSpsPlot.Controls.Add(chartSps);
             tabSpsPlot.Font = new Font("Segoe UI Semibold", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             tabSpsPlot.Location = new Point(4, 22);
@@ -835,6 +840,16 @@ namespace GunControl
             chartSps.Name = "chartSps";
             chartSps.Size = new Size(652, 436);
             chartSps.TabIndex = 0;
+            //
+            // buttonOpenSpsPlot
+            //
+            buttonOpenSpsPlot.Location = new Point(535, 8);
+            buttonOpenSpsPlot.Name = "buttonOpenSpsPlot";
+            buttonOpenSpsPlot.Size = new Size(110, 24);
+            buttonOpenSpsPlot.TabIndex = 1;
+            buttonOpenSpsPlot.Text = "&Open Plot...";
+            buttonOpenSpsPlot.ThemeName = "Office2010Blue";
+            buttonOpenSpsPlot.Click += buttonOpenSpsPlot_Click;
             //
             // controlToolString
             //
@@ -895,6 +910,7 @@ namespace GunControl
             ((ISupportInitialize)textBoxPortCommandsLog).EndInit();
             tabControl.ResumeLayout(false);
             tabSpsPlot.ResumeLayout(false);
+            ((ISupportInitialize)buttonOpenSpsPlot).EndInit();
             ((ISupportInitialize)this).EndInit();
             ResumeLayout(false);
         }

@@ -45,6 +45,8 @@ namespace GunControl
                 MessageBox.Show("Type the name of the tool string.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
             }
+            // The search is logged to the new job.
+            Logger.JobFileName = Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, this.textBoxName.Text.Trim());
             Logger.WriteOperator(FileManager.AppGuiVersion, this.Text + " > Create " + this.textBoxName.Text.Trim()
                                  + " with " + (int)this.sliderSwitches.Value + " switches");
             this.buttonCreate.Enabled = this.buttonCancel.Enabled = this.textBoxName.Enabled = this.sliderSwitches.Enabled = false;

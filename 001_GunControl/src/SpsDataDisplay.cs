@@ -116,7 +116,7 @@ namespace GunControl
             ConfigureDevice();
             this.chart.BackColor = AppContext.ChartBackColor;
             ConfigureChart();
-            this.DisplayV_I = false;
+            this.DisplayV_I = true;
             InitializeChart();
             this.ShowHelpText = true;
         }

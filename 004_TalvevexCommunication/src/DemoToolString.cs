@@ -33,6 +33,7 @@ namespace Talvevex.Communication
 
         private List<byte> m_UnitIds = new List<byte>();
         private List<Type> m_ToolTypes = new List<Type>();
+        private List<ToolNode> m_Tools = new List<ToolNode>();
         private List<short> m_CurrentNow = new List<short>();
         private Random m_Random = new Random();
         private int m_Position;
@@ -46,6 +47,7 @@ namespace Talvevex.Communication
         {
             m_UnitIds.Clear();
             m_ToolTypes.Clear();
+            m_Tools.Clear();
             for (int i = 0; i < switches; i++)
             {
                 m_UnitIds.Add((byte)(i + 1));
@@ -57,13 +59,14 @@ namespace Talvevex.Communication
         }
 
         /// <summary>
-        /// Copies the unit ids and tool types of a job's string. A tool whose id is not a hex byte
-        /// never answers.
+        /// Copies the unit ids and tool types of a job's string and keeps its tools, so a tool
+        /// fired later stops answering. A tool whose id is not a hex byte never answers.
         /// </summary>
         public void Open(ToolString toolString)
         {
             m_UnitIds.Clear();
             m_ToolTypes.Clear();
+            m_Tools = new List<ToolNode>(toolString);
             foreach (ToolNode node in toolString)
             {
                 byte unitId;
@@ -157,11 +160,11 @@ namespace Talvevex.Communication
         }
 
         /// <summary>
-        /// A tool answers when it exists and no open circuit lies above it.
+        /// A tool answers when it exists, has not been fired and no open circuit lies above it.
         /// </summary>
         private bool IsAnswering
         {
-            get { return m_Position < m_UnitIds.Count && !(m_ErrorType == ErrorType.Open && m_Position >= m_ErrorIndex); }
+            get { return m_Position < m_UnitIds.Count && !(m_Position < m_Tools.Count && m_Tools[m_Position].IsFired) && !(m_ErrorType == ErrorType.Open && m_Position >= m_ErrorIndex); }
         }
     }
 }

@@ -35,9 +35,10 @@ namespace Talvevex.Communication
         public static string DefaultPath { get; set; }
 
         /// <summary>
-        /// Path and name, without extension, of the active job; set by ToolString.
+        /// Path and name, without extension, of the active job; set by ToolString, and by the
+        /// creation of a job before its search.
         /// </summary>
-        internal static string JobFileName { get; set; }
+        public static string JobFileName { get; set; }
 
         public static void WriteOperator(string source, string message)
         {

@@ -94,7 +94,7 @@ namespace Talvevex.Communication
         protected void CheckDeltaCurrent(short deltaCurrent)
         {
             if (deltaCurrent > DeltaCurrentLimit)
-                SetError("CheckDeltaCurrent", "Delta Current of " + deltaCurrent + " mA exceeds the limit of " + DeltaCurrentLimit + " mA.");
+                SetError("CheckDeltaCurrent", "The Delta Current is " + deltaCurrent + " mA, above the limit of " + DeltaCurrentLimit + " mA.");
         }
 
         private void SendCmd()

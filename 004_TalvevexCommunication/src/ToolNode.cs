@@ -72,6 +72,11 @@ namespace Talvevex.Communication
 
         public bool IsSkipped { get; set; }
 
+        /// <summary>
+        /// A fired tool is out of the string: the shot destroyed its switch.
+        /// </summary>
+        public bool IsFired { get; set; }
+
         public string Status { get; set; }
 
         /// <summary>
@@ -115,8 +120,6 @@ namespace Talvevex.Communication
         /// Whether the detonator window is 30 seconds rather than 12.
         /// </summary>
         public bool IsDetoWin30Sec { get; set; }
-
-        public bool IsFired { get; set; }
 
         public void SetFired()
         {

@@ -67,14 +67,14 @@ namespace Talvevex.Communication
         }
 
         /// <summary>
-        /// The number of tools above the first skipped one.
+        /// The number of tools above the first skipped or fired one.
         /// </summary>
         public int AvailableTools
         {
             get
             {
                 int count = 0;
-                while (count < Count && !this[count].IsSkipped)
+                while (count < Count && !this[count].IsSkipped && !this[count].IsFired)
                     count++;
                 return count;
             }

@@ -109,6 +109,17 @@ public class GunControlTests : IDisposable
                 return false;
             close.PerformClick();
         }
+        else if (dialog is CurrentLeakFault)
+        {
+            // Its Delta Current button shows with the details; the limits dialog it opens is modal.
+            Func<string, RadButton> button = name => (RadButton)typeof(ErrorForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            dialog.BeginInvoke(new Action(() =>
+            {
+                button("buttonDetails").PerformClick();
+                button("buttonDelta").PerformClick();
+                dialog.Close();
+            }));
+        }
         else
         {
             Button yes = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Contains("Yes"));
@@ -255,6 +266,20 @@ public class GunControlTests : IDisposable
     }
 
     [Fact]
+    public void DeltaCurrentAboveTheSwitchLimitShowsTheLeakDialogWhoseButtonOpensTheLimits()
+    {
+        Run(false, Guns(2), () =>
+        {
+            // The board's step from one switch to the next is 8 to 12 mA.
+            Tools[1].DeltaCurrentLimit = 1;
+            Step("OnGunCheckClicked", FormState.Phase2);
+            Assert.Equal(new[] { "CurrentLeakFault", "Delta Current Limits" }, dialogs);
+            // Closing the limits dialog gives the string the saved limits again.
+            Step("OnGunCheckClicked", FormState.Phase3);
+        });
+    }
+
+    [Fact]
     public void AbortStopsTheRunningCheckAndPowersOff()
     {
         Run(false, Guns(3), () =>
@@ -316,6 +341,8 @@ public class GunControlTests : IDisposable
             Step("ArmButtonClick", FormState.Phase4);
             Assert.True(((GunNode)Tools[1]).IsFired);
             Assert.StartsWith("V/I Graph", dialogs.Single());
+            // The fired switch is out of the string: the check after the shot arms the one above.
+            Assert.Equal("01", Gui.Field<string>(form, "armedSwitchId"));
             Step("AbortButtonClick", FormState.Phase2);
         });
     }

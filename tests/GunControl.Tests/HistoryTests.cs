@@ -107,8 +107,9 @@ public class HistoryTests : IDisposable
     /// Presses the main window's History button and runs check on the history window; the folder
     /// or file dialog that check opens is given the path, and message boxes are noted and closed.
     /// </summary>
-    void History(Action<JobHistoryForm> check, string path = null)
+    void History(Action<JobHistoryForm> check, params string[] paths)
     {
+        var path = new Queue<string>(paths);
         Exception failure = new Exception("The History button opened no history window.");
         FromMain(main => Gui.Call(main, "buttonHistory_Click", main, EventArgs.Empty), form =>
         {
@@ -134,13 +135,13 @@ public class HistoryTests : IDisposable
             if (kind != "DialogForm" && kind != "MessageBoxForm")
                 return false;
             object dialog = Gui.Field<object>(form, kind == "DialogForm" ? "owner" : "msgbox_text");
-            if (dialog is SaveFileDialog)
+            if (dialog is FileDialog)
             {
-                Gui.TypeFileName((FileDialog)dialog, path);
+                Gui.TypeFileName((FileDialog)dialog, path.Dequeue());
                 return true;
             }
             if (dialog is FolderBrowserDialog folderDialog)
-                folderDialog.SelectedPath = path;
+                folderDialog.SelectedPath = path.Dequeue();
             else
                 boxes.Add(form.Text + ": " + dialog);
             form.DialogResult = DialogResult.OK;
@@ -225,6 +226,30 @@ public class HistoryTests : IDisposable
         Assert.Equal(new[] { "Export to ZIP File: The Export to file '" + zip + "' was successful." }, boxes);
         using (ZipArchive archive = ZipFile.OpenRead(zip))
             Assert.Equal(new[] { "Job B.gsi", "Job B.log", "Job B.txt", "Job B_T0_01.csv", "VIPlots.zip" }, archive.Entries.Select(e => e.FullName).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void OpenPlotShowsAShootingPsPlotFromVIPlotsAndRefusesOneFromAnotherFolder()
+    {
+        string plots = FileManager.TitanDataPath + FileManager.VIPlotsFolder;
+        string plot = Path.Combine(plots, "SPS_History.csv"), other = Path.Combine(Export, "SPS_History.csv");
+        var points = new VIPointCollection { new VIPoint(0, 30, 100), new VIPoint(1, 30, 100) };
+        Assert.True(points.Save(plot) && points.Save(other));
+        try
+        {
+            History(history =>
+            {
+                Gui.Field<TabControl>(history, "tabControl").SelectedTab = Gui.Field<TabPage>(history, "tabSpsPlot");
+                var open = Gui.Field<RadButton>(history, "buttonOpenSpsPlot");
+                open.PerformClick();
+                var chart = Gui.Field<ShootingPsVIPlotChart>(history, "chartSps");
+                Assert.Equal("SPS_History", chart.GraphPane.Title.Text);
+                Assert.Equal(30, chart.GraphPane.CurveList[0].Points[0].Y);
+                open.PerformClick();
+            }, Path.GetFileName(plot), other);
+        }
+        finally { File.Delete(plot); }
+        Assert.Equal(new[] { "Open SPS Plot: Select a CSV file from folder " + plots + "." }, boxes);
     }
 
     [Fact]

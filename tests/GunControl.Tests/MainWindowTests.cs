@@ -56,22 +56,29 @@ public class MainWindowTests
     [Fact]
     public void CreateSavesListsAndSelectsTheStringAndSelectionLoadsTheBoard()
     {
-        string[] listed = null, selected = null;
+        string[] listed = null, selected = null, logs = null;
         byte[] board = null;
         Func<Form, bool> answer = null;
         Gui.OnMain(main =>
         {
+            string folder = AppContext.Session.AppSettings.Data.JobFolderPath;
+            foreach (string file in Directory.GetFiles(folder, "Job7?.*"))
+                File.Delete(file);
             answer = NewJob("Job7B", 4);
             Press(main, "buttonCreate");
             answer = NewJob("Job7A", 2);
             Press(main, "buttonCreate");
             listed = Tree(main).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
             selected = new[] { Tree(main).SelectedNode.Text, AppContext.Session.ActiveString.Count.ToString() };
+            logs = new[] { File.ReadAllText(Path.Combine(folder, "Job7A.txt")), File.ReadAllText(Path.Combine(folder, "Job7B.txt")) };
             Tree(main).SelectedNode = Tree(main).Nodes.Cast<RadTreeNode>().First(n => n.Text == "Job7B");
             board = BoardIds();
         }, form => answer(form));
         Assert.Contains("Job7B", listed);
         Assert.Equal(new[] { "Job7A", "2" }, selected);
+        // Job7A's search, made while Job7B was active, is logged to Job7A.
+        Assert.Contains("Create Job7A", logs[0]);
+        Assert.DoesNotContain("Create Job7A", logs[1]);
         Assert.Equal(new byte[] { 1, 2, 3, 4 }, board);
     }
 
