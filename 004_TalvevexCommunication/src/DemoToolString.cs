@@ -32,7 +32,6 @@ namespace Talvevex.Communication
         private const short IdleCurrent = 5;
 
         private List<byte> m_UnitIds = new List<byte>();
-        private List<Type> m_ToolTypes = new List<Type>();
         private List<ToolNode> m_Tools = new List<ToolNode>();
         private List<short> m_CurrentNow = new List<short>();
         private Random m_Random = new Random();
@@ -46,12 +45,11 @@ namespace Talvevex.Communication
         public void Create(int switches)
         {
             m_UnitIds.Clear();
-            m_ToolTypes.Clear();
             m_Tools.Clear();
             for (int i = 0; i < switches; i++)
             {
                 m_UnitIds.Add((byte)(i + 1));
-                m_ToolTypes.Add(typeof(GunNode));
+                m_Tools.Add(new GunNode());
             }
 
             SeekTopTool();
@@ -59,20 +57,18 @@ namespace Talvevex.Communication
         }
 
         /// <summary>
-        /// Copies the unit ids and tool types of a job's string and keeps its tools, so a tool
-        /// fired later stops answering. A tool whose id is not a hex byte never answers.
+        /// Copies the unit ids of a job's string and keeps its tools, whose types it reports and
+        /// of which one fired later stops answering. A tool whose id is not a hex byte never answers.
         /// </summary>
         public void Open(ToolString toolString)
         {
             m_UnitIds.Clear();
-            m_ToolTypes.Clear();
             m_Tools = new List<ToolNode>(toolString);
             foreach (ToolNode node in toolString)
             {
                 byte unitId;
                 byte.TryParse(node.Id, NumberStyles.HexNumber, TextFormatter.TextFormat, out unitId);
                 m_UnitIds.Add(unitId);
-                m_ToolTypes.Add(node.GetType());
             }
 
             SeekTopTool();
@@ -140,7 +136,7 @@ namespace Talvevex.Communication
         /// </summary>
         public bool IsTypeFound(Type toolType)
         {
-            return m_ToolTypes.Contains(toolType);
+            return m_Tools.Exists(node => node.GetType() == toolType);
         }
 
         public void SeekTopTool()
@@ -164,7 +160,7 @@ namespace Talvevex.Communication
         /// </summary>
         private bool IsAnswering
         {
-            get { return m_Position < m_UnitIds.Count && !(m_Position < m_Tools.Count && m_Tools[m_Position].IsFired) && !(m_ErrorType == ErrorType.Open && m_Position >= m_ErrorIndex); }
+            get { return m_Position < m_UnitIds.Count && !m_Tools[m_Position].IsFired && !(m_ErrorType == ErrorType.Open && m_Position >= m_ErrorIndex); }
         }
     }
 }
