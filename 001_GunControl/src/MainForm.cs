@@ -372,6 +372,7 @@ namespace GunControl {
 
             controlJobFolderSelector.SelectedFolder = oldJobFolder;
             AppContext.Session.ActiveString.Open ( qgsiFileName );
+            AppContext.TestServer.Open ( AppContext.Session.ActiveString.Tools );
         }
 
         private void menuItemSelectPort_Click ( object sender, EventArgs e ) {

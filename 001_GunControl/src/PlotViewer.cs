@@ -68,8 +68,8 @@ namespace GunControl
         {
             GraphPane.Title.Text = title;
             GraphPane.XAxis.Scale.Min = 0;
-            GraphPane.XAxis.Scale.MaxAuto = timeAxisSec <= 0;
             GraphPane.XAxis.Scale.Max = timeAxisSec;
+            GraphPane.XAxis.Scale.MaxAuto = timeAxisSec <= 0;
             voltageCurve.Clear();
             currentCurve.Clear();
         }

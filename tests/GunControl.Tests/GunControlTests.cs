@@ -337,10 +337,15 @@ public class GunControlTests : IDisposable
     {
         Run(true, Guns(2), () =>
         {
+            // History reopens the string into new switches, which the board then holds.
+            SpsDataDisplay display = AppContext.DataDisplay;
+            using (var window = new MainForm())
+                Gui.Call(window, "buttonHistory_Click", window, EventArgs.Empty);
+            AppContext.DataDisplay = display;
             Step("OnGunCheckClicked", FormState.Phase4);
             Step("ArmButtonClick", FormState.Phase4);
             Assert.True(((GunNode)Tools[1]).IsFired);
-            Assert.StartsWith("V/I Graph", dialogs.Single());
+            Assert.StartsWith("V/I Graph", dialogs.Last());
             // The fired switch is out of the string: the check after the shot arms the one above.
             Assert.Equal("01", Gui.Field<string>(form, "armedSwitchId"));
             Step("AbortButtonClick", FormState.Phase2);

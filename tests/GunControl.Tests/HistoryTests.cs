@@ -245,6 +245,7 @@ public class HistoryTests : IDisposable
                 var chart = Gui.Field<ShootingPsVIPlotChart>(history, "chartSps");
                 Assert.Equal("SPS_History", chart.GraphPane.Title.Text);
                 Assert.Equal(30, chart.GraphPane.CurveList[0].Points[0].Y);
+                Assert.True(chart.GraphPane.XAxis.Scale.Max >= 1);
                 open.PerformClick();
             }, Path.GetFileName(plot), other);
         }
