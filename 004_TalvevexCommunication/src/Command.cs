@@ -220,10 +220,10 @@ namespace Talvevex.Communication
             }
             set
             {
-                // Every flag setter ORs the bit in, so true sets it and false leaves any bit
-                // already set; a flag cannot be cleared this way.
+                // Every flag setter clears its bit and then ORs the new value in, so false clears
+                // a flag that was set.
                 var b = (byte)(Convert.ToByte(value) << 7);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x80) | b);
                 this.ComputeCrc();
             }
         }
@@ -243,7 +243,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 6);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x40) | b);
                 this.ComputeCrc();
             }
         }
@@ -263,7 +263,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 5);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x20) | b);
                 this.ComputeCrc();
             }
         }
@@ -283,7 +283,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 4);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x10) | b);
                 this.ComputeCrc();
             }
         }
@@ -303,7 +303,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 3);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x08) | b);
                 this.ComputeCrc();
             }
         }
@@ -323,7 +323,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 2);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x04) | b);
                 this.ComputeCrc();
             }
         }
@@ -343,7 +343,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 1);
-                this.rawPacket[1] |= b;
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x02) | b);
                 this.ComputeCrc();
             }
         }
@@ -363,7 +363,7 @@ namespace Talvevex.Communication
             set
             {
                 // Bit 0 needs no shift; Convert.ToByte yields 0 or 1.
-                this.rawPacket[1] |= Convert.ToByte(value);
+                this.rawPacket[1] = (byte)((this.rawPacket[1] & ~0x01) | Convert.ToByte(value));
                 this.ComputeCrc();
             }
         }
@@ -384,7 +384,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 7);
-                this.rawPacket[2] |= b;
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x80) | b);
                 this.ComputeCrc();
             }
         }
@@ -404,7 +404,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 6);
-                this.rawPacket[2] |= b;
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x40) | b);
                 this.ComputeCrc();
             }
         }
@@ -424,7 +424,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 5);
-                this.rawPacket[2] |= b;
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x20) | b);
                 this.ComputeCrc();
             }
         }
@@ -444,7 +444,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 4);
-                this.rawPacket[2] |= b;
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x10) | b);
                 this.ComputeCrc();
             }
         }
@@ -464,7 +464,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 2);
-                this.rawPacket[2] |= b;
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x04) | b);
                 this.ComputeCrc();
             }
         }
@@ -484,7 +484,7 @@ namespace Talvevex.Communication
             set
             {
                 var b = (byte)(Convert.ToByte(value) << 1);
-                this.rawPacket[2] |= b;
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x02) | b);
                 this.ComputeCrc();
             }
         }
@@ -503,7 +503,7 @@ namespace Talvevex.Communication
             }
             set
             {
-                this.rawPacket[2] |= Convert.ToByte(value);
+                this.rawPacket[2] = (byte)((this.rawPacket[2] & ~0x01) | Convert.ToByte(value));
                 this.ComputeCrc();
             }
         }

@@ -171,9 +171,8 @@ namespace Talvevex.Communication
                 byte msb = (byte)(upper >> 4);
                 byte lsb = (byte)(value & 0x000F);
                 RawPacket[3] = msb;
-                // The nibble is ORed in, so old high bits of byte 4 stay set; the value is correct
-                // only when that nibble starts at zero.
-                RawPacket[4] |= (byte)(lsb << 4);
+                // Only the high nibble of byte 4 is replaced; its low nibble belongs to Data.
+                RawPacket[4] = (byte)((RawPacket[4] & 0x0F) | (lsb << 4));
                 this.ComputeCrc();
             }
         }
@@ -195,9 +194,8 @@ namespace Talvevex.Communication
             set
             {
                 RawPacket[5] = (byte)(value & 0x00FF);
-                // This overwrites all of byte 4, clearing its high nibble, which DataAD2 and
-                // ShootingVIDurationSec share.
-                RawPacket[4] = (byte)((value & 0x0F00) >> 8);
+                // Only the low nibble of byte 4 is replaced; its high nibble belongs to DataAD2.
+                RawPacket[4] = (byte)((RawPacket[4] & 0xF0) | ((value & 0x0F00) >> 8));
                 this.ComputeCrc();
             }
         }

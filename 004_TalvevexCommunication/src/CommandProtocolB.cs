@@ -177,9 +177,8 @@ namespace Talvevex.Communication
             get { return (byte)(RawPacket[4] & 0x0F); }
             set
             {
-                // The value is ORed in, so previous state bits remain; only a zero nibble gives
-                // the exact value.
-                RawPacket[4] |= (byte)(value & 0x0F);
+                // Only the low nibble is replaced; the high nibble keeps Data and the flags.
+                RawPacket[4] = (byte)((RawPacket[4] & 0xF0) | (value & 0x0F));
                 this.ComputeCrc();
             }
         }
@@ -241,9 +240,9 @@ namespace Talvevex.Communication
 
                 RawPacket[3] = a;
 
-                // The nibble is ORed into the top of byte 4, which also holds DetoShorted, RunMode
-                // and UplinkTX30ma; a set flag there shows up as part of the value.
-                RawPacket[4] |= (byte)(b << 4);
+                // The nibble replaces the top of byte 4, which also holds DetoShorted, RunMode
+                // and UplinkTX30ma; the state id in the low nibble is kept.
+                RawPacket[4] = (byte)((RawPacket[4] & 0x0F) | (b << 4));
                 this.ComputeCrc();
 
             }
@@ -336,7 +335,7 @@ namespace Talvevex.Communication
             set
             {
                 var bla = (byte)(Convert.ToByte(value) << 2);
-                this.RawPacket[3] |= bla;
+                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x04) | bla);
                 this.ComputeCrc();
             }
         }
@@ -356,7 +355,7 @@ namespace Talvevex.Communication
             set
             {
                 var bla = (byte)(Convert.ToByte(value) << 1);
-                this.RawPacket[3] |= bla;
+                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x02) | bla);
                 this.ComputeCrc();
             }
         }
@@ -376,7 +375,7 @@ namespace Talvevex.Communication
             set
             {
                 var bla = Convert.ToByte(value);
-                this.RawPacket[3] |= bla;
+                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x01) | bla);
                 this.ComputeCrc();
             }
         }
@@ -396,7 +395,7 @@ namespace Talvevex.Communication
             set
             {
                 var bla = (byte)(Convert.ToByte(value) << 7);
-                this.RawPacket[4] |= bla;
+                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x80) | bla);
                 this.ComputeCrc();
             }
         }
@@ -416,7 +415,7 @@ namespace Talvevex.Communication
             set
             {
                 var bla = (byte)(Convert.ToByte(value) << 6);
-                this.RawPacket[4] |= bla;
+                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x40) | bla);
                 this.ComputeCrc();
             }
         }
@@ -436,7 +435,7 @@ namespace Talvevex.Communication
             set
             {
                 var bla = (byte)(Convert.ToByte(value) << 5);
-                this.RawPacket[4] |= bla;
+                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x20) | bla);
                 this.ComputeCrc();
             }
         }

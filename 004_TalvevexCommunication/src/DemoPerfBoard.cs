@@ -292,8 +292,9 @@ namespace Talvevex.Communication
         command.HostToPerfUnitCrcError = _status.HostToPerfUnitCrcError;
         command.InvalidCommandHostToPerfUnit = _status.InvalidCommandHostToPerfUnit;
         command.OvercurrentDetected = _status.OvercurrentDetected;
-        command.ToolTimeoutNoResponse = _status.ToolTimeoutNoResponse;
-        command.ToolToPerfUnitCrcError = _status.ToolToPerfUnitCrcError;
+        // The tool flags set by the handler for this reply are kept.
+        command.ToolTimeoutNoResponse |= _status.ToolTimeoutNoResponse;
+        command.ToolToPerfUnitCrcError |= _status.ToolToPerfUnitCrcError;
         command.DiodeORRelayClosed = _status.DiodeORRelayClosed;
         command.K1RelaySetToPerfMode = _status.K1RelaySetToPerfMode;
         command.WLPowerSupplyOn = _status.WLPowerSupplyOn;
