@@ -545,6 +545,7 @@ namespace Talvevex.Communication
         short m_queryVoltage;
         short m_queryCurrentMax;
         short m_lastCurrent;
+        short m_deltaCurrent;
         bool m_isDeltaChecked = true;
 
         internal override Command CreateCommand(int currentSequenceIndex)
@@ -569,7 +570,7 @@ namespace Talvevex.Communication
         void SequenceQueryResp_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             // This is reset on every response, so it is non-zero only while index 3 is being
-            // handled. SequenceDone therefore gets the delta only if the sequence ends at index 3.
+            // handled; m_deltaCurrent keeps it for SequenceDone.
             short deltaCurrent = 0;
             
             if (e.Packet != null)
@@ -613,6 +614,7 @@ namespace Talvevex.Communication
                         // currentNow. The caller can pass it back as lastCurrent on the next
                         // query.
                         m_lastCurrent = PacketProtA.Data;
+                        m_deltaCurrent = deltaCurrent;
                         operatorMessage = "Delta Current at switch " + TextFormatter.UnitIdToString(m_switchUnitId) 
                             + " is " + deltaCurrent + " mA" + ". D limit is " + DeltaCurrentLimit + " mA";
 
@@ -638,7 +640,7 @@ namespace Talvevex.Communication
                 SendNextCmd();
             else
             {
-                SequenceDone(this, new QueryEventArgs(SequencePassed, ErrorMessage, m_switchUnitId, m_revision, m_lastCurrent, m_queryCurrentMax, m_queryVoltage, deltaCurrent));
+                SequenceDone(this, new QueryEventArgs(SequencePassed, ErrorMessage, m_switchUnitId, m_revision, m_lastCurrent, m_queryCurrentMax, m_queryVoltage, m_deltaCurrent));
             }
         }
     }

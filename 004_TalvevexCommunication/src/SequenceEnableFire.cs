@@ -10,13 +10,14 @@ namespace Talvevex.Communication
         private byte m_ToolStateId = 0;
 
         /// <summary>
-        /// This array is static and shared by all instances; the constructor overwrites index 4
-        /// with the fire command for the target gun.
+        /// This array is static and shared by all instances; each instance copies it, and the
+        /// constructor overwrites index 4 of its copy with the fire command for the target gun.
         /// </summary>
         private static CommandId[] m_CmdSequence = { CommandId.SetWLCurrent, CommandId.SetWLVoltage, CommandId.QueryWLCurrentNow, CommandId.QueryWLVoltage, CommandId.ProtBFire12Sec, CommandId.SetOrToOpen, CommandId.QueryWLCurrentNow, CommandId.QueryWLVoltage };
+        private CommandId[] m_Commands = (CommandId[])m_CmdSequence.Clone();
 
-        private static string m_SequenceFireName = "Sequence Gun FIRE 12 sec";
-        public static string Name
+        private string m_SequenceFireName = "Sequence Gun FIRE 12 sec";
+        public string Name
         {
             get { return m_SequenceFireName; }
         }
@@ -27,22 +28,21 @@ namespace Talvevex.Communication
         public SequenceEnableFire(ToolNode targetTool, PerfUnitComPort serialPort, short voltage, short fireCurrentLimit, byte stateId, EventHandler<PSEventArgs> sequenceDone)
             : base(targetTool, serialPort, m_CmdSequence)
         {
-            // Only a GunNode can be fired; any other tool is rejected before the shared command
-            // array or name is changed.
+            // Only a GunNode can be fired; any other tool is rejected before the command or name
+            // is chosen.
             GunNode gunNode = targetTool as GunNode;
             if (gunNode == null)
                 throw new InvalidOperationException("The target tool cannot be fired.");
 
-            // The chosen command and name are written to static members, so they also change Name
-            // for every other user of this class.
+            // The chosen command and name belong to this instance only.
             if (gunNode.IsDetoWin30Sec) // ProtBFire30Sec
             {
-                m_CmdSequence[4] = CommandId.ProtBFire30Sec;
+                m_Commands[4] = CommandId.ProtBFire30Sec;
                 m_SequenceFireName = "Sequence Gun FIRE 30 sec";
             }
             else  // ProtBFire12Sec
             {
-                m_CmdSequence[4] = CommandId.ProtBFire12Sec;
+                m_Commands[4] = CommandId.ProtBFire12Sec;
                 m_SequenceFireName = "Sequence Gun FIRE 12 sec";
             }
 
@@ -58,7 +58,7 @@ namespace Talvevex.Communication
         internal override Command CreateCommand(int index)
         {
             Command cmd = null;
-            CommandId id = m_CmdSequence[index];
+            CommandId id = m_Commands[index];
 
             // Resolve Packet type
             if (Command.CheckIfProtocolB(id))

@@ -114,6 +114,70 @@ namespace GunControl.Tests
         }
 
         [Fact]
+        public void QueryReportsTheDeltaCurrentOfItsSwitch()
+        {
+            StartString(1);
+            QueryEventArgs query = null;
+            new SequenceQuery(Guns(1)[0], port, false, 0, (s, e) => query = e);
+
+            Assert.True(query.SequencePassed, query.ErrorMessage);
+            Assert.NotEqual(0, query.CurrentNow);
+            Assert.Equal(query.CurrentNow, query.DeltaCurrent);
+        }
+
+        [Fact]
+        public void FireSequenceKeepsItsGunsFireCommandWhenAnotherGunsFireStarts()
+        {
+            // The first fire's first command is held until a 30 sec gun's fire has run through.
+            var board = new DemoPerfBoard();
+            board.Create(1);
+            var listener = new TcpListener(IPAddress.Loopback, new DemoSettingsFile().Data.PortNumber);
+            var held = new ManualResetEventSlim();
+            var secondDone = new ManualResetEventSlim();
+            var fired = new List<CommandId>();
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient client = listener.AcceptTcpClient();
+                        new Thread(() =>
+                        {
+                            using (client)
+                            {
+                                NetworkStream stream = client.GetStream();
+                                byte[] packet = new byte[Command.PacketSize];
+                                stream.Read(packet, 0, packet.Length);
+                                if (!held.IsSet) { held.Set(); secondDone.Wait(5000); }
+                                byte[] reply;
+                                lock (fired)
+                                {
+                                    if (Command.CheckIfProtocolB((CommandId)packet[0]))
+                                        fired.Add((CommandId)packet[0]);
+                                    reply = board.ProcessCommand(packet);
+                                }
+                                stream.Write(reply, 0, reply.Length);
+                            }
+                        }).Start();
+                    }
+                }
+                catch (SocketException) { }
+            }).Start();
+
+            var first = new Thread(() => new SequenceEnableFire(Guns(1)[0], port, 100, 200, 0, (s, e) => { }));
+            first.Start();
+            Assert.True(held.Wait(5000));
+            new SequenceEnableFire(new GunNode("01", "2.1") { IsDetoWin30Sec = true }, port, 100, 200, 0, (s, e) => { });
+            secondDone.Set();
+            first.Join(10000);
+            listener.Stop();
+
+            Assert.Equal(new[] { CommandId.ProtBFire30Sec, CommandId.ProtBFire12Sec }, fired.ToArray());
+        }
+
+        [Fact]
         public void ReplyWithBadCrcIsRefused()
         {
             var board = new TcpListener(IPAddress.Loopback, new DemoSettingsFile().Data.PortNumber);
