@@ -99,23 +99,30 @@ namespace Talvevex.Communication
         {
           using (TcpClient client = tcpListener.AcceptTcpClient())
           {
-            using (NetworkStream stream = client.GetStream())
+            // A client that drops or resets its connection ends only its own exchange.
+            try
             {
-              // read what we are given
-              int bytesReceived = stream.Read(bytes, 0, bytes.Length);
-
-              // Shorter reads are dropped without a reply, so the client's Read gets no data.
-              if( bytesReceived == Command.PacketSize)
+              using (NetworkStream stream = client.GetStream())
               {
-                // process the command
-                byte[] returnMessage = demoPerfBoard.ProcessCommand(bytes);
+                // read what we are given
+                int bytesReceived = stream.Read(bytes, 0, bytes.Length);
 
-                // introduce a small delay to simulate the real Perf board
-                Thread.Sleep(35);
+                // Shorter reads are dropped without a reply, so the client's Read gets no data.
+                if( bytesReceived == Command.PacketSize)
+                {
+                  // process the command
+                  byte[] returnMessage = demoPerfBoard.ProcessCommand(bytes);
 
-                // send it back
-                stream.Write(returnMessage, 0, returnMessage.Length);
+                  // introduce a small delay to simulate the real Perf board
+                  Thread.Sleep(35);
+
+                  // send it back
+                  stream.Write(returnMessage, 0, returnMessage.Length);
+                }
               }
+            }
+            catch (System.IO.IOException)
+            {
             }
           }
         } 

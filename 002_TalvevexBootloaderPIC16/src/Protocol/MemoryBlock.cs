@@ -223,7 +223,7 @@ namespace Talvevex.BootloaderPIC16.Protocol
         }
 
         /// <summary>
-        /// Swallows any write exception and reports it only through the return value.
+        /// A write exception is passed on to the caller, so the upload ends with its real cause.
         /// </summary>
         private bool WriteBytesToSerialPort(SerialPort serialPort, byte[] b, int size)
         {
@@ -234,7 +234,7 @@ namespace Talvevex.BootloaderPIC16.Protocol
                 success = true;
             }
             catch
-            { success = false; }
+            { throw; }
 
             return success;
         }

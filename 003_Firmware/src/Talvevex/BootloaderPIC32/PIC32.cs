@@ -293,16 +293,17 @@ namespace Talvevex.BootloaderPIC32
                     IS_TARGET_DATA_READY = false;
                     TargetDataBuffer = null;
 
-                    // This write result is overwritten below; only the reply check decides
-                    // success.
+                    // A failed write gets no reply, so the wait and the reply check run only
+                    // after a good write.
                     isSuccess = SendHexData(bytes);
 
-                    
-                    Device.ReadData();
-                    WaitForResponse();
+                    if (isSuccess)
+                    {
+                        Device.ReadData();
+                        WaitForResponse();
 
-                    
-                    isSuccess = ExtractTargetData(out bytes) && bytes[0] == (byte)BootloaderCommand.PROGRAM_FLASH;
+                        isSuccess = ExtractTargetData(out bytes) && bytes[0] == (byte)BootloaderCommand.PROGRAM_FLASH;
+                    }
 
                     if (!isSuccess)
                     {
@@ -368,7 +369,9 @@ namespace Talvevex.BootloaderPIC32
                 }
                 finally
                 {
-                    // Runs even after an exception so the HID handle is released.
+                    // Runs even after an exception so the HID handle and the HEX file are
+                    // released.
+                    BL_Intf.Close();
                     Disconnect();
                 }
             }              
