@@ -146,6 +146,7 @@ namespace Talvevex.CFSoftware
         public void Start()
         {
             string errorMsg = "";
+            _results = null;
 
             Logger.WriteOperatorSequenceStart(ArmERT.SequenceName);
             Logger.WriteOperator(ArmERT.SequenceName, "Searching for " + _expectedTools + " switches");

@@ -51,6 +51,7 @@ namespace Talvevex.CFSoftware
             // Stays empty unless an exception is caught, so a plain switch failure reports "Gun
             // ARM failed. " with no reason.
             string error = "";
+            gunEndOfSequenceArgs = null;
             try
             {
                 Logger.WriteOperatorSequenceStart(Name);

@@ -69,6 +69,11 @@ namespace Talvevex.CFSoftware
                 {
                     passed = ShootingCaptureStart(out abortRequested, out error);
                 }
+                else
+                {
+                    passed = false;
+                    error = SequenceShootingCaptureStart.Name + " failed.";
+                }
             }
             catch (Exception exp)
             {

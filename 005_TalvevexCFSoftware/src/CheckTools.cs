@@ -64,6 +64,7 @@ namespace Talvevex.CFSoftware
         public void Start()
         {
             string err = "";
+            endArgs = null;
 
             try
             {
@@ -91,10 +92,11 @@ namespace Talvevex.CFSoftware
                         }
                     }
 
-                    // The loop ends one past LastIndex only when every tool verified and every
-                    // delta step succeeded. The tool that should end the string was never seen in
-                    // that case, so a search is made for a gun beyond the expected count.
-                    if (i > LastIndex && endOfStringFound == false)
+                    // The loop ends one past LastIndex with find still set only when every tool
+                    // verified and every delta step succeeded. The tool that should end the string
+                    // was never seen in that case, so a search is made for a gun beyond the
+                    // expected count.
+                    if (i > LastIndex && find && endOfStringFound == false)
                     {
                         //  Find last Gun
                         FindLastGun();

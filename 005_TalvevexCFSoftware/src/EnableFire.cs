@@ -40,6 +40,7 @@ namespace Talvevex.CFSoftware
         public void Start()
         {
             string message = "";
+            fireArgs = null;
             try
             {
                 Logger.WriteOperatorSequenceStart(Name);

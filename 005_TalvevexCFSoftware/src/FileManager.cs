@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Diagnostics;
+using System.Text.RegularExpressions;
 using Talvevex.Communication;
 
 namespace Talvevex.CFSoftware
@@ -113,13 +114,15 @@ namespace Talvevex.CFSoftware
                 File.Copy(srcName, dstName, true);
                 bool overwriteWscSettings = false;
                 decimal temp;
-                // Compares major.minor as a decimal, so "1.10" parses as 1.1 and ranks below
-                // "1.9".
+                // The version is stored as a decimal that keeps its digits ("1.10" stays 1.10),
+                // but is compared part by part as major.minor, so "1.10" ranks above "1.9"; a
+                // whole number such as the default 0 is read as minor 0.
                 if (decimal.TryParse(AssemblyVersion, System.Globalization.NumberStyles.Number, TextFormatter.TextFormat, out temp))
                 {
                     // Runs only once per version increase, because the new version is stored in
                     // the settings.
-                    overwriteWscSettings = (appSettings.Version < temp);
+                    string storedVersion = appSettings.Version.ToString(TextFormatter.TextFormat);
+                    overwriteWscSettings = (new Version(storedVersion.Contains(".") ? storedVersion : storedVersion + ".0") < new Version(AssemblyVersion));
                     if (overwriteWscSettings)
                     {
                         appSettings.Version = temp;
@@ -197,12 +200,16 @@ namespace Talvevex.CFSoftware
                     File.Copy(srcPath + ".log", desPath + ".log", true);
                 }
                 DirectoryInfo directoryInfo = new DirectoryInfo(sourceFolder);
-                // The pattern gsiName*.csv also matches other jobs whose names start with the same
-                // text.
+                // Plot files are named <job>_T<tool>_<plot>.csv (ToolString.GetCsvFileName); the
+                // pattern gsiName*.csv also matches other jobs whose names start with the same
+                // text, so only this job's plot names are copied.
                 FileInfo[] fileInfoCollection = directoryInfo.GetFiles(gsiName + "*.csv");
                 foreach (FileInfo f in fileInfoCollection)
                 {
-                    f.CopyTo(destFolder + "\\" + f.Name, true);
+                    if (Regex.IsMatch(f.Name, "^" + Regex.Escape(gsiName) + @"_T\d+_\d+\.csv$", RegexOptions.IgnoreCase))
+                    {
+                        f.CopyTo(destFolder + "\\" + f.Name, true);
+                    }
                 }
             }
             catch

@@ -79,7 +79,7 @@ namespace Talvevex.CFSoftware
         /// </summary>
         private bool RunSafetySubQuery()
         {
-            // The flag keeps the delta check's result; ReceivedSafetyValues never changes it.
+            // The flag keeps the delta check's result unless the safety sub query fails.
             this.delayCheck = false;
             new SequenceSafetySubQuery(node, port, this.ReceivedSafetyValues);
 
@@ -107,6 +107,10 @@ namespace Talvevex.CFSoftware
                 {
                     this.tooltemp = this.appSettings.IsTemperatureInCelsius ? e.SafetySubTemperature : ConvertCelciusToFehr(e.SafetySubTemperature);
                 }
+            }
+            else
+            {
+                this.abort = false;
             }
             this.delayCheck = true;
         }

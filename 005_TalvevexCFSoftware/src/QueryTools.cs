@@ -49,6 +49,7 @@ namespace Talvevex.CFSoftware
         public void Start()
         {
             string errorInfo = "Gun Query failed.";
+            endEventArgs = null;
 
             try
             {

@@ -69,6 +69,7 @@ namespace Talvevex.CFSoftware
         ///  
         public void Start()
         {
+            string mesg = "";
             try
             {
                 Logger.WriteOperatorSequenceStart(Name);
@@ -137,12 +138,12 @@ namespace Talvevex.CFSoftware
             }
             catch (Exception ex)
             {
-                string mesg = ex.Message;
+                mesg = ex.Message;
             }
             finally
             {
-                // These run on every exit path. EndDone is always raised with a passing result,
-                // whatever happened above.
+                // These run on every exit path. EndDone is raised with a passing result unless an
+                // exception was caught above.
                 if (DisableAbort != null)
                 {
                     DisableAbort(this, new EventArgs());
@@ -156,7 +157,7 @@ namespace Talvevex.CFSoftware
 
                 if (EndDone != null)
                 {
-                    EndDone(this, new SequenceEventArgs(true, ""));
+                    EndDone(this, new SequenceEventArgs(mesg.Length == 0, mesg));
                 }
             }
         }

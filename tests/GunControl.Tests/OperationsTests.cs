@@ -124,6 +124,16 @@ namespace GunControl.Tests
         }
 
         [Fact]
+        public void SkipReportsAnErrorThatStopsIt()
+        {
+            Load(new GunNode(), new GunNode(), new GunNode());
+            EventHandler<SwitchAndPSEventArgs> verified = (s, e) => { throw new InvalidOperationException("Display closed."); };
+            SequenceEventArgs end = Run<SequenceEventArgs>(h => session.Skip(3, null, verified, null, null, null, h, null));
+            Assert.False(end.SequencePassed);
+            Assert.Equal("Display closed.", end.ErrorMessage);
+        }
+
+        [Fact]
         public void AbortTurnsThePowerOff()
         {
             Load(new GunNode());
@@ -171,6 +181,16 @@ namespace GunControl.Tests
             shipped.Open(Path.Combine(FileManager.AssemblyPath, "Gun.csv"));
             Assert.Equal(shipped.Max(p => p.Voltage), points.Max(p => p.Voltage));
             Assert.Equal(shipped.Max(p => p.Current), points.Max(p => p.Current));
+        }
+
+        [Fact]
+        public void ShootingCaptureFailsWhenItsStartSequenceFails()
+        {
+            TcpListener listener = ServeFlagged(CommandId.SetK1ToPerfMode, new GunNode());
+            ShootingCaptureEventArgs captured = Run<ShootingCaptureEventArgs>(h => session.CaptureShootingData(session.ActiveString[0], new VIPointCollection(), h));
+            listener.Stop();
+            Assert.False(captured.SequencePassed);
+            Assert.NotEmpty(captured.ErrorMessage);
         }
 
         [Fact]
@@ -284,6 +304,52 @@ namespace GunControl.Tests
             Assert.True(sub.SequencePassed, sub.ErrorMessage);
             Assert.Equal(degrees, sub.SafetySubTemperature, 2);
             Assert.Equal(volts, sub.SafetySubVoltage, 2);
+        }
+
+        [Fact]
+        public void GunCheckFailsASafetySubWhoseQueryFails()
+        {
+            TcpListener listener = ServeFlagged(CommandId.ProtBSafetySubRequestTemperature, new SafetySubNode(), new GunNode());
+            AllSwitchesEventArgs sub = null;
+            Run<SequenceEventArgs>(h => session.GunCheck(null, null, (s, e) => sub = e, null, null, null, h, null));
+            listener.Stop();
+            Assert.False(sub.SequencePassed);
+        }
+
+        /// <summary>
+        /// Loads the tools into a virtual board that answers in the server's place, with its replies
+        /// to the given command flagged as an invalid command.
+        /// </summary>
+        TcpListener ServeFlagged(CommandId flagged, params ToolNode[] tools)
+        {
+            server.Stop();
+            var board = new DemoPerfBoard();
+            board.Open(Load(tools));
+            var listener = new TcpListener(IPAddress.Loopback, new DemoSettingsFile().Data.PortNumber);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        {
+                            NetworkStream stream = client.GetStream();
+                            var packet = new byte[Command.PacketSize];
+                            stream.Read(packet, 0, packet.Length);
+                            byte[] reply = board.ProcessCommand(packet);
+                            if ((CommandId)packet[0] == flagged)
+                                new Command(reply).InvalidCommandHostToPerfUnit = true;
+                            stream.Write(reply, 0, reply.Length);
+                        }
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
         }
 
         /// <summary>
