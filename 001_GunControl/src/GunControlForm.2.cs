@@ -341,9 +341,11 @@ namespace GunControl
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // Do Nothing
+                Logger.WriteOperator(FileManager.Version, "Error found in Gun Check End Sequence. " + ex.Message);
+                ErrorForm.ShowError("Gun Check Error", ex.Message, MaxCurrentMilliamps);
+                CurrentFormState = FormState.Phase2;
             }
         }
         private void UpdateFormState()
@@ -498,9 +500,11 @@ namespace GunControl
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // Do Nothing
+                Logger.WriteOperator(FileManager.Version, "Error found in Gun Arm Start Sequence. " + ex.Message);
+                ErrorForm.ShowError("Gun Arm Error", ex.Message, MaxCurrentMilliamps);
+                CurrentFormState = FormState.Phase2;
             }
         }
         /// <summary>

@@ -114,7 +114,11 @@ namespace GunControl
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.WriteOperator(FileManager.Version, "Error found in the Gun Fire sequence. " + ex.Message);
+                ErrorForm.ShowError("Enable Fire Error", ex.Message, "", 0);
+            }
         }
         /// <summary>
         /// Handles the GUN ENABLED Event.
@@ -414,7 +418,12 @@ namespace GunControl
                 // log sequence completion state to message window
                 AppContext.DataDisplay.WriteConsole("End of Enable Fire");
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.WriteOperator(FileManager.Version, "Error found in the Gun Fire sequence. " + ex.Message);
+                ErrorForm.ShowError("Enable Fire Error", ex.Message, "", 0);
+                this.CurrentFormState = FormState.Phase2;
+            }
         }
 
         private void StartTimerControlAutomation()
@@ -439,9 +448,10 @@ namespace GunControl
             {
                 //Set the selection to "None"
                 SelectGunCtl_RdoB_None();
-                // Selection and index are cleared first, so no Done handler can act on the old
-                // slot after the abort.
-                this.SelectedToolNumber = 0;
+                // The index is kept while an operation runs: its Done handler still reads it if the
+                // sequence passes, and that handler or OnAbortDone clears it.
+                if (!AppContext.Session.IsOperationInProgress)
+                    this.SelectedToolNumber = 0;
 
                 // Save the abort state.
                 this.CurrentFormState = FormState.Phase6;

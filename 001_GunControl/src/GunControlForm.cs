@@ -235,8 +235,10 @@ namespace GunControl
                 UpdateToolStatus();
                 ShowWarriorDepth();
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteOperator(FileManager.Version, "Error found while opening Gun Control. " + ex.Message);
+                ErrorForm.ShowError("Gun Control Error", ex.Message);
             }
         }
         private void UpdateAutomationButtons()
@@ -468,8 +470,11 @@ namespace GunControl
                     HandleSequenceResult, HandlePsResult, HandleSwitchQuery,
                     HandleGunCheckEnd, DisableFireButton);
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteOperator(FileManager.Version, "Error found in Gun Check Start Sequence. " + ex.Message);
+                ErrorForm.ShowError("Gun Check Error", ex.Message, MaxCurrentMilliamps);
+                CurrentFormState = FormState.Phase2;
             }
         }
         //--------------------------------------------------------------------------------------------------------------

@@ -91,7 +91,7 @@ namespace GunControl
                 //Determine the active string.
                 ToolNode gun = AppContext.Session.ActiveString[m_GunIndex];
                 // The `as` cast gives null for any tool that is not a GunNode, and the catch below
-                // then skips the rest of the setup without showing an error.
+                // then skips the rest of the setup and ends the capture with the error.
                 m_IsDetoWin30Sec = (gun as GunNode).IsDetoWin30Sec;
 
                 //G6
@@ -146,8 +146,12 @@ namespace GunControl
                 // from m_TimerStartHPT.
                 timerPlotData.Start();
             }
-            catch
+            catch (Exception x)
             {
+                IsSuccessful = false;
+                Logger.WriteOperator("Shooting V/I Capture",
+                                     "Exception caught. " + x.Message);
+                EventHandler_Complete(this, new SequenceEventArgs(false, x.Message));
             }
         }
         #endregion
@@ -508,11 +512,12 @@ namespace GunControl
                                     MessageBoxButtons.OK, MessageBoxIcon.Warning); //G35
 
                     isPowerOffError = true;
+                    if (m_ComPortNew != null) { m_ComPortNew.Close(); }
                 }
             }
 
-            // After a power-off error the port is left open and the forced gun check is skipped,
-            // so the operator must read the warning and close the dialog by hand.
+            // After a power-off error the forced gun check is skipped, so the operator must read
+            // the warning and close the dialog by hand.
             if (!isPowerOffError)
             {
                 //Close the communication port.

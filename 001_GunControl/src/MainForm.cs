@@ -467,12 +467,14 @@ namespace GunControl {
 
                 _formGunControl = new GunControlForm ( new EventHandler<EventArgs> ( this.OnGunControlClosed ) );
                 // Locking the main UI before Show keeps the operator from changing settings while
-                // the window is live. The catch undoes the lock if construction or Show throws.
+                // the window is live. The catch undoes the lock if Show throws.
                 IsGunControlOpen = true;
                 _formGunControl.Show ();
             } catch {
                 try {
-                    IsGunControlOpen = false;
+                    if ( IsGunControlOpen ) {
+                        IsGunControlOpen = false;
+                    }
                     if ( _formGunControl != null ) {
                         _formGunControl.Close ();
                         _formGunControl.Finished -= OnGunControlClosed;

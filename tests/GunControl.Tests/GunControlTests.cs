@@ -265,6 +265,24 @@ public class GunControlTests : IDisposable
         });
     }
 
+    [Theory]
+    [InlineData(false, "V/I Graph")]
+    [InlineData(true, "is open")]
+    public void AbortPressedAsTheShotOrReleaseEndsKeepsItsResult(bool release, string result)
+    {
+        Run(false, new[] { new GunNode(), release ? new MotorizedReleaseToolNode() : (ToolNode)new GunNode() }, () =>
+        {
+            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("HandleArmToolClick", release ? FormState.Phase9 : FormState.Phase4);
+            Do("ArmButtonClick");
+            // The sequence ends while the window is busy, so its report comes after the Abort click.
+            Thread.Sleep(3000);
+            Step("AbortButtonClick", FormState.Phase2);
+            Assert.Contains(result, dialogs.Last());
+            Assert.True(release || ((GunNode)Tools[1]).IsFired);
+        });
+    }
+
     [Fact]
     public void DeltaCurrentAboveTheSwitchLimitShowsTheLeakDialogWhoseButtonOpensTheLimits()
     {
