@@ -181,10 +181,14 @@ namespace GunControl
 			int start;
 
 			// get only the delta report
-            start = report.IndexOf("The Delta Current is");
-            // Everything before "The Delta Current is" is dropped, so the header begins at the
-            // delta report.
-            report = report.Substring(start);
+            start = report.IndexOf("The Delta Current is", StringComparison.OrdinalIgnoreCase);
+            // Everything before "The Delta Current is" (in any letter case, as ShowError matches
+            // it) is dropped, so the header begins at the delta report; without it the whole
+            // report is kept.
+            if (start != -1)
+            {
+                report = report.Substring(start);
+            }
             // Quotes and line breaks are trimmed from both ends only, not from inside the delta
             // text.
             report = report.Trim(new char[] { '"', '\n', '\r' });
@@ -215,12 +219,13 @@ namespace GunControl
 				// Both markers are three characters long, so adding 3 starts the header text just
 				// after ">>>". For example, with "ab>>>CRC 12<<<" the start is 5, the end is 11,
 				// and the header is "CRC 12".
-				start = report.IndexOf(">>>") + 3;
+				start = report.IndexOf(">>>");
 				end = report.IndexOf("<<<");
-				// The header line from between the markers is added only when the end marker comes
-				// after the start. Otherwise the fault text is built without it.
+				// The header line from between the markers is added only when both are found and
+				// the end marker comes after the start. Otherwise the fault text is built without it.
 				if (start != -1 && end != -1  && end > start)
 				{
+					start += 3;
 					AddHeaderMessage(report.Substring(start, end - start).Trim());
 				}
 				AddHeaderMessage("Corrupt Communication Data");

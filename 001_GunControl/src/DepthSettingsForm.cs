@@ -124,6 +124,7 @@ namespace GunControl
                         var message = TextFormatter.Format(format, AppContext.Session.AppSettings.ConvertInchesToUnit(MinDeltaDepthInInches), AppContext.Session.AppSettings.ConvertInchesToUnit(MaxDeltaDepthInInches), AppContext.Session.AppSettings.Data.DepthUnit, AppContext.Session.AppSettings.ConvertInchesToUnit(DefaultDeltaDepthInInches));
 
                         System.Windows.Forms.MessageBox.Show(message, "Delta Depth Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                        textBoxDelta.Focus();
                     }
                 } // end if
             } // end if
@@ -133,13 +134,13 @@ namespace GunControl
                 AppContext.Session.AppSettings.Data.DeltaWarriorDepthInInches = (int)DefaultDeltaDepthInInches;
 
                 System.Windows.Forms.MessageBox.Show(textBoxDelta.Text + " is not a number.", "Delta Depth Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                textBoxDelta.Focus();
             } // end else
 
             // This always redisplays the stored value in the current unit, so the box shows the
-            // truncated or reset value rather than what was typed.
+            // truncated or reset value rather than what was typed. Focus returns to the delta box
+            // only after an error message.
             UpdateDeltaDepth();
-            // Focus returns to the delta box after every check, including after an error message.
-            textBoxDelta.Focus();
 
         }
 

@@ -46,8 +46,11 @@ namespace GunControl
                 this.dropDownList.Items.Add("Below " + AppContext.Session.ActiveString[g].ToString());
             }
 
-            // With no tools the list is empty and setting index 0 may fail.
-            this.dropDownList.SelectedIndex = 0;
+            // With no tools the list is empty and nothing is selected.
+            if (this.dropDownList.Items.Count > 0)
+            {
+                this.dropDownList.SelectedIndex = 0;
+            }
         }
 
         private void toggleSwitch_ValueChanged(object sender, EventArgs e)

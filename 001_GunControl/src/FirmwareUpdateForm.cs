@@ -50,7 +50,7 @@ namespace GunControl {
         void comboBoxPort_Click(object sender, EventArgs e) => FillDefaultPort();
 
         void buttonUpdate_Click(object sender, EventArgs e) {
-            if (string.IsNullOrEmpty(textBoxFileName.Text)) {
+            if (!File.Exists(textBoxFileName.Text)) {
                 MessageBox.Show("ERROR: You must first select a valid file.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
@@ -59,8 +59,8 @@ namespace GunControl {
                 return;
             }
 
-            // Inputs stay locked until the handler sees IsDone, which keeps a second run from
-            // starting on the same port.
+            // Inputs stay locked until the handler sees IsDone, or until Send fails to start,
+            // which keeps a second run from starting on the same port.
             progressBar.Style = ProgressBarStyle.Marquee;
             progressBar.MarqueeAnimationSpeed = 25;
             buttonBrowse.Enabled = false;
@@ -75,6 +75,14 @@ namespace GunControl {
             // Send must run right after the click. A false return means it never started and Error
             // holds the reason.
             if (!dsPIC.Send(AppContext.Session.AppSettings.Data.ComPort, this.textBoxFileName.Text, MessageEventHandler)) {
+                // No final report follows, so the inputs are unlocked here.
+                this.buttonBrowse.Enabled = true;
+                this.buttonUpdate.Enabled = true;
+                this.checkBoxFirmware.Enabled = true;
+                this.textBoxFileName.Enabled = true;
+                this.comboBoxPort.Enabled = true;
+                this.progressBar.Style = ProgressBarStyle.Continuous;
+                this.progressBar.MarqueeAnimationSpeed = 0;
                 MessageBox.Show("ERROR: Could not start the bootloader. " + dsPIC.Error, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -100,7 +108,7 @@ namespace GunControl {
                         MessageBox.Show("The firmware was updated successfully! The system is ready for use.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         this.Close();
                     } else {
-                        MessageBox.Show("ERROR: Unable to update the firmware. " + e.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show("ERROR: Unable to update the firmware. " + e.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
                 // Update the textbox only if there is anything written to it...
@@ -124,8 +132,8 @@ namespace GunControl {
         }
 		
         void SetFileNamePath(string path) {
-            // A missing or empty path shows "File Not Found". That text is not empty, so
-            // buttonUpdate_Click's file check still passes with it.
+            // A missing or empty path shows "File Not Found", which buttonUpdate_Click's file
+            // check turns away.
             string temp = ((!string.IsNullOrEmpty(path)) && File.Exists(path)) ? path : "File Not Found";
             this.textBoxFileName.Text = temp;
             // Puts the caret near the end of the path so the file name part shows in the narrow

@@ -70,7 +70,7 @@ namespace GunControl
         }
         private void ButtonUpdate_Click(object sender, EventArgs e)
         {
-            if (string.IsNullOrEmpty(textBoxFileName.Text))
+            if (!File.Exists(textBoxFileName.Text))
             {
                 MessageBox.Show("ERROR: You must first select a valid file.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -80,7 +80,8 @@ namespace GunControl
                 MessageBox.Show("ERROR: You must first select a COM port.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            // The inputs stay locked from here until a final progress report arrives.
+            // The inputs stay locked from here until a final progress report arrives, or until
+            // the bootloader fails to start.
             progressBar.Style = ProgressBarStyle.Marquee;
             progressBar.MarqueeAnimationSpeed = 25;
             buttonBrowse.Enabled = false;
@@ -93,6 +94,14 @@ namespace GunControl
             AppContext.Session.AppSettings.Data.ComPort = comboBoxPort.Text.ToUpperInvariant();
             if (!bootloader.Send(AppContext.Session.AppSettings.Data.ComPort, textBoxFileName.Text, Bootloader_Progress))
             {
+                // No final report follows, so the inputs are unlocked here.
+                buttonBrowse.Enabled = true;
+                buttonUpdate.Enabled = true;
+                checkBoxFirmware.Enabled = true;
+                textBoxFileName.Enabled = true;
+                comboBoxPort.Enabled = true;
+                progressBar.Style = ProgressBarStyle.Continuous;
+                progressBar.MarqueeAnimationSpeed = 0;
                 MessageBox.Show("ERROR: Could not start the bootloader. " + bootloader.Error, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -133,7 +142,7 @@ namespace GunControl
                         }
                         else
                         {
-                            MessageBox.Show("ERROR: Unable to update the firmware. " + e.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            MessageBox.Show("ERROR: Unable to update the firmware. " + e.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                     else
@@ -165,7 +174,8 @@ namespace GunControl
         }
         private void SetFileName(string path)
         {
-            // A missing or empty path shows placeholder text instead of the path.
+            // A missing or empty path shows placeholder text instead of the path, which
+            // ButtonUpdate_Click's file check turns away.
             string fileName = !string.IsNullOrEmpty(path) && System.IO.File.Exists(path) ? path : "File Not Found";
             textBoxFileName.Text = fileName;
             // This puts the caret at the end of the text, so the file name end of a long path

@@ -58,7 +58,7 @@ namespace GunControl
 
         private void ButtonUpdateClick(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(this.bootloader.HexFileName))
+            if (File.Exists(this.bootloader.HexFileName))
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.progressBar.Value1 = 0;
@@ -114,7 +114,7 @@ namespace GunControl
                     else
                     {
                         this.IsFirmwareUpdated = false;
-                        MessageBox.Show("ERROR: Unable to update the firmware. " + e.Message, base.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show("ERROR: Unable to update the firmware. " + e.Message, base.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     this.updateThread = null;
                 }
@@ -152,9 +152,8 @@ namespace GunControl
 
         private void SetHexFileName(string hexFileName)
         {
-            // A missing or empty path is replaced by the literal "File Not Found". It is
-            // non-empty, so ButtonUpdateClick still starts a run, and the bootloader gets that
-            // text as its file name.
+            // A missing or empty path is replaced by the literal "File Not Found". No such file
+            // exists, so ButtonUpdateClick starts no run with it.
             string text = (!string.IsNullOrEmpty(hexFileName) && File.Exists(hexFileName)) ? hexFileName : "File Not Found";
             this.bootloader.HexFileName = text;
             this.textBoxFileName.Text = text;

@@ -11,7 +11,7 @@ namespace GunControl
             if (disposing)
             {
                 buttonItemOpen.Click -= new System.EventHandler(this.buttonItemOpen_Click);
-                buttonItemAutoDetect.Click -= new System.EventHandler(this.comboBoxPorts_ItemsChanged);
+                buttonItemAutoDetect.Click -= new System.EventHandler(this.buttonItemAutoDetect_Click);
                 comboBoxPorts.SelectedIndexChanged -= new Telerik.WinControls.UI.Data.PositionChangedEventHandler(this.comboBoxPorts_SelectedIndexChanged);
                 if (components != null)
                 {

@@ -67,8 +67,13 @@ namespace GunControl
 			{
 				//add ellipsis to the path - to cover the button
 				path.AddEllipse(pictureBox.DisplayRectangle);
-				//set the control to display only the elipsis area
+				//set the control to display only the elipsis area, releasing the region it replaces
+				Region oldRegion = pictureBox.Region;
 				pictureBox.Region = new Region(path);
+				if (oldRegion != null)
+				{
+					oldRegion.Dispose();
+				}
 			}
 		}
 
@@ -140,8 +145,13 @@ namespace GunControl
 			}
 
 			// The text is drawn onto the image now held by the picture box, so it must be assigned
-			// first.
+			// first. Each image is a copy from the image list, so the one it replaces is disposed.
+			Image oldBitmap = pictureBox.Image;
 			pictureBox.Image = bitmap;
+			if (oldBitmap != null)
+			{
+				oldBitmap.Dispose();
+			}
 
 			DrawUpperText(actualTextColor);
 		}

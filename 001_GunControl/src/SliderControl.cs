@@ -31,7 +31,9 @@ namespace GunControl
 			// Moving focus to the text box means leaving it later runs the parse on the text
 			// written here.
 			textBoxValue.Focus();
-			Value = scrollBar.Value;
+			// The scroll bar takes its new position only after this event, so it is read from
+			// the event.
+			Value = e.NewValue;
 		}
 
 		private void TextBoxValueLeave(object sender,System.EventArgs e){
@@ -77,8 +79,8 @@ namespace GunControl
 		[Category("Settings")]
 		public string LabelText{
 			get{
-				// Strips the colon added by the setter; if the label is empty, Substring throws.
-				return this.labelText.Text.Substring(0,this.labelText.Text.Length - 1);
+				// Strips the colon added by the setter; a label without one is returned whole.
+				return this.labelText.Text.EndsWith(":") ? this.labelText.Text.Substring(0,this.labelText.Text.Length - 1) : this.labelText.Text;
 			}
 			set{
 				this.labelText.Text = value + ":";

@@ -105,8 +105,7 @@ namespace GunControl
         {
             try
             {
-                // This updates only the in-memory settings; the settings file is not saved here.
-                AppContext.Session.AppSettings.Data.ReleaseToolElectronicVoltage = (Int16)this.sliderVoltage.Value;
+                // This only logs the new value; the settings take it when Save is confirmed.
                 Logger.WriteOperator(FileManager.Version, "Updating - " + this.sliderVoltage.Tag.ToString() + ":" + this.sliderVoltage.Value);
             }
             catch (Exception ex)

@@ -161,6 +161,24 @@ public class DialogTests
     }
 
     [Fact]
+    public void ReleaseToolVoltageMovedThenCancelledKeepsTheStoredVoltage()
+    {
+        short kept = 0;
+        Gui.Run(() =>
+        {
+            AppContext.Session.AppSettings.Data.ReleaseToolElectronicVoltage = 40;
+            Show(() => new VoltageSettingsForm(), form => Post(form, () =>
+            {
+                Gui.Field<SliderControl>(form, "sliderVoltage").Value = 45;
+                Gui.Call(form, "sliderVoltage_Leave", form, EventArgs.Empty);
+                Gui.Call(form, "buttonCancel_Click", form, EventArgs.Empty);
+            }));
+            kept = AppContext.Session.AppSettings.Data.ReleaseToolElectronicVoltage;
+        });
+        Assert.Equal(40, kept);
+    }
+
+    [Fact]
     public void DepthSettingsTakeMetersAndWarriorDepthThatCannotLoadTurnsBackOffWithStopDepth()
     {
         var messages = new List<string>();
@@ -219,6 +237,27 @@ public class DialogTests
         data.IsDepthInFeet = true;
         data.DeltaWarriorDepthInInches = 72;
         return stored;
+    }
+
+    [Fact]
+    public void LeavingAValidDeltaDepthLetsTheFocusMoveOn()
+    {
+        string focused = null;
+        Gui.Run(() =>
+        {
+            AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled = true;
+            Show(() => new DepthSettingsForm(null), form => Post(form, () =>
+            {
+                Gui.Field<RadTextBox>(form, "textBoxDelta").Focus();
+                Application.DoEvents();
+                Gui.Field<RadTextBox>(form, "textBoxFile").Focus();
+                Application.DoEvents();
+                focused = form.ActiveControl?.Name;
+                form.Close();
+            }));
+            AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled = false;
+        });
+        Assert.Equal("textBoxFile", focused);
     }
 
     [Fact]
@@ -365,6 +404,23 @@ public class DialogTests
         Assert.Contains(log, line => line.EndsWith("Gun Control > Error Message"));
         Assert.Contains(log, line => line.EndsWith(" The Delta Current is 25 mA"));
         Assert.Contains(log, line => line.EndsWith(" Troubleshooting:"));
+    }
+
+    [Fact]
+    public void LeakReportInAnyLetterCaseShowsTheLeakDialogFromTheDeltaReport()
+    {
+        string shown = null;
+        Gui.Run(() =>
+        {
+            using (Gui.Answer(form => Post(form, () =>
+            {
+                shown = Private<RadRichTextEditor>(typeof(ErrorForm), form, "textEditor").Text;
+                form.Close();
+            })))
+                ErrorForm.ShowError("Gun Check Error", "Switch 2: the delta current is 25 mA", 0);
+        });
+        Assert.StartsWith("the delta current is 25 mA", shown.Trim());
+        Assert.Contains("Possible Current Leak", shown);
     }
 
     [Fact]
