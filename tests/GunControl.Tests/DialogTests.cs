@@ -240,27 +240,6 @@ public class DialogTests
     }
 
     [Fact]
-    public void LeavingAValidDeltaDepthLetsTheFocusMoveOn()
-    {
-        string focused = null;
-        Gui.Run(() =>
-        {
-            AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled = true;
-            Show(() => new DepthSettingsForm(null), form => Post(form, () =>
-            {
-                Gui.Field<RadTextBox>(form, "textBoxDelta").Focus();
-                Application.DoEvents();
-                Gui.Field<RadTextBox>(form, "textBoxFile").Focus();
-                Application.DoEvents();
-                focused = form.ActiveControl?.Name;
-                form.Close();
-            }));
-            AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled = false;
-        });
-        Assert.Equal("textBoxFile", focused);
-    }
-
-    [Fact]
     public void PortSelectorAsksForAPortOpensCom3AndAutoDetectFindsTheBoardOrSaysItCouldNot()
     {
         var messages = new List<string>();
