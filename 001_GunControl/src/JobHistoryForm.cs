@@ -132,7 +132,7 @@ namespace GunControl
             {
                 // The job matching the active tool string name, compared case-insensitively, is
                 // selected so the window opens on the current job.
-                if (string.Compare(node.Name, selectedJobFolder, true) == 0)
+                if (string.Compare(node.Text, selectedJobFolder, true) == 0)
                 {
                     treeView.SelectedNode = node;
                     break;
@@ -155,8 +155,8 @@ namespace GunControl
 
         #region Menu, Tree View, Select And Export
         /// <summary>
-        /// Lists one node per .gsi file in the job folder, named without the extension; any read
-        /// error leaves the tree and caption as they were.
+        /// Lists one node per .gsi file in the job folder, named without the extension; a read error
+        /// is shown and empties the tree, so no job of the previous folder stays listed.
         /// </summary>
         private void LoadHistory()
         {
@@ -174,9 +174,11 @@ namespace GunControl
                 }
                 controlToolString.RebuildTree();
             }
-            catch
+            catch (Exception ex)
             {
-                // Ignore all errors, they all mean reading the job folder failed.
+                treeView.Nodes.Clear();
+                controlToolString.RebuildTree();
+                MessageBox.Show(string.Format("Cannot read the job folder '{0}'. {1}", AppContext.Session.AppSettings.Data.JobFolderPath, ex.Message), "Job Folder Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -265,6 +267,8 @@ namespace GunControl
 
             try
             {
+                // Create mode needs a new file, so a file the user chose to overwrite goes first.
+                File.Delete(filename);
                 using (ZipArchive zip = ZipFile.Open(filename, ZipArchiveMode.Create))
                 {
                     // Job files go into the archive directly, but the temporary VIPlots archive is

@@ -7,7 +7,8 @@ namespace GunControl
 {
     /// <summary>
     /// Shown after a Shooting PS Board firmware update: the operator cycles the panel's power, and
-    /// Continue reconnects the board so the caller can check that it is open again.
+    /// closing the window, with Continue or its close box, reconnects the board so the caller can
+    /// check that it is open again.
     /// </summary>
     public class PowerCycleForm : RadForm
     {
@@ -29,10 +30,14 @@ namespace GunControl
 
         private void buttonContinue_Click(object sender, EventArgs e)
         {
+            this.Close();
+        }
+
+        private void PowerCycleForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
             Cursor.Current = Cursors.WaitCursor;
             AppContext.DataDisplay.RestartDevice(false);
             Cursor.Current = Cursors.Default;
-            this.Close();
         }
 
         protected override void Dispose(bool disposing)
@@ -90,6 +95,7 @@ namespace GunControl
             this.Text = "Cycle the Shooting PS Power";
             this.ThemeName = "Office2010Blue";
             this.Load += new EventHandler(this.PowerCycleForm_Load);
+            this.FormClosed += new FormClosedEventHandler(this.PowerCycleForm_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.labelInstructions)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.buttonContinue)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this)).EndInit();

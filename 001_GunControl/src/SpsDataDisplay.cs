@@ -86,7 +86,7 @@ namespace GunControl
         public bool ShowHelpText
         {
             get { return !string.IsNullOrEmpty(this.ToolTipControls.GetToolTip(this.chart)); }
-            set { this.ToolTipControls.SetToolTip(this.chart, ""); }
+            set { this.ToolTipControls.SetToolTip(this.chart, value ? TooltipMessageDefault : ""); }
         }
 
         private bool OutOfRange
@@ -283,7 +283,7 @@ namespace GunControl
 
         private void contextMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = false;
         }
 
         #endregion //Event Handlers
@@ -334,10 +334,14 @@ namespace GunControl
         #region Main Interface
 
         /// <summary>
-        /// Each call replaces SPSDevice and registers UpdateUI as its data callback.
+        /// Each call disposes and replaces SPSDevice and registers UpdateUI as its data callback.
         /// </summary>
         private void ConfigureDevice()
         {
+            if (null != this.SPSDevice)
+            {
+                this.SPSDevice.Dispose();
+            }
             this.SPSDevice = new SPSDevice(AppContext.Session.AppSettings.Data, 
                 AppContext.Session.WarriorDepth, UpdateUI);
             if (null != this.SPSDevice)

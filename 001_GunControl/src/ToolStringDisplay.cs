@@ -104,8 +104,8 @@ namespace GunControl
             treeView.Nodes.Add(new RadTreeNode(PowerOffText, imageList.Images["wlccl.bmp"]));
             if (AppContext.Session.ActiveString != null)
             {
-                // UpdateHeader runs before the nodes are added so that GetNodeImage can show the
-                // plug icon again.
+                // UpdateHeader runs before the nodes are added, as it sets the plug icon from the
+                // whole string.
                 UpdateHeader();
 
 
@@ -163,7 +163,7 @@ namespace GunControl
         {
             labelNameValue.Text = AppContext.Session.ActiveString.Name;
             labelRIHValue.Text = AppContext.Session.ActiveString.Count.ToString(TextFormatter.TextFormat);
-            pictureBoxPlug.Visible = false;
+            pictureBoxPlug.Visible = AppContext.Session.ActiveString.Items.Exists(n => n is PlugNode || n is H1PlugNode);
         }
 
         private void UpdateNode(int index, bool select = true)
@@ -200,9 +200,8 @@ namespace GunControl
                 if (gun is PlugNode || gun is H1PlugNode)
                 {
                     index += PlugImageOffset;
-                    // This icon is hidden again by UpdateHeader. UpdateHeader must therefore run
-                    // before the nodes are updated, or the icon would disappear even though a plug
-                    // is present.
+                    // UpdateHeader also shows this icon whenever the string holds a plug, so
+                    // refreshing a single other node keeps it.
                     pictureBoxPlug.Visible = true;
                 }
                 else if (gun is ReleaseToolBallisticNode)
@@ -256,7 +255,7 @@ namespace GunControl
 
         private void treeView_DoubleClick(object sender, EventArgs e)
         {
-            // Any exception thrown by a subscriber is discarded here.
+            // Any exception thrown by a subscriber is shown here.
             try
             {
                 RadTreeNode item = treeView.SelectedNode;
@@ -267,8 +266,9 @@ namespace GunControl
                         NodeDoubleClicked(this, re);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Tool String Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -284,8 +284,9 @@ namespace GunControl
                         NodeClicked(this, re);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Tool String Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
