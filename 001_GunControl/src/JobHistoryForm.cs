@@ -326,9 +326,9 @@ namespace GunControl
             }
 
             DirectoryInfo folder = new DirectoryInfo(folderSource);
-            // All CSV plot files whose names start with the job name are included, so a job whose
-            // name prefixes another job's name also picks up that job's plots.
-            FileInfo[] files = folder.GetFiles(jobFolder + "*.csv");
+            // All CSV plot files named "<job>_..." are included; the underscore keeps a job whose
+            // name prefixes another job's name from picking up that job's plots.
+            FileInfo[] files = folder.GetFiles(jobFolder + "_*.csv");
             foreach (FileInfo file in files)
             {
                 ZipFile.CreateEntryFromFile(zipArchive, file.FullName, file.Name, CompressionLevel.Best);
@@ -435,10 +435,10 @@ namespace GunControl
         {
             string fileName = AppContext.Session.ActiveString.Name + "_" + AppContext.Session.ActiveString[selectedJobNode] ;
             DirectoryInfo folder = new DirectoryInfo(AppContext.Session.AppSettings.Data.JobFolderPath);
-            // Plot files for a tool are named "<string>_<tool>*.csv" in the job folder; the last
-            // three matches in name order fill tabs 1 to 3, newest name last, so tab 1
-            // gets files[n-1].
-            FileInfo[] files = folder.GetFiles(fileName + "*.csv").OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToArray();
+            // Plot files for a tool are named "<string>_<tool>_NN.csv" in the job folder, so T1 does
+            // not match T10's; the last three matches in name order fill tabs 1 to 3, newest name
+            // last, so tab 1 gets files[n-1].
+            FileInfo[] files = folder.GetFiles(fileName + "_*.csv").OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToArray();
             int fileCount = files.Length;
             // Each branch pair covers every count: with 2 files, tabs 1 and 2 are filled and tab 3
             // is removed, and with 0 files tab 1 shows the no-data label.

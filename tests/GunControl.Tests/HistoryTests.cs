@@ -200,6 +200,25 @@ public class HistoryTests : IDisposable
     }
 
     [Fact]
+    public void ASwitchShowsNoPlotOfTheSwitchWhoseNameExtendsItsName()
+    {
+        ActiveToolString job = AppContext.Session.ActiveString;
+        job.Clear();
+        for (int gun = 1; gun <= 11; gun++)
+            job.Tools.Add(new GunNode(gun.ToString("00"), "6.2"));
+        Assert.True(job.Save(Path.Combine(Folder, "Job C.gsi")));
+        var points = new VIPointCollection { new VIPoint(0, 10, 100), new VIPoint(1, 10, 100) };
+        Assert.True(job.GetCsvFileName(10, out string csv) && points.Save(csv));
+        History(history =>
+        {
+            RadTreeView tools = Tools(history);
+            tools.SelectedNode = tools.Nodes[2];
+            Gui.Call(Gui.Field<ToolStringDisplay>(history, "controlToolString"), "treeView_Click", tools, EventArgs.Empty);
+            Assert.Equal("T1 No Tool V/I Data", tools.SelectedNode.Text + " " + Gui.Field<TabControl>(history, "tabControl").TabPages[0].Text);
+        });
+    }
+
+    [Fact]
     public void CheckedJobsAreCountedAndExportToFolderCopiesTheirFiles()
     {
         History(history =>
