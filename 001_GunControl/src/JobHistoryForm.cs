@@ -369,7 +369,8 @@ namespace GunControl
                 if (e.Node != null && SelectedJobsCount == 0)
                 {
                     string filename = Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, e.Node.Text);
-                    AppContext.Session.ActiveString.Open(filename + ".gsi");
+                    if (!AppContext.Session.ActiveString.Open(filename + ".gsi"))
+                        throw new IOException("Cannot open the job " + e.Node.Text + ".");
                     controlToolString.RebuildTree();
                     DisplayOperatorLog(filename);
                     chart1.Visible = false;
@@ -383,8 +384,9 @@ namespace GunControl
                     tabControl.SelectedTab = tabPlot1;      // Doing this at the end avoids flashing with multiple redraws
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Open Job Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -266,15 +266,20 @@ namespace GunControl {
         private void treeView_SelectedNodeChanged ( object sender, RadTreeViewEventArgs e ) {
             try {
                 if ( e != null && e.Node != null ) {
-                    AppContext.Session.ActiveString.Open ( Path.Combine (
-                        AppContext.Session.AppSettings.Data.JobFolderPath, e.Node.Text + ".gsi" ) );
+                    if ( !AppContext.Session.ActiveString.Open ( Path.Combine (
+                        AppContext.Session.AppSettings.Data.JobFolderPath, e.Node.Text + ".gsi" ) ) )
+                        throw new IOException ( "Cannot open the tool string " + e.Node.Text + "." );
                     // The virtual board holds the switches of the string the operator works on.
                     AppContext.TestServer.Open ( AppContext.Session.ActiveString.Tools );
                 }
                 controlToolString.RebuildTree ();
                 buttonVerify.Enabled = AppContext.Session.ActiveString.Count > 0;
                 IsToolStringVerified = false;
-            } catch {
+            } catch ( Exception ex ) {
+                // The previous string stays active, so it can no longer be verified for this name.
+                buttonVerify.Enabled = false;
+                IsToolStringVerified = false;
+                MessageBox.Show ( ex.Message, "Open Tool String Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
             }
         }
 
@@ -569,7 +574,7 @@ namespace GunControl {
                 var _directoryInfo = new DirectoryInfo ( AppContext.Session.AppSettings.Data.JobFolderPath );
                 // When several CSV files match the prefix, the last one by name (the newest
                 // plot number) is shown; GetFiles gives them sorted only on some file systems.
-                var _fileInfos = _directoryInfo.GetFiles ( prefix + "*.csv" );
+                var _fileInfos = _directoryInfo.GetFiles ( prefix + "_*.csv" );
                 Array.Sort ( _fileInfos, ( a, b ) => string.Compare ( a.Name, b.Name, StringComparison.OrdinalIgnoreCase ) );
                 if ( _fileInfos.Length > 0 ) {
                     var filePath = _fileInfos[_fileInfos.Length - 1].FullName;

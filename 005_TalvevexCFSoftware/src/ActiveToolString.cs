@@ -124,18 +124,20 @@ namespace Talvevex.CFSoftware
         }
 
         /// <summary>
-        /// A failed open leaves the settings untouched; on success the delta limits are reapplied
-        /// first so the loaded tools use the current settings rather than the values stored in the
-        /// file.
+        /// A failed open leaves the string and the settings untouched and returns false; on success
+        /// the delta limits are reapplied first so the loaded tools use the current settings rather
+        /// than the values stored in the file.
         /// </summary>
-        public void Open(string fileName)
+        public bool Open(string fileName)
         {
             if (Tools.Open(fileName))
             {
                 UpdateDeltaCurrents();
                 // Remembers the folder of the opened job so the next session starts there.
                 m_AppSettings.JobFolderPath = JobFolderPath;
+                return true;
             }
+            return false;
         }
 
         public bool Save(string fileName)

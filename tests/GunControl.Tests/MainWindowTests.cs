@@ -58,6 +58,8 @@ public class MainWindowTests
     {
         string[] listed = null, selected = null, logs = null;
         byte[] board = null;
+        bool verify = true;
+        var seen = new List<string>();
         Func<Form, bool> answer = null;
         Gui.OnMain(main =>
         {
@@ -73,7 +75,14 @@ public class MainWindowTests
             logs = new[] { File.ReadAllText(Path.Combine(folder, "Job7A.txt")), File.ReadAllText(Path.Combine(folder, "Job7B.txt")) };
             Tree(main).SelectedNode = Tree(main).Nodes.Cast<RadTreeNode>().First(n => n.Text == "Job7B");
             board = BoardIds();
+            // A string that cannot be read is reported, and the one before it stays unverified.
+            File.WriteAllText(Path.Combine(folder, "Job7A.gsi"), "not a tool string");
+            answer = Closer(seen);
+            Tree(main).SelectedNode = Tree(main).Nodes.Cast<RadTreeNode>().First(n => n.Text == "Job7A");
+            verify = Gui.Field<RadButton>(main, "buttonVerify").Enabled;
         }, form => answer(form));
+        Assert.Equal(new[] { "Cannot open the tool string Job7A." }, seen);
+        Assert.False(verify);
         Assert.Contains("Job7B", listed);
         Assert.Equal(new[] { "Job7A", "2" }, selected);
         // Job7A's search, made while Job7B was active, is logged to Job7A.
@@ -238,6 +247,10 @@ public class MainWindowTests
             var tree = Gui.Field<RadTreeView>(Gui.Field<ToolStringDisplay>(main, "controlToolString"), "treeView");
             foreach (int node in new[] { 2, 1 })
                 Gui.Call(main, "controlToolString_ToolStringSelected", main, new RadTreeViewEventArgs(tree.Nodes[node]));
+            // Without plots of its own, T1 shows nothing, not T10's.
+            foreach (string plot in new[] { "Job7Plot_T1_01", "Job7Plot_T1_02", "Job7Plot_T1_03" })
+                File.Delete(Path.Combine(folder, plot + ".csv"));
+            Gui.Call(main, "controlToolString_ToolStringSelected", main, new RadTreeViewEventArgs(tree.Nodes[2]));
         }, form => answer(form));
         Assert.Equal(new[] { "ChartForm: Job7Plot_T1_03 - " + FileManager.Version }, seen);
     }
