@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Diagnostics;
-using System.Text.RegularExpressions;
 using Talvevex.Communication;
 
 namespace Talvevex.CFSoftware
@@ -200,16 +199,12 @@ namespace Talvevex.CFSoftware
                     File.Copy(srcPath + ".log", desPath + ".log", true);
                 }
                 DirectoryInfo directoryInfo = new DirectoryInfo(sourceFolder);
-                // Plot files are named <job>_T<tool>_<plot>.csv (ToolString.GetCsvFileName); the
-                // pattern gsiName*.csv also matches other jobs whose names start with the same
-                // text, so only this job's plot names are copied.
-                FileInfo[] fileInfoCollection = directoryInfo.GetFiles(gsiName + "*.csv");
+                // Plot files are named <job>_<tool>_<plot>.csv (ToolString.GetCsvFileName); the
+                // underscore keeps other jobs whose names start with the same text out.
+                FileInfo[] fileInfoCollection = directoryInfo.GetFiles(gsiName + "_*.csv");
                 foreach (FileInfo f in fileInfoCollection)
                 {
-                    if (Regex.IsMatch(f.Name, "^" + Regex.Escape(gsiName) + @"_T\d+_\d+\.csv$", RegexOptions.IgnoreCase))
-                    {
-                        f.CopyTo(destFolder + "\\" + f.Name, true);
-                    }
+                    f.CopyTo(destFolder + "\\" + f.Name, true);
                 }
             }
             catch

@@ -186,7 +186,7 @@ namespace GunControl.Tests
         [Fact]
         public void ShootingCaptureFailsWhenItsStartSequenceFails()
         {
-            TcpListener listener = ServeFlagged(CommandId.SetK1ToPerfMode, new GunNode());
+            TcpListener listener = Serve(Flagged(CommandId.SetK1ToPerfMode), new GunNode());
             ShootingCaptureEventArgs captured = Run<ShootingCaptureEventArgs>(h => session.CaptureShootingData(session.ActiveString[0], new VIPointCollection(), h));
             listener.Stop();
             Assert.False(captured.SequencePassed);
@@ -279,7 +279,7 @@ namespace GunControl.Tests
         }
 
         /// <summary>
-        /// Raw counts (low nibble F, which Data ORs into the reply): temperature 2047 is -0.25 C
+        /// Raw counts (low nibble F): temperature 2047 is -0.25 C
         /// and 4095 is far above 220 C; voltage 207 is 25.52 V, within 20 V of the 25 V line, and
         /// 815 is 100.48 V.
         /// </summary>
@@ -290,12 +290,15 @@ namespace GunControl.Tests
         [InlineData(2047, 815, true, -0.25, double.NaN)]
         public void SafetySubReadingsOutsideTheirRangeAreDropped(short temperature, short voltage, bool celsius, double degrees, double volts)
         {
-            server.Stop();
-            var board = new DemoPerfBoard();
-            board.Open(Load(new SafetySubNode(), new GunNode()));
-            var listener = new TcpListener(IPAddress.Loopback, new DemoSettingsFile().Data.PortNumber);
-            listener.Start();
-            new Thread(() => ServeSafetySub(listener, board, temperature, voltage)) { IsBackground = true }.Start();
+            // The safety sub's raw readings are replaced in the virtual board's replies.
+            TcpListener listener = Serve((id, reply) =>
+            {
+                if (id != CommandId.ProtBSafetySubRequestTemperature && id != CommandId.ProtBSafetySubRequestVoltage)
+                    return reply;
+                var answer = new CommandProtocolB(reply);
+                answer.Data = id == CommandId.ProtBSafetySubRequestVoltage ? voltage : temperature;
+                return answer.GetRawPacketCopy();
+            }, new SafetySubNode(), new GunNode());
             session.AppSettings.Data.IsTemperatureInCelsius = celsius;
 
             AllSwitchesEventArgs sub = null;
@@ -309,7 +312,7 @@ namespace GunControl.Tests
         [Fact]
         public void GunCheckFailsASafetySubWhoseQueryFails()
         {
-            TcpListener listener = ServeFlagged(CommandId.ProtBSafetySubRequestTemperature, new SafetySubNode(), new GunNode());
+            TcpListener listener = Serve(Flagged(CommandId.ProtBSafetySubRequestTemperature), new SafetySubNode(), new GunNode());
             AllSwitchesEventArgs sub = null;
             Run<SequenceEventArgs>(h => session.GunCheck(null, null, (s, e) => sub = e, null, null, null, h, null));
             listener.Stop();
@@ -317,10 +320,10 @@ namespace GunControl.Tests
         }
 
         /// <summary>
-        /// Loads the tools into a virtual board that answers in the server's place, with its replies
-        /// to the given command flagged as an invalid command.
+        /// Loads the tools into a virtual board that answers in the server's place, each reply
+        /// passed through answer with the command it answers.
         /// </summary>
-        TcpListener ServeFlagged(CommandId flagged, params ToolNode[] tools)
+        TcpListener Serve(Func<CommandId, byte[], byte[]> answer, params ToolNode[] tools)
         {
             server.Stop();
             var board = new DemoPerfBoard();
@@ -338,9 +341,7 @@ namespace GunControl.Tests
                             NetworkStream stream = client.GetStream();
                             var packet = new byte[Command.PacketSize];
                             stream.Read(packet, 0, packet.Length);
-                            byte[] reply = board.ProcessCommand(packet);
-                            if ((CommandId)packet[0] == flagged)
-                                new Command(reply).InvalidCommandHostToPerfUnit = true;
+                            byte[] reply = answer((CommandId)packet[0], board.ProcessCommand(packet));
                             stream.Write(reply, 0, reply.Length);
                         }
                     }
@@ -352,35 +353,12 @@ namespace GunControl.Tests
             return listener;
         }
 
-        /// <summary>
-        /// Answers as the virtual board does, with the safety sub's raw readings replaced.
-        /// </summary>
-        static void ServeSafetySub(TcpListener listener, DemoPerfBoard board, short temperature, short voltage)
+        /// <summary>Flags the reply to the given command as an invalid command.</summary>
+        static Func<CommandId, byte[], byte[]> Flagged(CommandId flagged) => (id, reply) =>
         {
-            try
-            {
-                while (true)
-                {
-                    using (TcpClient client = listener.AcceptTcpClient())
-                    {
-                        NetworkStream stream = client.GetStream();
-                        var packet = new byte[Command.PacketSize];
-                        stream.Read(packet, 0, packet.Length);
-                        byte[] reply = board.ProcessCommand(packet);
-                        CommandId id = (CommandId)packet[0];
-                        if (id == CommandId.ProtBSafetySubRequestTemperature || id == CommandId.ProtBSafetySubRequestVoltage)
-                        {
-                            var answer = new CommandProtocolB(reply);
-                            answer.Data = id == CommandId.ProtBSafetySubRequestVoltage ? voltage : temperature;
-                            reply = answer.GetRawPacketCopy();
-                        }
-                        stream.Write(reply, 0, reply.Length);
-                    }
-                }
-            }
-            catch (SocketException)
-            {
-            }
-        }
+            if (id == flagged)
+                new Command(reply).InvalidCommandHostToPerfUnit = true;
+            return reply;
+        };
     }
 }
