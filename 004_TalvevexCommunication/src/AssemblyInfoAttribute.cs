@@ -1,7 +1,7 @@
 using System;
 
-[assembly: A.AssemblyInfoAttribute("Exploration Talvevex")]
-namespace A
+[assembly: Talvevex.Communication.AssemblyInfoAttribute("Exploration Talvevex")]
+namespace Talvevex.Communication
 {
     /// <summary>
     /// Marker attribute whose constructor ignores its string; it only tags the assembly.
