@@ -159,10 +159,10 @@ namespace Talvevex.Communication
                 short retVal = (short)(RawPacket[4] & 0xF0);
                 retVal >>= 4;
 
-                short num = RawPacket[3];
-                num <<= 4;
+                short msb = RawPacket[3];
+                msb <<= 4;
 
-                retVal |= num;
+                retVal |= msb;
                 return retVal;
             }
             set
@@ -184,11 +184,11 @@ namespace Talvevex.Communication
         {
             get
             {
-                short retVal = (short)RawPacket[5];
-                short num = (short)(RawPacket[4] & 0x0F);
-                num <<= 8;
+                short retVal = RawPacket[5];
+                short high = (short)(RawPacket[4] & 0x0F);
+                high <<= 8;
 
-                retVal |= num;
+                retVal |= high;
                 return retVal;
             }
             set

@@ -204,15 +204,15 @@ namespace Talvevex.Communication
                 string result;
                 // Forms the same 12-bit value as Data, from byte 3 and the high nibble of byte 4,
                 // and then halves it.
-                short param = RawPacket[3];
+                short revision = RawPacket[3];
 
-                param = (short)(param << 4);
-                param = (short)(param | (short)(RawPacket[4] >> 4));
+                revision = (short)(revision << 4);
+                revision = (short)(revision | (RawPacket[4] >> 4));
 
                 // Integer division; for example 0x0A5 (165) becomes 82 before it is formatted.
-                param /= 2;
+                revision /= 2;
 
-                result = Talvevex.Communication.TextFormatter.RevisionToString(param);
+                result = TextFormatter.RevisionToString(revision);
 
                 return result;
             }
@@ -235,14 +235,14 @@ namespace Talvevex.Communication
             set
             {
                 var upper = (short)(value & 0x0FF0);
-                byte a = (byte)(upper >> 4);
-                byte b = (byte)(value & 0x000F);
+                byte msb = (byte)(upper >> 4);
+                byte lsb = (byte)(value & 0x000F);
 
-                RawPacket[3] = a;
+                RawPacket[3] = msb;
 
                 // The nibble replaces the top of byte 4, which also holds DetoShorted, RunMode
                 // and UplinkTX30ma; the state id in the low nibble is kept.
-                RawPacket[4] = (byte)((RawPacket[4] & 0x0F) | (b << 4));
+                RawPacket[4] = (byte)((RawPacket[4] & 0x0F) | (lsb << 4));
                 this.ComputeCrc();
 
             }
@@ -334,8 +334,8 @@ namespace Talvevex.Communication
             }
             set
             {
-                var bla = (byte)(Convert.ToByte(value) << 2);
-                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x04) | bla);
+                var bit = (byte)(Convert.ToByte(value) << 2);
+                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x04) | bit);
                 this.ComputeCrc();
             }
         }
@@ -354,8 +354,8 @@ namespace Talvevex.Communication
             }
             set
             {
-                var bla = (byte)(Convert.ToByte(value) << 1);
-                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x02) | bla);
+                var bit = (byte)(Convert.ToByte(value) << 1);
+                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x02) | bit);
                 this.ComputeCrc();
             }
         }
@@ -374,8 +374,8 @@ namespace Talvevex.Communication
             }
             set
             {
-                var bla = Convert.ToByte(value);
-                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x01) | bla);
+                var bit = Convert.ToByte(value);
+                this.RawPacket[3] = (byte)((this.RawPacket[3] & ~0x01) | bit);
                 this.ComputeCrc();
             }
         }
@@ -394,8 +394,8 @@ namespace Talvevex.Communication
             }
             set
             {
-                var bla = (byte)(Convert.ToByte(value) << 7);
-                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x80) | bla);
+                var bit = (byte)(Convert.ToByte(value) << 7);
+                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x80) | bit);
                 this.ComputeCrc();
             }
         }
@@ -414,8 +414,8 @@ namespace Talvevex.Communication
             }
             set
             {
-                var bla = (byte)(Convert.ToByte(value) << 6);
-                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x40) | bla);
+                var bit = (byte)(Convert.ToByte(value) << 6);
+                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x40) | bit);
                 this.ComputeCrc();
             }
         }
@@ -434,8 +434,8 @@ namespace Talvevex.Communication
             }
             set
             {
-                var bla = (byte)(Convert.ToByte(value) << 5);
-                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x20) | bla);
+                var bit = (byte)(Convert.ToByte(value) << 5);
+                this.RawPacket[4] = (byte)((this.RawPacket[4] & ~0x20) | bit);
                 this.ComputeCrc();
             }
         }
