@@ -168,12 +168,12 @@ namespace Talvevex.Communication
         {
         }
 
-        public SequenceGeneric(ToolNode tool, PerfUnitComPort port, CommandId protocolBCommand, byte switchStateId, out SequenceGenericEventArgs args)
-            : base(tool, port, new CommandId[] { protocolBCommand })
+        public SequenceGeneric(ToolNode tool, PerfUnitComPort port, CommandId command, byte switchStateId, out SequenceGenericEventArgs args)
+            : base(tool, port, new CommandId[] { command })
         {
             // Both fields must be set before StartSequence, because CreateCommand reads them when
             // it builds the first command.
-            m_protocolBCommand = protocolBCommand;
+            m_commandId = command;
             m_bSwitchStateId = switchStateId;
             // Subscribe before StartSequence so that the first response cannot arrive with no
             // handler attached.
@@ -192,19 +192,19 @@ namespace Talvevex.Communication
 
             // This is assigned only after the done flag is set, and that happens in the same step
             // that creates the args, so it is never read unset here.
-            args = SequenceGenericArgs;
+            args = m_sequenceGenericArgs;
         }
 
 
         public string Name
         {
-            get { return Command.GetDescription(m_protocolBCommand); }
+            get { return Command.GetDescription(m_commandId); }
         }
 
         private byte m_bSwitchStateId;
         private bool m_sequenceGenericDone;
-        private SequenceGenericEventArgs SequenceGenericArgs;
-        private CommandId m_protocolBCommand = CommandId.None;
+        private SequenceGenericEventArgs m_sequenceGenericArgs;
+        private CommandId m_commandId = CommandId.None;
     
         /// <summary>
         /// The single command id is sent as protocol B, carrying the stored state id, when
@@ -215,13 +215,13 @@ namespace Talvevex.Communication
         {
             Command updatedCmd = null;
 
-            if (Command.CheckIfProtocolB(m_protocolBCommand))
+            if (Command.CheckIfProtocolB(m_commandId))
             {
-                updatedCmd = new CommandProtocolB(m_protocolBCommand);
+                updatedCmd = new CommandProtocolB(m_commandId);
                 ((CommandProtocolB)updatedCmd).StateId = m_bSwitchStateId;
             }
             else
-                updatedCmd = new CommandProtocolA(m_protocolBCommand);
+                updatedCmd = new CommandProtocolA(m_commandId);
 
             return updatedCmd;
         }
@@ -234,7 +234,7 @@ namespace Talvevex.Communication
             // commands are sent after an error.
             if (e.IsLast || !SequencePassed)
             {
-                SequenceGenericArgs = new SequenceGenericEventArgs(SequencePassed, ErrorMessage, e.Packet);
+                m_sequenceGenericArgs = new SequenceGenericEventArgs(SequencePassed, ErrorMessage, e.Packet);
                 m_sequenceGenericDone = true;
             }
             else

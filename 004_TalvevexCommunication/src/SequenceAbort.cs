@@ -112,8 +112,8 @@ namespace Talvevex.Communication
 
     public class SequenceEventArgs : EventArgs
     {
-        private bool pbr_sequencePassed;
-        private string pbr_ErrorMessage;
+        private bool m_SequencePassed;
+        private string m_ErrorMessage;
 
         // Constructor
         public SequenceEventArgs(bool passed, string error)
@@ -124,14 +124,14 @@ namespace Talvevex.Communication
 
         public bool SequencePassed
         {
-            get { return pbr_sequencePassed; }
-            set { pbr_sequencePassed = value; }
+            get { return m_SequencePassed; }
+            set { m_SequencePassed = value; }
         }
 
         public string ErrorMessage
         {
-            get { return pbr_ErrorMessage; }
-            set { pbr_ErrorMessage = value; }
+            get { return m_ErrorMessage; }
+            set { m_ErrorMessage = value; }
         }
 
         public bool EndOfStringDetected

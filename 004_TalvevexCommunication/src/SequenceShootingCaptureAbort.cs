@@ -59,7 +59,7 @@ namespace Talvevex.Communication
             current_ = current;
             // The handler is attached before StartSequence so that the first reply is never
             // missed.
-            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceShootingCaptureData_PacketReceived);
+            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceShootingCaptureAbort_PacketReceived);
 
             // The caller's handler is stored here because the event is private. It is raised only
             // once, after the last reply.
@@ -103,7 +103,7 @@ namespace Talvevex.Communication
         //      we update the state if everything is OK.
         //  When we reach the end of the sequence, we call the sequence event handler.
         //------------------------------------------------------------------------------------------
-        private void SequenceShootingCaptureData_PacketReceived(object sender, PacketReceivedEventArgs e)
+        private void SequenceShootingCaptureAbort_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             if (e.Packet != null)
             {

@@ -70,7 +70,7 @@ namespace Talvevex.Communication
             current_ = current;
             // The handler has to be attached before StartSequence, or the first reply would have
             // nothing to receive it.
-            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceShootingCaptureData_PacketReceived);
+            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceShootingCaptureEnd_PacketReceived);
 
             this.SequenceDone += sequenceDone;
 
@@ -111,7 +111,7 @@ namespace Talvevex.Communication
         //      we update the state if everything is OK.
         //  When we reach the end of the sequence, we call the sequence event handler.
         //------------------------------------------------------------------------------------------
-        private void SequenceShootingCaptureData_PacketReceived(object sender, PacketReceivedEventArgs e)
+        private void SequenceShootingCaptureEnd_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             if (e.Packet != null)
             {

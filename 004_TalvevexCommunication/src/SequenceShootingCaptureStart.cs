@@ -59,7 +59,7 @@ namespace Talvevex.Communication
         {
             durationSec_ = durationSec;
             // Attach the handler before the sequence starts so the first reply is always handled.
-            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceShootingCaptureData_PacketReceived);
+            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceShootingCaptureStart_PacketReceived);
 
             this.SequenceDone += sequenceDone;
 
@@ -104,7 +104,7 @@ namespace Talvevex.Communication
         //      we update the state if everything is OK.
         //  When we reach the end of the sequence, we call the sequence event handler.
         //------------------------------------------------------------------------------------------
-        private void SequenceShootingCaptureData_PacketReceived(object sender, PacketReceivedEventArgs e)
+        private void SequenceShootingCaptureStart_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             // Log the packets              
             Logger.WritePortCommands(LogText);

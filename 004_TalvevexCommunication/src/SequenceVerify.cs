@@ -75,7 +75,7 @@ namespace Talvevex.Communication
                 DeltaCurrentLimit = TargetTool.DeltaCurrentLimit;
             
             // The handler is attached before StartSequence so that the first reply is received.
-            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceCheckSwitchWLData_PacketReceived);
+            this.PacketReceived += new EventHandler<PacketReceivedEventArgs>(SequenceVerify_PacketReceived);
 
             this.SequenceDone += sequenceDone;
 
@@ -135,7 +135,7 @@ namespace Talvevex.Communication
         //      we update the state if everything is OK.
         //  When we reach the end of the sequence, we call the sequence event handler.
         //------------------------------------------------------------------------------------------
-        private void SequenceCheckSwitchWLData_PacketReceived(object sender, PacketReceivedEventArgs e)
+        private void SequenceVerify_PacketReceived(object sender, PacketReceivedEventArgs e)
         {
             // Outside step 3 this stays 0, so an early finish reports a delta of 0.
             Int16 deltaCurrent = 0;
