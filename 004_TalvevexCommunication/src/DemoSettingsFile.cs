@@ -113,14 +113,12 @@ namespace Talvevex.Communication
             bool found = false;
             try
             {
-                string newpath = FileName;
                 // A missing file gives false without an exception, which makes the constructor
                 // write the defaults.
-                bool flag = !File.Exists(newpath);
-                if (!flag)
+                if (File.Exists(FileName))
                 {
                     XmlSerializer serializer = new XmlSerializer(_data.GetType());
-                    using (StreamReader reader = new StreamReader(newpath))
+                    using (StreamReader reader = new StreamReader(FileName))
                     {
                         using (XmlTextReader xmlReader = new XmlTextReader(reader))
                         {
@@ -129,8 +127,7 @@ namespace Talvevex.Communication
                             xmlReader.XmlResolver = null;
                             // A root element that does not match DemoSettings leaves the current
                             // defaults in place and returns false.
-                            flag = !serializer.CanDeserialize(xmlReader);
-                            if (!flag)
+                            if (serializer.CanDeserialize(xmlReader))
                             {
                                 _data = (DemoSettings)serializer.Deserialize(xmlReader);
                                 found = _data != null;
