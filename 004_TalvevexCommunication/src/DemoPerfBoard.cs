@@ -111,7 +111,7 @@ namespace Talvevex.Communication
         {
             // Any failure, including an empty or null input, gives a 7-byte reply of zeros and no
             // exception.
-            response = new byte[7];
+            response = new byte[Command.PacketSize];
         }
 
         return response;
@@ -134,15 +134,14 @@ namespace Talvevex.Communication
                 // tool string holds.
                 if (_currentNow != 0)
                 {
-                    result = (short)_toolString.GetCurrentNow;
+                    result = _toolString.CurrentNow;
                 }
                 else
                 {
                     result = 0;
                 }
 
-                short now = (short)result;
-                command.Data = (short)now;
+                command.Data = result;
                 break;
             case CommandId.QueryWLCurrentMax:
                 command.Data = MaxCurrent;
@@ -162,7 +161,7 @@ namespace Talvevex.Communication
             case CommandId.QueryWLVoltage:
                 // Reports the value last set by TurnOn as the voltage, and zero after TurnOff or a
                 // short.
-                command.Data = (short)_currentNow;
+                command.Data = _currentNow;
                 break;
             case CommandId.SetBiasAuto:
                 _status.BiasManual = false;
@@ -433,8 +432,7 @@ namespace Talvevex.Communication
     private void SafetySubReqVoltage(CommandProtocolB command)
     {
         // Scales the stored value into raw counts; for example 100 gives 811.
-        short x = (short)(_currentNow / 0.123291015625);
-        command.Data = x;
+        command.Data = (short)(_currentNow / 0.123291015625);
         command.ToolUnitId = _toolString.ProtBShortMsgStatus30ma();
         command.StateId = 1;
     }
@@ -443,8 +441,7 @@ namespace Talvevex.Communication
     {
         Random randomNumber = new Random();
         // Next excludes its upper bound, so values run from 2130 to 2144.
-        short x = (short)((float)randomNumber.Next(2130, 2145));
-        command.Data = x;
+        command.Data = (short)randomNumber.Next(2130, 2145);
         command.ToolUnitId = _toolString.ProtBShortMsgStatus30ma();
         command.StateId = 1;
     }

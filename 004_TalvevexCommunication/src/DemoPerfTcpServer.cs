@@ -54,7 +54,7 @@ namespace Talvevex.Communication
         tcpListener.Start();
 
         // but we can create a number of threads
-        m_Thread = new Thread(new ThreadStart(threadStaticFunc));
+        m_Thread = new Thread(new ThreadStart(threadFunc));
         m_Thread.Start();
       }
       catch (Exception e)
@@ -90,7 +90,7 @@ namespace Talvevex.Communication
 
     // This is the main thread function.
     // The function loops until a break flag is set.
-    private void threadStaticFunc()
+    private void threadFunc()
     {
       try
       {

@@ -86,7 +86,7 @@ namespace Talvevex.Communication
         /// <summary>
         /// The current drawn by the tools the power reaches.
         /// </summary>
-        public short GetCurrentNow
+        public short CurrentNow
         {
             get
             {
