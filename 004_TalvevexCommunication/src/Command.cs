@@ -117,7 +117,7 @@ namespace Talvevex.Communication
             { CommandId.SetK2ToLogMode, "Set K2 Log Mode" },                // 0x66  -  102
             { CommandId.SetK2ToPerfMode, "Set K2 Perf Mode" },              // 0x67  -  103
             #endregion
-            #region // ProdB
+            #region // ProtB
             { CommandId.ProtBQuerySwitchId, "Query Switch Status" },                // 0x80  -  128
             { CommandId.ProtBWLOnHibernate, "W/L ON Hibernate" },                    // 0x81  -  129
             { CommandId.ProtBArm, "Switch ARM" },                                    // 0x82  -  130

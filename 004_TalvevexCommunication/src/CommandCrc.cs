@@ -29,15 +29,15 @@ namespace Talvevex.Communication
 
 
         // calculate a CRC value to be used by CRC calculation functions
-        private static byte CalcCrc8bit(int size, byte old_crc, byte crc)
+        private static byte CalcCrc8bit(int bitCount, byte data, byte crc)
         {
             // Processes the data byte least significant bit first, shifting right, with feedback
             // value 0x0C.
-            for (int i = 0; i < size; ++i)
+            for (int i = 0; i < bitCount; ++i)
             {
-                bool bit = ((crc ^ old_crc) & 1) == 1;
+                bool bit = ((crc ^ data) & 1) == 1;
                 crc >>= 1;
-                old_crc >>= 1;
+                data >>= 1;
                 if (bit)
                 {
                     crc ^= 0x0c;

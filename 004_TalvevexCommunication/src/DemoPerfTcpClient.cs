@@ -39,7 +39,7 @@ namespace Talvevex.Communication
 
       try
       {
-        tcpClient = new System.Net.Sockets.TcpClient();
+        tcpClient = new TcpClient();
         tcpClient.ReceiveTimeout = this.ReceiveTimeout;
         tcpClient.Connect(this.hostname, this.port);
         networkStream = tcpClient.GetStream();

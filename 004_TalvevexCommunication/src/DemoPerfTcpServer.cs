@@ -27,7 +27,7 @@ namespace Talvevex.Communication
       DemoSettingsFile demoSettingsFile = new DemoSettingsFile();
       // hostname must be a literal IP address for IPAddress.Parse; the port comes from settings
       // and the argument is ignored.
-      tcpListener = new System.Net.Sockets.TcpListener(IPAddress.Parse( hostname), demoSettingsFile.Data.PortNumber);
+      tcpListener = new TcpListener(IPAddress.Parse( hostname), demoSettingsFile.Data.PortNumber);
 	}
 
     /// <summary>
