@@ -79,7 +79,7 @@ namespace Talvevex.Communication
         {
             // Ids missing from the dictionary, including ones a setter or raw packet produced,
             // give "UNKNOWN" rather than throwing.
-            var description = default(string);
+            string description;
             if (!CMD2DESCRIPTION.TryGetValue(command, out description))
                 description = "UNKNOWN";
             return description;
