@@ -22,7 +22,7 @@ namespace Talvevex.BootloaderPIC16
         /// Holds 1536 program, 128 data and 8 config blocks, 1672 in all, in the order
         /// AddMemoryRegion fills them.
         /// </summary>
-        private MemoryBlock[]         m_MemoryRegions         = new MemoryBlock[(512 * 3) + 128 + 8];
+        private MemoryBlock[]         m_MemoryRegions         = new MemoryBlock[RegionSizes.ProgramBlockCount + RegionSizes.DataBlockCount + RegionSizes.ConfigBlockCount];
         private event                 EventHandler<ProgressEventArgs> onProgress    = null;
 
         public dsPIC30F()
@@ -120,8 +120,7 @@ namespace Talvevex.BootloaderPIC16
 
             // Send reset to place us in programming mode
             byte[] setInProgrammingMode = new byte[1];
-            // 0x8 has the same value as ProgrammerCommands.Reset.
-            setInProgrammingMode[0] = 0x8;
+            setInProgrammingMode[0] = ProgrammerCommands.Reset;
             m_serialPort.Write(setInProgrammingMode, 0, setInProgrammingMode.Length);
 
             // Gives the device 250 ms after the reset before anything else is sent.
@@ -173,8 +172,8 @@ namespace Talvevex.BootloaderPIC16
                 numInstrToRead = BlockSizes.LargeBlockSize;
 
             byte[] byteRcd = new byte[4096];
-            // Request 0x02 (ReadConfig) followed by three zero bytes.
-            byteRcd[0] = 0x02;
+            // Request ReadConfig followed by three zero bytes.
+            byteRcd[0] = ProgrammerCommands.ReadConfig;
 
             byteRcd[1] = 0x00;
             byteRcd[2] = 0x00;
@@ -265,18 +264,17 @@ namespace Talvevex.BootloaderPIC16
         /// </summary>
         private void AddMemoryRegion(MemoryType memType)
         {
-            // 384 * 4 is 1536, the program part of the table.
-            for (int i = 0; i < 384 * 4; i++)
+            for (int i = 0; i < RegionSizes.ProgramBlockCount; i++)
             {
                 m_MemoryRegions[i] = new MemoryBlock(MemoryRegion.Program, 0, i, memType);
             }
-            for (int i = 0; i < 128; i++)
+            for (int i = 0; i < RegionSizes.DataBlockCount; i++)
             {
-                m_MemoryRegions[i + (384 * 4)] = new MemoryBlock(MemoryRegion.Data, 0x7FF000, i, memType);
+                m_MemoryRegions[i + RegionSizes.ProgramBlockCount] = new MemoryBlock(MemoryRegion.Data, 0x7FF000, i, memType);
             }
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < RegionSizes.ConfigBlockCount; i++)
             {
-                m_MemoryRegions[i + (384 * 4) + 128] = new MemoryBlock(MemoryRegion.Config, 0xF80000, i, memType);
+                m_MemoryRegions[i + RegionSizes.ProgramBlockCount + RegionSizes.DataBlockCount] = new MemoryBlock(MemoryRegion.Config, 0xF80000, i, memType);
             }
 
         }
