@@ -5,7 +5,7 @@ using Talvevex.BootloaderPIC16.Protocol;
 namespace Talvevex.BootloaderPIC16
 {
     /// <summary>
-    /// Drives one upload over one port. AddMemoryRegion must fill the table before parsing, and
+    /// Drives one upload over one port. AddMemoryBlocks must fill the table before parsing, and
     /// parsing and SetMemoryStructure must both run before Upload.
     /// </summary>
     public class dsPIC30F
@@ -20,9 +20,9 @@ namespace Talvevex.BootloaderPIC16
         private SerialPort            m_serialPort            = null;
         /// <summary>
         /// Holds 1536 program, 128 data and 8 config blocks, 1672 in all, in the order
-        /// AddMemoryRegion fills them.
+        /// AddMemoryBlocks fills them.
         /// </summary>
-        private MemoryBlock[]         m_MemoryRegions         = new MemoryBlock[RegionSizes.ProgramBlockCount + RegionSizes.DataBlockCount + RegionSizes.ConfigBlockCount];
+        private MemoryBlock[]         m_MemoryBlocks          = new MemoryBlock[RegionSizes.ProgramBlockCount + RegionSizes.DataBlockCount + RegionSizes.ConfigBlockCount];
         private event                 EventHandler<ProgressEventArgs> onProgress    = null;
 
         public dsPIC30F()
@@ -132,14 +132,14 @@ namespace Talvevex.BootloaderPIC16
         {
             // With 1672 blocks this is 836, so the progress message fires only at i = 0 and i =
             // 836.
-            int bytesPerCmd = m_MemoryRegions.Length / 2;
+            int bytesPerCmd = m_MemoryBlocks.Length / 2;
 
             // Blocks go out in table order: program, then data, then config. SendBlock skips empty
             // program and data blocks and waits for each reply.
-            for (int i = 0; i < (m_MemoryRegions.Length); i++)
+            for (int i = 0; i < (m_MemoryBlocks.Length); i++)
             {
                 // write the line here
-                m_MemoryRegions[i].SendBlock(m_serialPort);
+                m_MemoryBlocks[i].SendBlock(m_serialPort);
 
                 if (i % bytesPerCmd == 0)
                     onProgress(this, new ProgressEventArgs(false, "Sending data. PLEASE WAIT.."));
@@ -154,8 +154,8 @@ namespace Talvevex.BootloaderPIC16
         /// </summary>
         private void SetMemoryStructure()
         {
-            for (int i = 0; i < m_MemoryRegions.Length; i++)
-                m_MemoryRegions[i].FlushPayload();
+            for (int i = 0; i < m_MemoryBlocks.Length; i++)
+                m_MemoryBlocks[i].FlushPayload();
 
         }
 
@@ -185,10 +185,10 @@ namespace Talvevex.BootloaderPIC16
 
             // Only the first two instructions are kept. For bytes b0 b1 b2 on little-endian
             // hardware, word 0 gets b1 low and b2 high, and word 1 holds b0 in its high byte.
-            m_MemoryRegions[0].TryStoreWord(0x00000000, BitConverter.ToUInt16(new byte[] { byteRcd[1], byteRcd[2] }, 0));
-            m_MemoryRegions[0].TryStoreWord(0x00000001, BitConverter.ToUInt16(new byte[] { 0x00, byteRcd[0] }, 0));
-            m_MemoryRegions[0].TryStoreWord(0x00000002, BitConverter.ToUInt16(new byte[] { byteRcd[4], byteRcd[5] }, 0));
-            m_MemoryRegions[0].TryStoreWord(0x00000003, BitConverter.ToUInt16(new byte[] { 0x00, byteRcd[3] }, 0));
+            m_MemoryBlocks[0].TryStoreWord(0x00000000, BitConverter.ToUInt16(new byte[] { byteRcd[1], byteRcd[2] }, 0));
+            m_MemoryBlocks[0].TryStoreWord(0x00000001, BitConverter.ToUInt16(new byte[] { 0x00, byteRcd[0] }, 0));
+            m_MemoryBlocks[0].TryStoreWord(0x00000002, BitConverter.ToUInt16(new byte[] { byteRcd[4], byteRcd[5] }, 0));
+            m_MemoryBlocks[0].TryStoreWord(0x00000003, BitConverter.ToUInt16(new byte[] { 0x00, byteRcd[3] }, 0));
         }
 
         /// <summary>
@@ -226,10 +226,10 @@ namespace Talvevex.BootloaderPIC16
                             bool added = false;
                             // The first block whose range holds the address takes the word; if no
                             // block does, the whole parse fails.
-                            for (int j = 0; j < m_MemoryRegions.Length; j++)
+                            for (int j = 0; j < m_MemoryBlocks.Length; j++)
                             {
                                 UInt16 data = UInt16.Parse(fileLine.Substring(9 + i, 4), System.Globalization.NumberStyles.HexNumber);
-                                added = m_MemoryRegions[j].TryStoreWord((uint)address, data);
+                                added = m_MemoryBlocks[j].TryStoreWord((uint)address, data);
                                 if (added)
                                     break;
                             }
@@ -262,19 +262,19 @@ namespace Talvevex.BootloaderPIC16
         /// at 0, data at 0x7FF000 and config at 0xF80000, and each index offsets its block by one
         /// span.
         /// </summary>
-        private void AddMemoryRegion(MemoryType memType)
+        private void AddMemoryBlocks(MemoryType memType)
         {
             for (int i = 0; i < RegionSizes.ProgramBlockCount; i++)
             {
-                m_MemoryRegions[i] = new MemoryBlock(MemoryRegion.Program, 0, i, memType);
+                m_MemoryBlocks[i] = new MemoryBlock(MemoryRegion.Program, 0, i, memType);
             }
             for (int i = 0; i < RegionSizes.DataBlockCount; i++)
             {
-                m_MemoryRegions[i + RegionSizes.ProgramBlockCount] = new MemoryBlock(MemoryRegion.Data, 0x7FF000, i, memType);
+                m_MemoryBlocks[i + RegionSizes.ProgramBlockCount] = new MemoryBlock(MemoryRegion.Data, 0x7FF000, i, memType);
             }
             for (int i = 0; i < RegionSizes.ConfigBlockCount; i++)
             {
-                m_MemoryRegions[i + RegionSizes.ProgramBlockCount + RegionSizes.DataBlockCount] = new MemoryBlock(MemoryRegion.Config, 0xF80000, i, memType);
+                m_MemoryBlocks[i + RegionSizes.ProgramBlockCount + RegionSizes.DataBlockCount] = new MemoryBlock(MemoryRegion.Config, 0xF80000, i, memType);
             }
 
         }
