@@ -57,8 +57,8 @@ namespace Talvevex.BootloaderPIC16
 
                 // A new Thread is a foreground thread, so the process stays alive until the final
                 // callback has run.
-                System.Threading.Thread async = new System.Threading.Thread(StartAsync);
-                async.Start();
+                System.Threading.Thread worker = new System.Threading.Thread(StartAsync);
+                worker.Start();
 
             }
             catch (Exception err)
@@ -132,7 +132,7 @@ namespace Talvevex.BootloaderPIC16
         {
             // With 1672 blocks this is 836, so the progress message fires only at i = 0 and i =
             // 836.
-            int bytesPerCmd = m_MemoryBlocks.Length / 2;
+            int blocksPerMessage = m_MemoryBlocks.Length / 2;
 
             // Blocks go out in table order: program, then data, then config. SendBlock skips empty
             // program and data blocks and waits for each reply.
@@ -141,7 +141,7 @@ namespace Talvevex.BootloaderPIC16
                 // write the line here
                 m_MemoryBlocks[i].SendBlock(m_serialPort);
 
-                if (i % bytesPerCmd == 0)
+                if (i % blocksPerMessage == 0)
                     onProgress(this, new ProgressEventArgs(false, "Sending data. PLEASE WAIT.."));
 
             }
