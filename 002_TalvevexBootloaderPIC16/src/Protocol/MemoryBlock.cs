@@ -16,7 +16,7 @@ namespace Talvevex.BootloaderPIC16.Protocol
 
         private int sectorSize;
         private int myIndex;
-        private uint MemoryRegionStartAddress;
+        private uint blockStartAddress;
         private bool isEmpty;
         private MemoryRegion myRegion;
         private MemoryType myPICtype;
@@ -54,17 +54,17 @@ namespace Talvevex.BootloaderPIC16.Protocol
                     // Standard, 32 instructions span 64 addresses and pack into 96 bytes, and
                     // index 3 starts at 192.
                     size = this.sectorSize * 3;
-                    this.MemoryRegionStartAddress = startAddr + (uint)(index * this.sectorSize * 2);
+                    this.blockStartAddress = startAddr + (uint)(index * this.sectorSize * 2);
                     break;
                 case MemoryRegion.Data:
                     size = this.sectorSize * 2;
                     // Example: data index 1 starts at 0x7FF000 + 32 = 0x7FF020.
-                    this.MemoryRegionStartAddress = startAddr + (uint)(index * this.sectorSize * 2);
+                    this.blockStartAddress = startAddr + (uint)(index * this.sectorSize * 2);
                     break;
                 case MemoryRegion.Config:
                     size = 3 * 1;
                     // Each config block spans two addresses and packs into three bytes.
-                    this.MemoryRegionStartAddress = startAddr + (uint)(index * 2);
+                    this.blockStartAddress = startAddr + (uint)(index * 2);
                     break;
             }
 
@@ -83,17 +83,17 @@ namespace Talvevex.BootloaderPIC16.Protocol
         /// </summary>
         public bool TryStoreWord(uint address, UInt16 data)
         {
-            if (address >= MemoryRegionStartAddress)
+            if (address >= blockStartAddress)
             {
-                if (this.myRegion == MemoryRegion.Program && MemoryRegionStartAddress + (this.sectorSize * 2) <= address)
+                if (this.myRegion == MemoryRegion.Program && blockStartAddress + (this.sectorSize * 2) <= address)
                     return false;
-                if (this.myRegion == MemoryRegion.Data && MemoryRegionStartAddress + (this.sectorSize * 2) <= address)
+                if (this.myRegion == MemoryRegion.Data && blockStartAddress + (this.sectorSize * 2) <= address)
                     return false;
-                if (this.myRegion == MemoryRegion.Config && (MemoryRegionStartAddress + 2 <= address))
+                if (this.myRegion == MemoryRegion.Config && (blockStartAddress + 2 <= address))
                     return false;
 
                 isEmpty = false;
-                dataUI16Array[address - MemoryRegionStartAddress] = data;
+                dataUI16Array[address - blockStartAddress] = data;
                 return true;
             }
             else
@@ -163,9 +163,9 @@ namespace Talvevex.BootloaderPIC16.Protocol
                         byteRcd[0] = ProgrammerCommands.WriteProgram;
                         // The start address goes out as three bytes, low byte first. Example:
                         // 0x7FF020 is sent as 20 F0 7F.
-                        byteRcd[1] = (byte)(MemoryRegionStartAddress & 0xFF);
-                        byteRcd[2] = (byte)((MemoryRegionStartAddress >> 8) & 0xFF);
-                        byteRcd[3] = (byte)((MemoryRegionStartAddress >> 16) & 0xFF);
+                        byteRcd[1] = (byte)(blockStartAddress & 0xFF);
+                        byteRcd[2] = (byte)((blockStartAddress >> 8) & 0xFF);
+                        byteRcd[3] = (byte)((blockStartAddress >> 16) & 0xFF);
 
                         WriteBytesToSerialPort(serialPort, byteRcd, 4);
                         WriteBytesToSerialPort(serialPort, this.dataByteArray, this.sectorSize * 3);
@@ -174,9 +174,9 @@ namespace Talvevex.BootloaderPIC16.Protocol
                     case MemoryRegion.Data:
 
                         byteRcd[0] = ProgrammerCommands.WriteData;
-                        byteRcd[1] = (byte)(MemoryRegionStartAddress & 0xFF);
-                        byteRcd[2] = (byte)((MemoryRegionStartAddress >> 8) & 0xFF);
-                        byteRcd[3] = (byte)((MemoryRegionStartAddress >> 16) & 0xFF);
+                        byteRcd[1] = (byte)(blockStartAddress & 0xFF);
+                        byteRcd[2] = (byte)((blockStartAddress >> 8) & 0xFF);
+                        byteRcd[3] = (byte)((blockStartAddress >> 16) & 0xFF);
 
                         WriteBytesToSerialPort(serialPort, byteRcd, 4);
                         WriteBytesToSerialPort(serialPort, this.dataByteArray, this.sectorSize * 2);
@@ -225,12 +225,12 @@ namespace Talvevex.BootloaderPIC16.Protocol
         /// <summary>
         /// A write exception is passed on to the caller, so the upload ends with its real cause.
         /// </summary>
-        private bool WriteBytesToSerialPort(SerialPort serialPort, byte[] b, int size)
+        private bool WriteBytesToSerialPort(SerialPort serialPort, byte[] bytes, int size)
         {
             bool success = false;
             try
             {
-                serialPort.Write(b, 0, size);
+                serialPort.Write(bytes, 0, size);
                 success = true;
             }
             catch
