@@ -46,7 +46,7 @@ namespace Talvevex.BootloaderPIC32
         /// Filled by the HEX reader during READ_CRC framing; Verify compares its low 16 bits with
         /// the CRC the device returns.
         /// </summary>
-        uint target_maxpgm_size;
+        uint expectedCrc;
         //
         // One event for notifying host app of the progress
         //
@@ -167,7 +167,7 @@ namespace Talvevex.BootloaderPIC32
             {
                 // Reset so a failed ReadImage cannot leave an earlier image's CRC to compare
                 // against.
-                target_maxpgm_size = 0x00;
+                expectedCrc = 0x00;
                 IS_TARGET_DATA_READY = false;
                 TargetDataBuffer = null;
 
@@ -181,8 +181,8 @@ namespace Talvevex.BootloaderPIC32
                         // expected as 0x34, 0x12.
                         isSuccess = ExtractTargetData(out bytes) && 
                             bytes[0] == (byte)BootloaderCommand.READ_CRC && 
-                            bytes[1] == (byte)(target_maxpgm_size & 0xff) && 
-                            bytes[2] == (byte)((target_maxpgm_size >> 8)&0xff);
+                            bytes[1] == (byte)(expectedCrc & 0xff) && 
+                            bytes[2] == (byte)((expectedCrc >> 8)&0xff);
                     }
                 }
       
@@ -405,7 +405,7 @@ namespace Talvevex.BootloaderPIC32
             List<byte> tmpList = new List<byte>();
             tmpList.Add((byte)cmd);
             List<byte> cmdBytes;
-            uint maxpgm_size, base_add;
+            uint startAddress, length;
 
             switch (cmd)
             {
@@ -420,18 +420,18 @@ namespace Talvevex.BootloaderPIC32
                 case BootloaderCommand.ERASE_FLASH:
                     break;
                 case BootloaderCommand.READ_CRC:
-                    maxpgm_size = base_add = 0x00;
-                    result = BL_Intf.ReadImage(out maxpgm_size, out base_add, out target_maxpgm_size);
+                    startAddress = length = 0x00;
+                    result = BL_Intf.ReadImage(out startAddress, out length, out expectedCrc);
                    
-                    // Image size and base address go out little-endian, 4 bytes each.
-                    tmpList.Add((byte)maxpgm_size);
-                    tmpList.Add((byte)(maxpgm_size >> 8));
-                    tmpList.Add((byte)(maxpgm_size >> 16));
-                    tmpList.Add((byte)(maxpgm_size >> 24));
-                    tmpList.Add((byte)base_add);
-                    tmpList.Add((byte)(base_add >> 8));
-                    tmpList.Add((byte)(base_add >> 16));
-                    tmpList.Add((byte)(base_add >> 24));
+                    // Start address and image length go out little-endian, 4 bytes each.
+                    tmpList.Add((byte)startAddress);
+                    tmpList.Add((byte)(startAddress >> 8));
+                    tmpList.Add((byte)(startAddress >> 16));
+                    tmpList.Add((byte)(startAddress >> 24));
+                    tmpList.Add((byte)length);
+                    tmpList.Add((byte)(length >> 8));
+                    tmpList.Add((byte)(length >> 16));
+                    tmpList.Add((byte)(length >> 24));
 
                     break;
                 default:
