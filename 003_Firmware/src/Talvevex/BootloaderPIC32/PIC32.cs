@@ -19,10 +19,10 @@ namespace Talvevex.BootloaderPIC32
         const int _usbVid = 0x26cc;
         const int _usbPid = 0x0001; 
         /// <summary>
-        /// Number of bytes asked of the HEX reader for each PROGRAM_FLASH frame; the frame grows
+        /// Number of HEX records asked of the reader for each PROGRAM_FLASH frame; the frame grows
         /// with escaping and CRC.
         /// </summary>
-        const int HEX_BYTES_PER_PACKET = 10; 
+        const int HEX_RECORDS_PER_PACKET = 10; 
         //
         // USB related/private members
         //
@@ -412,7 +412,7 @@ namespace Talvevex.BootloaderPIC32
                 case BootloaderCommand.PROGRAM_FLASH:
                     // The command byte already in the list is cleared when nothing is read,
                     // leaving no frame to send.
-                    result = (BL_Intf.ReadBytes(HEX_BYTES_PER_PACKET, out cmdBytes) > 0);
+                    result = (BL_Intf.ReadBytes(HEX_RECORDS_PER_PACKET, out cmdBytes) > 0);
                     if (result)
                         tmpList.AddRange(cmdBytes);
                     else tmpList.Clear();
