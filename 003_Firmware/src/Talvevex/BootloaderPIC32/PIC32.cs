@@ -35,7 +35,7 @@ namespace Talvevex.BootloaderPIC32
 
         byte[] TargetDataBuffer = null;
         HIDUSBDevice Device = null;
-        Firmware.HexFileReader BL_Intf = null;
+        Firmware.HexFileReader HexReader = null;
 
         //
         // Two public properties
@@ -84,7 +84,7 @@ namespace Talvevex.BootloaderPIC32
             // Replies arrive through this event; without the subscription WaitForResponse would
             // spin forever.
             if (Device != null) Device.DataReceived += new EventHandler<DataReceivedEventArgs>(OnDataReceived);
-            BL_Intf = new Firmware.HexFileReader();            
+            HexReader = new Firmware.HexFileReader();            
             this.OnProgress = OnProgress;
         }
 
@@ -163,7 +163,7 @@ namespace Talvevex.BootloaderPIC32
             
             
 
-            if (BL_Intf.Open(HexFileName))
+            if (HexReader.Open(HexFileName))
             {
                 // Reset so a failed ReadImage cannot leave an earlier image's CRC to compare
                 // against.
@@ -187,7 +187,7 @@ namespace Talvevex.BootloaderPIC32
                 }
       
                
-                BL_Intf.Close();
+                HexReader.Close();
             }
             
             if (!isSuccess) Error = BootloaderCommand.READ_CRC.ToString() + " failed. " + Error;
@@ -281,7 +281,7 @@ namespace Talvevex.BootloaderPIC32
             double percent;
             int result;
 
-            if (BL_Intf.Open(HexFileName))
+            if (HexReader.Open(HexFileName))
             {
 
                 // Let the host app know about progress
@@ -316,7 +316,7 @@ namespace Talvevex.BootloaderPIC32
                     if (OnProgress != null)
                     {
                         // Progress is by HEX line, not bytes; e.g. line 50 of 200 reports 25.
-                        percent = (double)BL_Intf.CurrentLineNo / (double)BL_Intf.TotalLines;
+                        percent = (double)HexReader.CurrentLineNo / (double)HexReader.TotalLines;
                         result = (int)(percent * 100);
                         OnProgress(this, new ProgressEventArgs(false, result, ""));
                     }
@@ -325,7 +325,7 @@ namespace Talvevex.BootloaderPIC32
                 }
                
 
-                BL_Intf.Close();
+                HexReader.Close();
             }
             else Error = "Unable to open " + HexFileName;
 
@@ -371,7 +371,7 @@ namespace Talvevex.BootloaderPIC32
                 {
                     // Runs even after an exception so the HID handle and the HEX file are
                     // released.
-                    BL_Intf.Close();
+                    HexReader.Close();
                     Disconnect();
                 }
             }              
@@ -412,7 +412,7 @@ namespace Talvevex.BootloaderPIC32
                 case BootloaderCommand.PROGRAM_FLASH:
                     // The command byte already in the list is cleared when nothing is read,
                     // leaving no frame to send.
-                    result = (BL_Intf.ReadBytes(HEX_RECORDS_PER_PACKET, out cmdBytes) > 0);
+                    result = (HexReader.ReadBytes(HEX_RECORDS_PER_PACKET, out cmdBytes) > 0);
                     if (result)
                         tmpList.AddRange(cmdBytes);
                     else tmpList.Clear();
@@ -421,7 +421,7 @@ namespace Talvevex.BootloaderPIC32
                     break;
                 case BootloaderCommand.READ_CRC:
                     startAddress = length = 0x00;
-                    result = BL_Intf.ReadImage(out startAddress, out length, out expectedCrc);
+                    result = HexReader.ReadImage(out startAddress, out length, out expectedCrc);
                    
                     // Start address and image length go out little-endian, 4 bytes each.
                     tmpList.Add((byte)startAddress);
