@@ -402,9 +402,9 @@ namespace Talvevex.BootloaderPIC32
             
             bool result = true;
             toSend = null;
-            List<byte> tmpList = new List<byte>();
-            tmpList.Add((byte)cmd);
-            List<byte> cmdBytes;
+            List<byte> frame = new List<byte>();
+            frame.Add((byte)cmd);
+            List<byte> hexBytes;
             uint startAddress, length;
 
             switch (cmd)
@@ -412,10 +412,10 @@ namespace Talvevex.BootloaderPIC32
                 case BootloaderCommand.PROGRAM_FLASH:
                     // The command byte already in the list is cleared when nothing is read,
                     // leaving no frame to send.
-                    result = (HexReader.ReadBytes(HEX_RECORDS_PER_PACKET, out cmdBytes) > 0);
+                    result = (HexReader.ReadBytes(HEX_RECORDS_PER_PACKET, out hexBytes) > 0);
                     if (result)
-                        tmpList.AddRange(cmdBytes);
-                    else tmpList.Clear();
+                        frame.AddRange(hexBytes);
+                    else frame.Clear();
                     break;
                 case BootloaderCommand.ERASE_FLASH:
                     break;
@@ -424,14 +424,14 @@ namespace Talvevex.BootloaderPIC32
                     result = HexReader.ReadImage(out startAddress, out length, out expectedCrc);
                    
                     // Start address and image length go out little-endian, 4 bytes each.
-                    tmpList.Add((byte)startAddress);
-                    tmpList.Add((byte)(startAddress >> 8));
-                    tmpList.Add((byte)(startAddress >> 16));
-                    tmpList.Add((byte)(startAddress >> 24));
-                    tmpList.Add((byte)length);
-                    tmpList.Add((byte)(length >> 8));
-                    tmpList.Add((byte)(length >> 16));
-                    tmpList.Add((byte)(length >> 24));
+                    frame.Add((byte)startAddress);
+                    frame.Add((byte)(startAddress >> 8));
+                    frame.Add((byte)(startAddress >> 16));
+                    frame.Add((byte)(startAddress >> 24));
+                    frame.Add((byte)length);
+                    frame.Add((byte)(length >> 8));
+                    frame.Add((byte)(length >> 16));
+                    frame.Add((byte)(length >> 24));
 
                     break;
                 default:
@@ -442,20 +442,20 @@ namespace Talvevex.BootloaderPIC32
             {
                 // CRC covers the command and payload before escaping and is appended low byte
                 // first; escaping afterwards also covers the CRC bytes.
-                ushort crc = Firmware.Crc16.Compute(tmpList.ToArray());
-                tmpList.Add((byte)crc);
-                tmpList.Add((byte)(crc >> 8));
+                ushort crc = Firmware.Crc16.Compute(frame.ToArray());
+                frame.Add((byte)crc);
+                frame.Add((byte)(crc >> 8));
 
-                for (int i = 0; i < tmpList.Count; i++)
+                for (int i = 0; i < frame.Count; i++)
                 {
-                    switch (tmpList[i])
+                    switch (frame[i])
                     {
                         case FrameMarkers.SOH:                        
                         case FrameMarkers.EOT:                   
                         case FrameMarkers.DLE:           
                             // The DLE goes in front of the marker and i skips past the marker, so
                             // each original byte is examined once.
-                            tmpList.Insert(i, FrameMarkers.DLE);
+                            frame.Insert(i, FrameMarkers.DLE);
                             i++;
                             break;
                         default:
@@ -464,9 +464,9 @@ namespace Talvevex.BootloaderPIC32
                 }
 
                 // SOH and EOT are added after escaping so they stay unescaped.
-                tmpList.Insert(0, FrameMarkers.SOH);
-                tmpList.Insert(tmpList.Count, FrameMarkers.EOT);
-                toSend = tmpList.ToArray();
+                frame.Insert(0, FrameMarkers.SOH);
+                frame.Insert(frame.Count, FrameMarkers.EOT);
+                toSend = frame.ToArray();
             }
             return result;
 
@@ -482,26 +482,26 @@ namespace Talvevex.BootloaderPIC32
             raw = null;
             if (TargetDataBuffer != null)
             {
-                bool DLE = false;
-                List<byte> _raw = new List<byte>();
+                bool escaped = false;
+                List<byte> frame = new List<byte>();
                 // Scanning stops at the first frame whose CRC passes.
                 for (int i = 0; (i < TargetDataBuffer.Length) && (raw == null); i++)
                 {
                     switch (TargetDataBuffer[i])
                     {
                         case FrameMarkers.SOH:
-                            if (DLE)
+                            if (escaped)
                             {
-                                _raw.Add(TargetDataBuffer[i]);
-                                DLE = false;
+                                frame.Add(TargetDataBuffer[i]);
+                                escaped = false;
                             }
-                            else _raw.Clear();
+                            else frame.Clear();
                             break;
                         case FrameMarkers.EOT:
-                            if (DLE)
+                            if (escaped)
                             {
-                                _raw.Add(TargetDataBuffer[i]);
-                                DLE = false;
+                                frame.Add(TargetDataBuffer[i]);
+                                escaped = false;
                             }
                             else
                             {
@@ -510,27 +510,27 @@ namespace Talvevex.BootloaderPIC32
                                 // The last two bytes before EOT are the CRC, low byte first; e.g.
                                 // ...0x34, 0x12 gives 0x1234. An EOT with fewer than two collected
                                 // bytes throws here.
-                                crc = ((uint)_raw[_raw.Count - 1] << 8) & 0xFF00;
-                                crc |= _raw[(_raw.Count - 2)] & 0xffu;
-                                List<byte> crcBytes = _raw.GetRange(0, (_raw.Count - 2));
+                                crc = ((uint)frame[frame.Count - 1] << 8) & 0xFF00;
+                                crc |= frame[(frame.Count - 2)] & 0xffu;
+                                List<byte> crcBytes = frame.GetRange(0, (frame.Count - 2));
                                 testCRC = Firmware.Crc16.Compute(crcBytes.ToArray());
 
                                 // accept the frame only if the CRC matches
-                                if (testCRC == crc) raw = _raw.ToArray();
+                                if (testCRC == crc) raw = frame.ToArray();
 
                             }
                             break;
                         case FrameMarkers.DLE:
-                            if (DLE)
+                            if (escaped)
                             {
-                                _raw.Add(TargetDataBuffer[i]);
-                                DLE = false;
+                                frame.Add(TargetDataBuffer[i]);
+                                escaped = false;
                             }
-                            else DLE = true;
+                            else escaped = true;
                             break;
                         default:
-                            _raw.Add(TargetDataBuffer[i]);
-                            DLE = false;
+                            frame.Add(TargetDataBuffer[i]);
+                            escaped = false;
                             break;
                     }
                 }
