@@ -207,7 +207,7 @@ namespace Talvevex.BootloaderPIC32
             TargetDataBuffer = null;
 
             byte[] bytes;
-            string s;
+            string message;
 
             if (formatToSend(BootloaderCommand.READ_BOOT_INFO, out bytes))
             {
@@ -229,8 +229,8 @@ namespace Talvevex.BootloaderPIC32
             if (!isSuccess) Error = BootloaderCommand.READ_BOOT_INFO.ToString() + " failed.";
             if (OnProgress != null)
             {
-                s = string.Format("Targer Bootloader Version: {0}.{1}", major, minor);
-                OnProgress(this, new ProgressEventArgs(false, -1, isSuccess ? s : Error));
+                message = string.Format("Targer Bootloader Version: {0}.{1}", major, minor);
+                OnProgress(this, new ProgressEventArgs(false, -1, isSuccess ? message : Error));
             }
             return isSuccess;
             
@@ -253,14 +253,14 @@ namespace Talvevex.BootloaderPIC32
         private bool SendHexData(byte[] data)
         {
             bool isSuccess = false;
-            int totalBytes = data.Length;
+            int remainingBytes = data.Length;
             int offset = 0;
            
-            while (totalBytes > 0)
+            while (remainingBytes > 0)
             {
                 // One byte of each output report is reserved, so each write carries at most
                 // OutputReportByteLength - 1 bytes; with 65 that is 64.
-                int length = Math.Min(Device.OutputReportByteLength-1, totalBytes);
+                int length = Math.Min(Device.OutputReportByteLength-1, remainingBytes);
                 byte[] packet = new byte[length];
                 Array.Copy(data, offset, packet, 0, length);
                 offset += length;
@@ -268,18 +268,18 @@ namespace Talvevex.BootloaderPIC32
                 isSuccess = Device.WriteRawBytes(packet);
                 // A failed write zeroes the remaining count to end the loop; isSuccess stays
                 // false.
-                totalBytes = isSuccess ? totalBytes - length : 0;
+                remainingBytes = isSuccess ? remainingBytes - length : 0;
             }
 
-            return isSuccess ? totalBytes == 0 : false ;
+            return isSuccess ? remainingBytes == 0 : false ;
         }
 
         private bool LoadHex()
         {
             bool isSuccess = false;
             byte[] bytes;
-            double percent;
-            int result;
+            double fraction;
+            int percentage;
 
             if (HexReader.Open(HexFileName))
             {
@@ -316,9 +316,9 @@ namespace Talvevex.BootloaderPIC32
                     if (OnProgress != null)
                     {
                         // Progress is by HEX line, not bytes; e.g. line 50 of 200 reports 25.
-                        percent = (double)HexReader.CurrentLineNo / (double)HexReader.TotalLines;
-                        result = (int)(percent * 100);
-                        OnProgress(this, new ProgressEventArgs(false, result, ""));
+                        fraction = (double)HexReader.CurrentLineNo / (double)HexReader.TotalLines;
+                        percentage = (int)(fraction * 100);
+                        OnProgress(this, new ProgressEventArgs(false, percentage, ""));
                     }
 
                     
