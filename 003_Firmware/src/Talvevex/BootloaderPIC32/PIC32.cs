@@ -316,7 +316,7 @@ namespace Talvevex.BootloaderPIC32
                     if (OnProgress != null)
                     {
                         // Progress is by HEX line, not bytes; e.g. line 50 of 200 reports 25.
-                        fraction = (double)HexReader.CurrentLineNo / (double)HexReader.TotalLines;
+                        fraction = (double)HexReader.CurrentLineNo / HexReader.TotalLines;
                         percentage = (int)(fraction * 100);
                         OnProgress(this, new ProgressEventArgs(false, percentage, ""));
                     }
