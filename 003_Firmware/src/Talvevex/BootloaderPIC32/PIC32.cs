@@ -19,10 +19,10 @@ namespace Talvevex.BootloaderPIC32
         const int _usbVid = 0x26cc;
         const int _usbPid = 0x0001; 
         /// <summary>
-        /// Number of bytes asked of the HEX reader for each PROGRAM_FLASH frame; the frame grows
+        /// Number of HEX records asked of the reader for each PROGRAM_FLASH frame; the frame grows
         /// with escaping and CRC.
         /// </summary>
-        const int HEX_BYTES_PER_PACKET = 10; 
+        const int HEX_RECORDS_PER_PACKET = 10; 
         //
         // USB related/private members
         //
@@ -35,7 +35,7 @@ namespace Talvevex.BootloaderPIC32
 
         byte[] TargetDataBuffer = null;
         HIDUSBDevice Device = null;
-        Firmware.HexFileReader BL_Intf = null;
+        Firmware.HexFileReader HexReader = null;
 
         //
         // Two public properties
@@ -46,7 +46,7 @@ namespace Talvevex.BootloaderPIC32
         /// Filled by the HEX reader during READ_CRC framing; Verify compares its low 16 bits with
         /// the CRC the device returns.
         /// </summary>
-        uint target_maxpgm_size;
+        uint expectedCrc;
         //
         // One event for notifying host app of the progress
         //
@@ -84,7 +84,7 @@ namespace Talvevex.BootloaderPIC32
             // Replies arrive through this event; without the subscription WaitForResponse would
             // spin forever.
             if (Device != null) Device.DataReceived += new EventHandler<DataReceivedEventArgs>(OnDataReceived);
-            BL_Intf = new Firmware.HexFileReader();            
+            HexReader = new Firmware.HexFileReader();            
             this.OnProgress = OnProgress;
         }
 
@@ -163,11 +163,11 @@ namespace Talvevex.BootloaderPIC32
             
             
 
-            if (BL_Intf.Open(HexFileName))
+            if (HexReader.Open(HexFileName))
             {
                 // Reset so a failed ReadImage cannot leave an earlier image's CRC to compare
                 // against.
-                target_maxpgm_size = 0x00;
+                expectedCrc = 0x00;
                 IS_TARGET_DATA_READY = false;
                 TargetDataBuffer = null;
 
@@ -181,13 +181,13 @@ namespace Talvevex.BootloaderPIC32
                         // expected as 0x34, 0x12.
                         isSuccess = ExtractTargetData(out bytes) && 
                             bytes[0] == (byte)BootloaderCommand.READ_CRC && 
-                            bytes[1] == (byte)(target_maxpgm_size & 0xff) && 
-                            bytes[2] == (byte)((target_maxpgm_size >> 8)&0xff);
+                            bytes[1] == (byte)(expectedCrc & 0xff) && 
+                            bytes[2] == (byte)((expectedCrc >> 8)&0xff);
                     }
                 }
       
                
-                BL_Intf.Close();
+                HexReader.Close();
             }
             
             if (!isSuccess) Error = BootloaderCommand.READ_CRC.ToString() + " failed. " + Error;
@@ -207,7 +207,7 @@ namespace Talvevex.BootloaderPIC32
             TargetDataBuffer = null;
 
             byte[] bytes;
-            string s;
+            string message;
 
             if (formatToSend(BootloaderCommand.READ_BOOT_INFO, out bytes))
             {
@@ -229,8 +229,8 @@ namespace Talvevex.BootloaderPIC32
             if (!isSuccess) Error = BootloaderCommand.READ_BOOT_INFO.ToString() + " failed.";
             if (OnProgress != null)
             {
-                s = string.Format("Targer Bootloader Version: {0}.{1}", major, minor);
-                OnProgress(this, new ProgressEventArgs(false, -1, isSuccess ? s : Error));
+                message = string.Format("Targer Bootloader Version: {0}.{1}", major, minor);
+                OnProgress(this, new ProgressEventArgs(false, -1, isSuccess ? message : Error));
             }
             return isSuccess;
             
@@ -253,14 +253,14 @@ namespace Talvevex.BootloaderPIC32
         private bool SendHexData(byte[] data)
         {
             bool isSuccess = false;
-            int totalBytes = data.Length;
+            int remainingBytes = data.Length;
             int offset = 0;
            
-            while (totalBytes > 0)
+            while (remainingBytes > 0)
             {
                 // One byte of each output report is reserved, so each write carries at most
                 // OutputReportByteLength - 1 bytes; with 65 that is 64.
-                int length = Math.Min(Device.OutputReportByteLength-1, totalBytes);
+                int length = Math.Min(Device.OutputReportByteLength-1, remainingBytes);
                 byte[] packet = new byte[length];
                 Array.Copy(data, offset, packet, 0, length);
                 offset += length;
@@ -268,20 +268,20 @@ namespace Talvevex.BootloaderPIC32
                 isSuccess = Device.WriteRawBytes(packet);
                 // A failed write zeroes the remaining count to end the loop; isSuccess stays
                 // false.
-                totalBytes = isSuccess ? totalBytes - length : 0;
+                remainingBytes = isSuccess ? remainingBytes - length : 0;
             }
 
-            return isSuccess ? totalBytes == 0 : false ;
+            return isSuccess ? remainingBytes == 0 : false ;
         }
 
         private bool LoadHex()
         {
             bool isSuccess = false;
             byte[] bytes;
-            double percent;
-            int result;
+            double fraction;
+            int percentage;
 
-            if (BL_Intf.Open(HexFileName))
+            if (HexReader.Open(HexFileName))
             {
 
                 // Let the host app know about progress
@@ -316,16 +316,16 @@ namespace Talvevex.BootloaderPIC32
                     if (OnProgress != null)
                     {
                         // Progress is by HEX line, not bytes; e.g. line 50 of 200 reports 25.
-                        percent = (double)BL_Intf.CurrentLineNo / (double)BL_Intf.TotalLines;
-                        result = (int)(percent * 100);
-                        OnProgress(this, new ProgressEventArgs(false, result, ""));
+                        fraction = (double)HexReader.CurrentLineNo / HexReader.TotalLines;
+                        percentage = (int)(fraction * 100);
+                        OnProgress(this, new ProgressEventArgs(false, percentage, ""));
                     }
 
                     
                 }
                
 
-                BL_Intf.Close();
+                HexReader.Close();
             }
             else Error = "Unable to open " + HexFileName;
 
@@ -371,7 +371,7 @@ namespace Talvevex.BootloaderPIC32
                 {
                     // Runs even after an exception so the HID handle and the HEX file are
                     // released.
-                    BL_Intf.Close();
+                    HexReader.Close();
                     Disconnect();
                 }
             }              
@@ -402,36 +402,36 @@ namespace Talvevex.BootloaderPIC32
             
             bool result = true;
             toSend = null;
-            List<byte> tmpList = new List<byte>();
-            tmpList.Add((byte)cmd);
-            List<byte> cmdBytes;
-            uint maxpgm_size, base_add;
+            List<byte> frame = new List<byte>();
+            frame.Add((byte)cmd);
+            List<byte> hexBytes;
+            uint startAddress, length;
 
             switch (cmd)
             {
                 case BootloaderCommand.PROGRAM_FLASH:
                     // The command byte already in the list is cleared when nothing is read,
                     // leaving no frame to send.
-                    result = (BL_Intf.ReadBytes(HEX_BYTES_PER_PACKET, out cmdBytes) > 0);
+                    result = (HexReader.ReadBytes(HEX_RECORDS_PER_PACKET, out hexBytes) > 0);
                     if (result)
-                        tmpList.AddRange(cmdBytes);
-                    else tmpList.Clear();
+                        frame.AddRange(hexBytes);
+                    else frame.Clear();
                     break;
                 case BootloaderCommand.ERASE_FLASH:
                     break;
                 case BootloaderCommand.READ_CRC:
-                    maxpgm_size = base_add = 0x00;
-                    result = BL_Intf.ReadImage(out maxpgm_size, out base_add, out target_maxpgm_size);
+                    startAddress = length = 0x00;
+                    result = HexReader.ReadImage(out startAddress, out length, out expectedCrc);
                    
-                    // Image size and base address go out little-endian, 4 bytes each.
-                    tmpList.Add((byte)maxpgm_size);
-                    tmpList.Add((byte)(maxpgm_size >> 8));
-                    tmpList.Add((byte)(maxpgm_size >> 16));
-                    tmpList.Add((byte)(maxpgm_size >> 24));
-                    tmpList.Add((byte)base_add);
-                    tmpList.Add((byte)(base_add >> 8));
-                    tmpList.Add((byte)(base_add >> 16));
-                    tmpList.Add((byte)(base_add >> 24));
+                    // Start address and image length go out little-endian, 4 bytes each.
+                    frame.Add((byte)startAddress);
+                    frame.Add((byte)(startAddress >> 8));
+                    frame.Add((byte)(startAddress >> 16));
+                    frame.Add((byte)(startAddress >> 24));
+                    frame.Add((byte)length);
+                    frame.Add((byte)(length >> 8));
+                    frame.Add((byte)(length >> 16));
+                    frame.Add((byte)(length >> 24));
 
                     break;
                 default:
@@ -442,20 +442,20 @@ namespace Talvevex.BootloaderPIC32
             {
                 // CRC covers the command and payload before escaping and is appended low byte
                 // first; escaping afterwards also covers the CRC bytes.
-                ushort crc = Firmware.Crc16.Compute(tmpList.ToArray());
-                tmpList.Add((byte)crc);
-                tmpList.Add((byte)(crc >> 8));
+                ushort crc = Firmware.Crc16.Compute(frame.ToArray());
+                frame.Add((byte)crc);
+                frame.Add((byte)(crc >> 8));
 
-                for (int i = 0; i < tmpList.Count; i++)
+                for (int i = 0; i < frame.Count; i++)
                 {
-                    switch (tmpList[i])
+                    switch (frame[i])
                     {
                         case FrameMarkers.SOH:                        
                         case FrameMarkers.EOT:                   
                         case FrameMarkers.DLE:           
                             // The DLE goes in front of the marker and i skips past the marker, so
                             // each original byte is examined once.
-                            tmpList.Insert(i, FrameMarkers.DLE);
+                            frame.Insert(i, FrameMarkers.DLE);
                             i++;
                             break;
                         default:
@@ -464,9 +464,9 @@ namespace Talvevex.BootloaderPIC32
                 }
 
                 // SOH and EOT are added after escaping so they stay unescaped.
-                tmpList.Insert(0, FrameMarkers.SOH);
-                tmpList.Insert(tmpList.Count, FrameMarkers.EOT);
-                toSend = tmpList.ToArray();
+                frame.Insert(0, FrameMarkers.SOH);
+                frame.Insert(frame.Count, FrameMarkers.EOT);
+                toSend = frame.ToArray();
             }
             return result;
 
@@ -482,26 +482,26 @@ namespace Talvevex.BootloaderPIC32
             raw = null;
             if (TargetDataBuffer != null)
             {
-                bool DLE = false;
-                List<byte> _raw = new List<byte>();
+                bool escaped = false;
+                List<byte> frame = new List<byte>();
                 // Scanning stops at the first frame whose CRC passes.
                 for (int i = 0; (i < TargetDataBuffer.Length) && (raw == null); i++)
                 {
                     switch (TargetDataBuffer[i])
                     {
                         case FrameMarkers.SOH:
-                            if (DLE)
+                            if (escaped)
                             {
-                                _raw.Add(TargetDataBuffer[i]);
-                                DLE = false;
+                                frame.Add(TargetDataBuffer[i]);
+                                escaped = false;
                             }
-                            else _raw.Clear();
+                            else frame.Clear();
                             break;
                         case FrameMarkers.EOT:
-                            if (DLE)
+                            if (escaped)
                             {
-                                _raw.Add(TargetDataBuffer[i]);
-                                DLE = false;
+                                frame.Add(TargetDataBuffer[i]);
+                                escaped = false;
                             }
                             else
                             {
@@ -510,27 +510,27 @@ namespace Talvevex.BootloaderPIC32
                                 // The last two bytes before EOT are the CRC, low byte first; e.g.
                                 // ...0x34, 0x12 gives 0x1234. An EOT with fewer than two collected
                                 // bytes throws here.
-                                crc = ((uint)_raw[_raw.Count - 1] << 8) & 0xFF00;
-                                crc |= _raw[(_raw.Count - 2)] & 0xffu;
-                                List<byte> crcBytes = _raw.GetRange(0, (_raw.Count - 2));
+                                crc = ((uint)frame[frame.Count - 1] << 8) & 0xFF00;
+                                crc |= frame[(frame.Count - 2)] & 0xffu;
+                                List<byte> crcBytes = frame.GetRange(0, (frame.Count - 2));
                                 testCRC = Firmware.Crc16.Compute(crcBytes.ToArray());
 
                                 // accept the frame only if the CRC matches
-                                if (testCRC == crc) raw = _raw.ToArray();
+                                if (testCRC == crc) raw = frame.ToArray();
 
                             }
                             break;
                         case FrameMarkers.DLE:
-                            if (DLE)
+                            if (escaped)
                             {
-                                _raw.Add(TargetDataBuffer[i]);
-                                DLE = false;
+                                frame.Add(TargetDataBuffer[i]);
+                                escaped = false;
                             }
-                            else DLE = true;
+                            else escaped = true;
                             break;
                         default:
-                            _raw.Add(TargetDataBuffer[i]);
-                            DLE = false;
+                            frame.Add(TargetDataBuffer[i]);
+                            escaped = false;
                             break;
                     }
                 }
