@@ -25,7 +25,7 @@ namespace GunControl {
             textBox.Clear();
 
             //Set the firmware's file path name
-            SetFileNamePath(FileManager.TitanDataPath + "ControlFire Board Firmware v.6.2.hex");
+            SetFileNamePath(FileManager.TitanDataPath + FileManager.PerfFirmwareFileName);
 
             //Populate the drop down list with its default values
             FillDefaultPort();
@@ -34,7 +34,7 @@ namespace GunControl {
         void FillDefaultPort() {
             // The list offers only this one port; a saved ComPort is selected only when it matches
             // an entry.
-            string[] ports = { "COM3" };
+            string[] ports = { PortSelectorForm.DefaultComPort };
             comboBoxPort.Items.Clear();
             foreach (string item in ports) {
                 comboBoxPort.Items.Add(item);

@@ -44,7 +44,7 @@ namespace GunControl
             buttonUpdate.ButtonElement.ToolTipText = "Updates the firmware.";
             buttonBrowse.ButtonElement.ToolTipText = "Selects a file.";
             textBox.Clear();
-            SetFileName(FileManager.TitanDataPath + "ControlFire Board Firmware v.6.2.hex");
+            SetFileName(FileManager.TitanDataPath + FileManager.PerfFirmwareFileName);
             RefreshPorts();
             timer.Start();
         }

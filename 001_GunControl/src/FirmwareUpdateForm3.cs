@@ -45,7 +45,7 @@ namespace GunControl
             // The bootloader must exist before SetHexFileName runs, because that method writes to
             // bootloader.HexFileName.
             this.bootloader = new PIC32(new EventHandler<ProgressEventArgs>(this.SerialPortUpdateComplete));
-            this.SetHexFileName(FileManager.TitanDataPath + "Shooting PS Board Firmware v.1.21.hex");
+            this.SetHexFileName(FileManager.TitanDataPath + FileManager.SPSFirmwareFileName);
             this.buttonUpdate.ButtonElement.ToolTipText = "Erases, programs and verifies the content of the FLASH.";
             this.buttonBrowse.ButtonElement.ToolTipText = "Selects a file.";
             this.textBox.Clear();

@@ -29,8 +29,8 @@ namespace GunControl
 
         private void OnLoad_SliderSetting(object sender, EventArgs e)
         {
-            string defaultFile = FileManager.AssemblyPath + "WscSettings.xml";
-            string jobFile = AppContext.Session.AppSettings.Data.JobFolderPath + "\\WscSettings.xml";
+            string defaultFile = FileManager.AssemblyPath + FileManager.WLSettingsFileName;
+            string jobFile = AppContext.Session.AppSettings.Data.JobFolderPath + "\\" + FileManager.WLSettingsFileName;
 
             // The collection is filled once, by the first slider that loads; later sliders and
             // ReloadSliders after Defaults reuse the already opened collection. A job file is
@@ -123,7 +123,7 @@ namespace GunControl
                     this.wirelineSettings["Fire ma Setting"].Init = this.sliderFireCurrent.Value.ToString(TextFormatter.TextFormat);
                     this.wirelineSettings["PS Volt Setting"].Init = this.sliderCheckVoltage.Value.ToString(TextFormatter.TextFormat);
                     this.wirelineSettings["PS ma Setting"].Init = this.sliderCheckCurrent.Value.ToString(TextFormatter.TextFormat);
-                    this.wirelineSettings.Save(AppContext.Session.AppSettings.Data.JobFolderPath + "\\WscSettings.xml");
+                    this.wirelineSettings.Save(AppContext.Session.AppSettings.Data.JobFolderPath + "\\" + FileManager.WLSettingsFileName);
                     this.Close();
                 }
             }
@@ -144,7 +144,7 @@ namespace GunControl
             Logger.WriteOperator(FileManager.AppGuiVersion, this.Text + " > Defaults");
             // Defaults reads the factory file into memory only; the job file keeps its old values
             // until Save is pressed.
-            this.wirelineSettings.Open(FileManager.AssemblyPath + "WscSettings.xml");
+            this.wirelineSettings.Open(FileManager.AssemblyPath + FileManager.WLSettingsFileName);
             ReloadSliders();
         }
 
