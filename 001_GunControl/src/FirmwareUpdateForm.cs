@@ -16,7 +16,7 @@ namespace GunControl {
             this.BackColor = AppContext.ForegroundNormalColor;
 
             //Get if we want to check that the firmware loaded is the same as the software
-            checkBoxFirmware.CheckState = (AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware == true) ? CheckState.Checked : CheckState.Unchecked;
+            checkBoxFirmware.CheckState = AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware ? CheckState.Checked : CheckState.Unchecked;
             // Subscribed after the saved state is set, so loading the setting does not fire the
             // handler and its message box.
             checkBoxFirmware.ToggleStateChanged += checkBoxFirmware_CheckStateChanged;
@@ -134,8 +134,8 @@ namespace GunControl {
         void SetFileNamePath(string path) {
             // A missing or empty path shows "File Not Found", which buttonUpdate_Click's file
             // check turns away.
-            string temp = ((!string.IsNullOrEmpty(path)) && File.Exists(path)) ? path : "File Not Found";
-            this.textBoxFileName.Text = temp;
+            string fileName = ((!string.IsNullOrEmpty(path)) && File.Exists(path)) ? path : "File Not Found";
+            this.textBoxFileName.Text = fileName;
             // Puts the caret near the end of the path so the file name part shows in the narrow
             // box.
             this.textBoxFileName.SelectionStart = this.textBoxFileName.Text.Length - 1;
@@ -144,10 +144,10 @@ namespace GunControl {
 		
         void checkBoxFirmware_CheckStateChanged(object sender, Telerik.WinControls.UI.StateChangedEventArgs e) {
             // Each change is written to the settings at once and confirmed to the user.
-            AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware = (checkBoxFirmware.CheckState == CheckState.Checked) ? true : false;
-            string tempString = string.Format("The software will {0} check if the ControlFire® Board firmware is up to date.",
-                (AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware == true) ? "" : "not");
-            MessageBox.Show(tempString, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware = checkBoxFirmware.CheckState == CheckState.Checked;
+            string message = string.Format("The software will {0} check if the ControlFire® Board firmware is up to date.",
+                AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware ? "" : "not");
+            MessageBox.Show(message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         protected override void Dispose(bool disposing) {
