@@ -554,7 +554,7 @@ namespace GunControl {
                     AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware = _formUpdate.CheckPerfUnitFirmware;
                     if ( dr == DialogResult.Yes ) {
                         if ( this._spsdbDataDisplay.IsDeviceOpen == true ) {
-                            using ( var _formBootloader = new FirmwareUpdateForm2 () ) {
+                            using ( var _formBootloader = new FirmwareUpdateViaShootingPsForm () ) {
                                 _formBootloader.ShowDialog ();
                             }                            
                         } else {
@@ -727,7 +727,7 @@ namespace GunControl {
 
         private void menuItemSPSBoardBootloader_Click ( object sender, EventArgs e ) {
             if ( this._spsdbDataDisplay.IsDeviceOpen == true ) {
-                using ( var _formBootloader = new FirmwareUpdateForm2 () ) {
+                using ( var _formBootloader = new FirmwareUpdateViaShootingPsForm () ) {
                     _formBootloader.ShowDialog ();
                 }
             } else {

@@ -199,7 +199,7 @@ namespace GunControl
             DisplayBoard = false;
             DisplayV_I = false;
             //Open the firmware update form.
-            using (var form = new FirmwareUpdateForm3())
+            using (var form = new ShootingPsFirmwareUpdateForm())
             {
                 form.ShowDialog();
                 if (form.IsFirmwareUpdated)

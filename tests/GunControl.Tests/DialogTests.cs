@@ -334,7 +334,7 @@ public class DialogTests
             status = Gui.Text(panel, "labelStatus");
         }, form =>
         {
-            if (!(form is FirmwareUpdateForm3)) return Reply(form, messages);
+            if (!(form is ShootingPsFirmwareUpdateForm)) return Reply(form, messages);
             if (offered == null)
             {
                 offered = Gui.Text(form, "textBoxFileName");

@@ -8,7 +8,11 @@ using Telerik.WinControls.UI;
 
 namespace GunControl
 {
-    public class FirmwareUpdateForm2 : RadForm
+    /// <summary>
+    /// Updates the ControlFire Board firmware while the board is reached through the Shooting PS
+    /// panel; the Arm knob must be at ARM CF.
+    /// </summary>
+    public class FirmwareUpdateViaShootingPsForm : RadForm
     {
         private System.ComponentModel.IContainer components;
         private Telerik.WinControls.Themes.Office2010BlueTheme office2010BlueTheme1;
@@ -29,7 +33,7 @@ namespace GunControl
         private PictureBox pictureBoxArm;
         private Timer timer;
         private Talvevex.BootloaderPIC16.dsPIC30F bootloader = new Talvevex.BootloaderPIC16.dsPIC30F();
-        public FirmwareUpdateForm2()
+        public FirmwareUpdateViaShootingPsForm()
         {
             InitializeComponent();
         }
@@ -224,7 +228,7 @@ namespace GunControl
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FirmwareUpdateForm2));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FirmwareUpdateViaShootingPsForm));
             office2010BlueTheme1 = new Telerik.WinControls.Themes.Office2010BlueTheme();
             buttonUpdate = new RadButton();
             buttonBrowse = new RadButton();

@@ -16,7 +16,7 @@ namespace GunControl
     /// Dialog that erases, programs and verifies the board's flash from a HEX file and records the
     /// result in IsFirmwareUpdated.
     /// </summary>
-    public class FirmwareUpdateForm3 : RadForm
+    public class ShootingPsFirmwareUpdateForm : RadForm
     {
         private Thread updateThread;
         private PIC32 bootloader;
@@ -33,7 +33,7 @@ namespace GunControl
         private PictureBox pictureBox1;
         private RadLabel labelLog;
 
-        public FirmwareUpdateForm3()
+        public ShootingPsFirmwareUpdateForm()
         {
             this.InitializeComponent();
         }
@@ -181,7 +181,7 @@ namespace GunControl
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(FirmwareUpdateForm3));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ShootingPsFirmwareUpdateForm));
             this.buttonUpdate = new RadButton();
             this.buttonBrowse = new RadButton();
             this.textBoxFileName = new RadTextBox();
