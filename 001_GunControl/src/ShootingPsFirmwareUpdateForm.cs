@@ -44,7 +44,7 @@ namespace GunControl
             this.BackColor = AppContext.MainColor;
             // The bootloader must exist before SetHexFileName runs, because that method writes to
             // bootloader.HexFileName.
-            this.bootloader = new PIC32(new EventHandler<ProgressEventArgs>(this.SerialPortUpdateComplete));
+            this.bootloader = new PIC32(new EventHandler<ProgressEventArgs>(this.BootloaderProgress));
             this.SetHexFileName(FileManager.TitanDataPath + FileManager.SPSFirmwareFileName);
             this.buttonUpdate.ButtonElement.ToolTipText = "Erases, programs and verifies the content of the FLASH.";
             this.buttonBrowse.ButtonElement.ToolTipText = "Selects a file.";
@@ -69,13 +69,13 @@ namespace GunControl
                 this.buttonBrowse.Enabled = false;
                 this.buttonUpdate.Enabled = false;
                 // Send runs on its own thread so the UI stays responsive; progress comes back
-                // through SerialPortUpdateComplete.
+                // through BootloaderProgress.
                 this.updateThread = new Thread(new ThreadStart(this.bootloader.Send));
                 this.updateThread.Start();
             }
         }
 
-        private void SerialPortUpdateComplete(object sender, ProgressEventArgs e)
+        private void BootloaderProgress(object sender, ProgressEventArgs e)
         {
             if (this.progressBar.InvokeRequired)
             {
@@ -83,7 +83,7 @@ namespace GunControl
                 // handle is gone is dropped rather than thrown on the update thread.
                 try
                 {
-                    EventHandler<ProgressEventArgs> method = new EventHandler<ProgressEventArgs>(this.SerialPortUpdateComplete);
+                    EventHandler<ProgressEventArgs> method = new EventHandler<ProgressEventArgs>(this.BootloaderProgress);
                     // Re-enters this handler on the UI thread. The delegate itself is passed as
                     // the sender argument, so the sender seen on the second pass is never the
                     // bootloader.
@@ -163,7 +163,7 @@ namespace GunControl
             this.textBoxFileName.SelectionLength = 0;
         }
 
-        private void Close(object sender, FormClosingEventArgs e)
+        private void ShutDownBootloader(object sender, FormClosingEventArgs e)
         {
             // Runs on FormClosing, which can happen while the update thread is still running.
             this.bootloader.ShutDown();
@@ -317,7 +317,7 @@ namespace GunControl
             base.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Update the Shooting PS Board Firmware";
             base.ThemeName = "Office2010Blue";
-            base.FormClosing += new FormClosingEventHandler(this.Close);
+            base.FormClosing += new FormClosingEventHandler(this.ShutDownBootloader);
             base.Load += new EventHandler(this.FormLoad);
             this.buttonUpdate.EndInit();
             this.buttonBrowse.EndInit();
