@@ -32,8 +32,8 @@ namespace GunControl
 
         private bool _IsPSButtonShown = false;
         private bool _IsDeltaButtonShown = false;
-        private List<string> _LstMsg_Main = new List<string>();
-        private List<string> _LstMsg_Sub = new List<string>();
+        private List<string> headerMessages = new List<string>();
+        private List<string> detailMessages = new List<string>();
 
         #region Constructor & Property Methods
 
@@ -104,7 +104,7 @@ namespace GunControl
         {
             if (!string.IsNullOrEmpty(message))
             {
-                _LstMsg_Main.Add(message);
+                headerMessages.Add(message);
             }
         }
 
@@ -112,7 +112,7 @@ namespace GunControl
         {
             if (!string.IsNullOrEmpty(message))
             {
-                _LstMsg_Sub.Add(message);
+                detailMessages.Add(message);
             }
         }
 
@@ -121,19 +121,19 @@ namespace GunControl
             DocumentBuilder docMain = new DocumentBuilder();
             docMain.LeftIndent = 50;
             docMain.ParagraphAlignment = RadTextAlignment.Center;
-            foreach (string msg in _LstMsg_Main)
+            foreach (string msg in headerMessages)
             {
                 docMain.AddParagraph(msg, Color.Red, "Segoe UI", 14.0, FontWeights.SemiBold);
             }
 
             // Details can only be opened when there is at least one sub-message; header messages
             // alone keep the button hidden.
-            this.buttonDetails.Visible = _LstMsg_Sub.Count > 0;
+            this.buttonDetails.Visible = detailMessages.Count > 0;
             if (isShowingDetails)
             {
                 docMain.LeftIndent = 0;
                 docMain.ParagraphAlignment = RadTextAlignment.Left;
-                foreach (string msg in _LstMsg_Sub)
+                foreach (string msg in detailMessages)
                 {
                     docMain.AddParagraph(msg, Color.Black, "Segoe UI", 14.0, FontWeights.Normal);
                 }
@@ -160,12 +160,12 @@ namespace GunControl
             this.Refresh();
         }
 
-        public static void ShowError(string title, string detail, short sensor)
+        public static void ShowError(string title, string detail, short maxCurrent)
         {
-            ShowError(title, detail, "", sensor);
+            ShowError(title, detail, "", maxCurrent);
         }
 
-        public static void ShowError(string title = "", string detail = "", string message = "", short sensor = 0)
+        public static void ShowError(string title = "", string detail = "", string message = "", short maxCurrent = 0)
         {
             ErrorForm frmError = null;
             // detail is lowercased with no null check, so an explicit null detail throws here; the
@@ -176,7 +176,7 @@ namespace GunControl
             // Show specialized messages as needed
             if (lowerDetail.Contains("overcurrent"))
             {
-                frmError = new OverCurrentFault(title, sensor, message);
+                frmError = new OverCurrentFault(title, maxCurrent, message);
             }
             else if (lowerDetail.Contains("switch timeout"))
             {
@@ -318,12 +318,12 @@ namespace GunControl
             Talvevex.Communication.Logger.WriteEmptyLineOperator();
             Talvevex.Communication.Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Error Message");
 
-            foreach (string msg in _LstMsg_Main)
+            foreach (string msg in headerMessages)
             {
                 Talvevex.Communication.Logger.WriteOperator(msg);
             }
 
-            foreach (string msg in _LstMsg_Sub)
+            foreach (string msg in detailMessages)
             {
                 Talvevex.Communication.Logger.WriteOperator(msg);
             }
