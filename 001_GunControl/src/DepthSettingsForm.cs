@@ -131,7 +131,7 @@ namespace GunControl
             else
             {
                 // Text that cannot be parsed also resets the value to the 72-inch default.
-                AppContext.Session.AppSettings.Data.DeltaWarriorDepthInInches = (int)DefaultDeltaDepthInInches;
+                AppContext.Session.AppSettings.Data.DeltaWarriorDepthInInches = DefaultDeltaDepthInInches;
 
                 System.Windows.Forms.MessageBox.Show(textBoxDelta.Text + " is not a number.", "Delta Depth Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 textBoxDelta.Focus();
@@ -146,7 +146,7 @@ namespace GunControl
 
         private void CheckBoxWarriorDepth_ToggleStateChanging(object sender, Telerik.WinControls.UI.StateChangingEventArgs e)
         {
-            // Set for the whole handler because line 158 forces the stop-depth box Off. That
+            // Set for the whole handler because its last step forces the stop-depth box Off. That
             // raises CheckBoxStopDepth_ToggleStateChanged, which reads this flag and shows no
             // message for that side effect.
             isChangingWarriorDepth = true;
@@ -220,7 +220,7 @@ namespace GunControl
             }
 
             // With stop depth off, the fire relay is enabled again. The message is shown only when
-            // the operator changed the box, not when line 158 did.
+            // the operator changed the box, not when the depth check box handler did.
             if (spsDataDisplay.EnableFireRelay(true) && !isChangingWarriorDepth)
             {
                 System.Windows.Forms.MessageBox.Show("The SPS Fire switch is enabled. ControlFire will not control the Fire switch during operation.",
