@@ -34,13 +34,13 @@ namespace GunControl
             // Cleared on load so the setting stays empty unless a port is confirmed by a firmware
             // query before the form closes.
             AppContext.Session.AppSettings.Data.ComPort = "";
-            AddWin8Dummy();
+            FillDefaultPort();
 
             buttonItemOpen.ButtonElement.ToolTipText = "Opens a COM port and connects to the ControlFire® Board";
             buttonItemAutoDetect.ButtonElement.ToolTipText = "Scans the system for available COM ports";
         }
 
-        private void AddWin8Dummy()
+        private void FillDefaultPort()
         {
             comboBoxPorts.Items.Clear();
             RadListDataItem radListDataItem = new RadListDataItem(DefaultComPort, DefaultComPort);
@@ -111,7 +111,7 @@ namespace GunControl
 
             // The list is rebuilt to hold only DefaultComPort, so this scan probes that single
             // port.
-            AddWin8Dummy();
+            FillDefaultPort();
 
             buttonAutoDetect.Enabled = false;
             buttonAutoDetect.Refresh();
@@ -148,7 +148,7 @@ namespace GunControl
 
         private void comboBoxPorts_ItemsChanged(object sender, EventArgs e)
         {
-            AddWin8Dummy();
+            FillDefaultPort();
         }
 
         private void comboBoxPorts_SelectedIndexChanged(object sender, Telerik.WinControls.UI.Data.PositionChangedEventArgs e)
