@@ -37,13 +37,13 @@ namespace GunControl
         /// </summary>
         private void FillPositions()
         {
-            for (int g = 0; g < AppContext.Session.ActiveString.Tools.Count; g++)
+            for (int toolIndex = 0; toolIndex < AppContext.Session.ActiveString.Tools.Count; toolIndex++)
             {
-                if (g == 0)
+                if (toolIndex == 0)
                 {
-                    this.dropDownList.Items.Add("Above " + AppContext.Session.ActiveString[g].ToString());
+                    this.dropDownList.Items.Add("Above " + AppContext.Session.ActiveString[toolIndex].ToString());
                 }
-                this.dropDownList.Items.Add("Below " + AppContext.Session.ActiveString[g].ToString());
+                this.dropDownList.Items.Add("Below " + AppContext.Session.ActiveString[toolIndex].ToString());
             }
 
             // With no tools the list is empty and nothing is selected.
