@@ -17,7 +17,7 @@ namespace GunControl
         /// This is used both as the slider's designer value and as the target of the Default
         /// button.
         /// </summary>
-        private const float buttonVoltageDefault = 50f;
+        private const float defaultVoltage = 50f;
 
         private System.ComponentModel.IContainer components = null;
         private Telerik.WinControls.Themes.Office2010BlueTheme office2010BlueTheme;
@@ -89,7 +89,7 @@ namespace GunControl
                 // the slider keeps the designer value of 50.
                 this.sliderVoltage.MinimumLimit = 35;
                 this.sliderVoltage.MaximumLimit = 55;
-                this.sliderVoltage.InitialValue = buttonVoltageDefault;
+                this.sliderVoltage.InitialValue = defaultVoltage;
                 this.sliderVoltage.Value = AppContext.Session.AppSettings.Data.ReleaseToolElectronicVoltage;
             }
             catch (Exception ex)
@@ -177,7 +177,7 @@ namespace GunControl
             // sliderVoltage
             //
             this.sliderVoltage.IsActive = true;
-            this.sliderVoltage.InitialValue = buttonVoltageDefault;
+            this.sliderVoltage.InitialValue = defaultVoltage;
             this.sliderVoltage.LabelText = "Voltage";
             this.sliderVoltage.LargeChange = 5;
             this.sliderVoltage.Location = new Point(13, 16);
@@ -189,7 +189,7 @@ namespace GunControl
             this.sliderVoltage.TabIndex = 0;
             this.sliderVoltage.Tag = "Voltage";
             this.sliderVoltage.Units = "V";
-            this.sliderVoltage.Value = buttonVoltageDefault;
+            this.sliderVoltage.Value = defaultVoltage;
             this.sliderVoltage.Load += new EventHandler(this.sliderVoltage_Load);
             this.sliderVoltage.Leave += new EventHandler(this.sliderVoltage_Leave);
             //
