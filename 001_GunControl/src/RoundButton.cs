@@ -119,7 +119,7 @@ namespace GunControl
 			}
 
 			// Keys must match the names given in InitializeComponent; an unknown key would return
-			// null and DrawUpperText would then fail in Graphics.FromImage.
+			// null and DrawCaptions would then fail in Graphics.FromImage.
 			return imageList.Images[imageName];
 
 		}
@@ -153,14 +153,14 @@ namespace GunControl
 				oldBitmap.Dispose();
 			}
 
-			DrawUpperText(actualTextColor);
+			DrawCaptions(actualTextColor);
 		}
 
 		/// <summary>
 		/// Draws straight onto the ImageList image, and hover flips between images each time, so
 		/// text may pile up on the same image over repeated redraws.
 		/// </summary>
-		private void DrawUpperText(Color textColor)
+		private void DrawCaptions(Color textColor)
 		{
 			// Create graphics object for alteration
 
