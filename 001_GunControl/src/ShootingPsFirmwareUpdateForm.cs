@@ -16,7 +16,7 @@ namespace GunControl
     /// Dialog that erases, programs and verifies the board's flash from a HEX file and records the
     /// result in IsFirmwareUpdated.
     /// </summary>
-    public class FirmwareUpdateForm3 : RadForm
+    public class ShootingPsFirmwareUpdateForm : RadForm
     {
         private Thread updateThread;
         private PIC32 bootloader;
@@ -33,7 +33,7 @@ namespace GunControl
         private PictureBox pictureBox1;
         private RadLabel labelLog;
 
-        public FirmwareUpdateForm3()
+        public ShootingPsFirmwareUpdateForm()
         {
             this.InitializeComponent();
         }
@@ -44,8 +44,8 @@ namespace GunControl
             this.BackColor = AppContext.MainColor;
             // The bootloader must exist before SetHexFileName runs, because that method writes to
             // bootloader.HexFileName.
-            this.bootloader = new PIC32(new EventHandler<ProgressEventArgs>(this.SerialPortUpdateComplete));
-            this.SetHexFileName(FileManager.TitanDataPath + "Shooting PS Board Firmware v.1.21.hex");
+            this.bootloader = new PIC32(new EventHandler<ProgressEventArgs>(this.BootloaderProgress));
+            this.SetHexFileName(FileManager.TitanDataPath + FileManager.SPSFirmwareFileName);
             this.buttonUpdate.ButtonElement.ToolTipText = "Erases, programs and verifies the content of the FLASH.";
             this.buttonBrowse.ButtonElement.ToolTipText = "Selects a file.";
             this.textBox.Clear();
@@ -69,13 +69,13 @@ namespace GunControl
                 this.buttonBrowse.Enabled = false;
                 this.buttonUpdate.Enabled = false;
                 // Send runs on its own thread so the UI stays responsive; progress comes back
-                // through SerialPortUpdateComplete.
+                // through BootloaderProgress.
                 this.updateThread = new Thread(new ThreadStart(this.bootloader.Send));
                 this.updateThread.Start();
             }
         }
 
-        private void SerialPortUpdateComplete(object sender, ProgressEventArgs e)
+        private void BootloaderProgress(object sender, ProgressEventArgs e)
         {
             if (this.progressBar.InvokeRequired)
             {
@@ -83,7 +83,7 @@ namespace GunControl
                 // handle is gone is dropped rather than thrown on the update thread.
                 try
                 {
-                    EventHandler<ProgressEventArgs> method = new EventHandler<ProgressEventArgs>(this.SerialPortUpdateComplete);
+                    EventHandler<ProgressEventArgs> method = new EventHandler<ProgressEventArgs>(this.BootloaderProgress);
                     // Re-enters this handler on the UI thread. The delegate itself is passed as
                     // the sender argument, so the sender seen on the second pass is never the
                     // bootloader.
@@ -125,7 +125,7 @@ namespace GunControl
                     if (e.Percentage > -1)
                     {
                         this.progressBar.Value1 = e.Percentage;
-                        this.progressBar.Text = Talvevex.Communication.TextFormatter.Format("{0} %", new object[] { e.Percentage });
+                        this.progressBar.Text = Talvevex.Communication.TextFormatter.Format("{0} %", e.Percentage);
                     }
                     if (!string.IsNullOrEmpty(e.Message))
                     {
@@ -163,7 +163,7 @@ namespace GunControl
             this.textBoxFileName.SelectionLength = 0;
         }
 
-        private void Close(object sender, FormClosingEventArgs e)
+        private void ShutDownBootloader(object sender, FormClosingEventArgs e)
         {
             // Runs on FormClosing, which can happen while the update thread is still running.
             this.bootloader.ShutDown();
@@ -181,7 +181,7 @@ namespace GunControl
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(FirmwareUpdateForm3));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ShootingPsFirmwareUpdateForm));
             this.buttonUpdate = new RadButton();
             this.buttonBrowse = new RadButton();
             this.textBoxFileName = new RadTextBox();
@@ -206,27 +206,27 @@ namespace GunControl
             ((ISupportInitialize)this).BeginInit();
             base.SuspendLayout();
             this.buttonUpdate.Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.buttonUpdate.Location = new Point(390, 0x1ed);
+            this.buttonUpdate.Location = new Point(390, 493);
             this.buttonUpdate.Name = "buttonUpdate";
-            this.buttonUpdate.Size = new Size(0x55, 0x20);
+            this.buttonUpdate.Size = new Size(85, 32);
             this.buttonUpdate.TabIndex = 6;
             this.buttonUpdate.Text = "&Update";
             this.buttonUpdate.TextWrap = true;
             this.buttonUpdate.ThemeName = "Office2010Blue";
             this.buttonUpdate.Click += new EventHandler(this.ButtonUpdateClick);
             this.buttonBrowse.Font = new Font("Segoe UI", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.buttonBrowse.Location = new Point(450, 0xa8);
+            this.buttonBrowse.Location = new Point(450, 168);
             this.buttonBrowse.Name = "buttonBrowse";
-            this.buttonBrowse.Size = new Size(0x19, 0x17);
+            this.buttonBrowse.Size = new Size(25, 23);
             this.buttonBrowse.TabIndex = 3;
             this.buttonBrowse.Text = "&..";
             this.buttonBrowse.ThemeName = "Office2010Blue";
             this.buttonBrowse.Click += new EventHandler(this.Browse);
             this.textBoxFileName.Font = new Font("Segoe UI", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.textBoxFileName.Location = new Point(0x6c, 0xa8);
+            this.textBoxFileName.Location = new Point(108, 168);
             this.textBoxFileName.Name = "textBoxFileName";
             this.textBoxFileName.ReadOnly = true;
-            this.textBoxFileName.Size = new Size(0x150, 0x17);
+            this.textBoxFileName.Size = new Size(336, 23);
             this.textBoxFileName.TabIndex = 2;
             this.textBoxFileName.TabStop = false;
             this.textBoxFileName.ThemeName = "Office2010Blue";
@@ -234,9 +234,9 @@ namespace GunControl
             this.groupInstructions.Controls.Add(this.textBoxInstructions);
             this.groupInstructions.Font = new Font("Segoe UI", 12f);
             this.groupInstructions.HeaderText = "Instructions";
-            this.groupInstructions.Location = new Point(0x11, 12);
+            this.groupInstructions.Location = new Point(17, 12);
             this.groupInstructions.Name = "groupInstructions";
-            this.groupInstructions.Size = new Size(0x1ca, 0x91);
+            this.groupInstructions.Size = new Size(458, 145);
             this.groupInstructions.TabIndex = 0;
             this.groupInstructions.TabStop = false;
             this.groupInstructions.Text = "Instructions";
@@ -244,18 +244,18 @@ namespace GunControl
             this.textBoxInstructions.BackColor = SystemColors.Control;
             this.textBoxInstructions.BorderStyle = BorderStyle.None;
             this.textBoxInstructions.Font = new Font("Segoe UI", 11.25f);
-            this.textBoxInstructions.Location = new Point(6, 0x1c);
+            this.textBoxInstructions.Location = new Point(6, 28);
             this.textBoxInstructions.Name = "textBoxInstructions";
             this.textBoxInstructions.ReadOnly = true;
             this.textBoxInstructions.ScrollBars = RichTextBoxScrollBars.None;
-            this.textBoxInstructions.Size = new Size(0x1bf, 110);
+            this.textBoxInstructions.Size = new Size(447, 110);
             this.textBoxInstructions.TabIndex = 0;
             this.textBoxInstructions.TabStop = false;
             this.textBoxInstructions.Text = resources.GetString("textBoxInstructions.Text");
             this.labelFileName.Font = new Font("Segoe UI", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.labelFileName.Location = new Point(0x11, 0xa9);
+            this.labelFileName.Location = new Point(17, 169);
             this.labelFileName.Name = "labelFileName";
-            this.labelFileName.Size = new Size(0x55, 0x15);
+            this.labelFileName.Size = new Size(85, 21);
             this.labelFileName.TabIndex = 1;
             this.labelFileName.Text = "Firmware file:";
             this.labelFileName.ThemeName = "Office2010Blue";
@@ -263,44 +263,44 @@ namespace GunControl
             this.textBox.BackColor = Color.White;
             this.textBox.Font = new Font("Segoe UI", 9.75f);
             this.textBox.ForeColor = SystemColors.ControlText;
-            this.textBox.Location = new Point(0x11, 0x18c);
+            this.textBox.Location = new Point(17, 396);
             this.textBox.Multiline = true;
             this.textBox.Name = "textBox";
             this.textBox.ReadOnly = true;
             this.textBox.ScrollBars = ScrollBars.Vertical;
-            this.textBox.Size = new Size(0x1ca, 0x52);
+            this.textBox.Size = new Size(458, 82);
             this.textBox.TabIndex = 5;
             this.textBox.TabStop = false;
             this.textBox.ThemeName = "Office2010Blue";
             this.progressBar.Dock = DockStyle.Bottom;
             this.progressBar.Font = new Font("Segoe UI", 9.75f);
-            this.progressBar.Location = new Point(0, 0x21d);
-            this.progressBar.MaximumSize = new Size(0, 0x1a);
-            this.progressBar.MinimumSize = new Size(0, 0x1a);
+            this.progressBar.Location = new Point(0, 541);
+            this.progressBar.MaximumSize = new Size(0, 26);
+            this.progressBar.MinimumSize = new Size(0, 26);
             this.progressBar.Name = "progressBar";
-            this.progressBar.RootElement.MaxSize = new Size(0, 0x1a);
-            this.progressBar.RootElement.MinSize = new Size(0, 0x1a);
-            this.progressBar.Size = new Size(0x1ec, 0x1a);
+            this.progressBar.RootElement.MaxSize = new Size(0, 26);
+            this.progressBar.RootElement.MinSize = new Size(0, 26);
+            this.progressBar.Size = new Size(492, 26);
             this.progressBar.TabIndex = 7;
             this.progressBar.ThemeName = "Office2010Blue";
             this.labelLog.Font = new Font("Segoe UI", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.labelLog.Location = new Point(20, 0x173);
+            this.labelLog.Location = new Point(20, 371);
             this.labelLog.Name = "labelLog";
-            this.labelLog.Size = new Size(0x20, 0x15);
+            this.labelLog.Size = new Size(32, 21);
             this.labelLog.TabIndex = 4;
             this.labelLog.Text = "Log:";
             this.labelLog.ThemeName = "Office2010Blue";
             this.pictureBox1.Image = ButtonImages.SPS_Bootloader;
-            this.pictureBox1.Location = new Point(0x11, 0xca);
+            this.pictureBox1.Location = new Point(17, 202);
             this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new Size(0x1ca, 0x9c);
+            this.pictureBox1.Size = new Size(458, 156);
             this.pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox1.TabIndex = 7;
             this.pictureBox1.TabStop = false;
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = SystemColors.Control;
-            base.ClientSize = new Size(0x1ec, 0x237);
+            base.ClientSize = new Size(492, 567);
             base.Controls.Add(this.labelLog);
             base.Controls.Add(this.pictureBox1);
             base.Controls.Add(this.progressBar);
@@ -317,7 +317,7 @@ namespace GunControl
             base.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Update the Shooting PS Board Firmware";
             base.ThemeName = "Office2010Blue";
-            base.FormClosing += new FormClosingEventHandler(this.Close);
+            base.FormClosing += new FormClosingEventHandler(this.ShutDownBootloader);
             base.Load += new EventHandler(this.FormLoad);
             this.buttonUpdate.EndInit();
             this.buttonBrowse.EndInit();
