@@ -110,7 +110,7 @@ namespace Telerik.WinControls.Themes
 
 namespace Telerik.WinControls.Data
 {
-    // GunControlForm.4.cs imports this namespace and uses nothing from it; a namespace exists only
+    // GunControlForm.Display.cs imports this namespace and uses nothing from it; a namespace exists only
     // with a type in it.
     internal static class NamespaceAnchor { }
 }
