@@ -6,30 +6,30 @@ namespace GunControl
     public enum FormState
     {
         /// <summary>Operation in progress.</summary>
-        Phase0,
-        /// <summary>Like Phase0, with Abort disabled.</summary>
-        Phase1,
+        OperationInProgress,
+        /// <summary>Like OperationInProgress, with Abort disabled.</summary>
+        OperationLocked,
         /// <summary>Guns not checked.</summary>
-        Phase2,
+        GunsNotChecked,
         /// <summary>Guns checked.</summary>
-        Phase3,
+        GunsChecked,
         /// <summary>Gun armed.</summary>
-        Phase4,
+        GunArmed,
         /// <summary>Plug ready to be set.</summary>
-        Phase5,
+        PlugArmed,
         /// <summary>Aborting operation.</summary>
-        Phase6,
+        Aborting,
         /// <summary>Fire enabled.</summary>
-        Phase7,
+        FireEnabled,
         /// <summary>Skipping.</summary>
-        Phase8,
+        Skipping,
         /// <summary>Release armed.</summary>
-        Phase9,
+        ReleaseArmed,
         /// <summary>Attach armed.</summary>
-        Phase10,
+        AttachArmed,
         /// <summary>Release enabled.</summary>
-        Phase11,
+        ReleaseEnabled,
         /// <summary>Attach enabled.</summary>
-        Phase12
+        AttachEnabled
     }
 }

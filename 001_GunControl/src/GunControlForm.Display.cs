@@ -124,8 +124,8 @@ namespace GunControl
             {
                 switch (CurrentFormState)
                 {
-                    case FormState.Phase0:
-                    case FormState.Phase1:
+                    case FormState.OperationInProgress:
+                    case FormState.OperationLocked:
                         actionButton.Enabled = false;
                         errorDialogButton.Enabled = false;
                         armToggle.Enabled = false;
@@ -133,12 +133,12 @@ namespace GunControl
                         armGroup.Enabled = false;
                         SetArmButtonState(false, false);
                         SetFireButtonState(false, false);
-                        // Phase1 shares this branch, but abort stays enabled only in Phase0.
-                        abortButton.Enabled = CurrentFormState == FormState.Phase0;
+                        // OperationLocked shares this branch, but abort stays enabled only in OperationInProgress.
+                        abortButton.Enabled = CurrentFormState == FormState.OperationInProgress;
                         abortButton.Focus();
                         UpdateToolDisplay(commentTextBox.Visible, -1);
                         break;
-                    case FormState.Phase2:
+                    case FormState.GunsNotChecked:
                         actionButton.Enabled = true;
                         actionButton.Focus();
                         errorDialogButton.Enabled = toolStatusView == null;
@@ -148,12 +148,12 @@ namespace GunControl
                         SetArmButtonState(false, false);
                         SetFireButtonState(false, false);
                         abortButton.Enabled = false;
-                        // Entering Phase2 clears the gateway's tool list as a side effect, so
+                        // Entering GunsNotChecked clears the gateway's tool list as a side effect, so
                         // calling ApplyFormState again in this state repeats that clear.
                         gunControlState.ClearToolListOnGateway();
                         UpdateToolDisplay(false, -1);
                         break;
-                    case FormState.Phase3:
+                    case FormState.GunsChecked:
                         actionButton.Enabled = true;
                         armToggle.Enabled = true;
                         errorDialogButton.Enabled = toolStatusView == null;
@@ -169,8 +169,8 @@ namespace GunControl
                             UpdateToolDisplay(true, currentSwitchIndex - 1);
                         }
                         break;
-                    case FormState.Phase4:
-                    case FormState.Phase5:
+                    case FormState.GunArmed:
+                    case FormState.PlugArmed:
                         actionButton.Enabled = false;
                         errorDialogButton.Enabled = toolStatusView == null;
                         armToggle.Enabled = false;
@@ -184,12 +184,12 @@ namespace GunControl
                             SetFireButtonState(true, true);
                         }
                         abortButton.Enabled = true;
-                        // Unlike Phase3 there is no guard: a currentSwitchIndex of 0 passes -1,
+                        // Unlike GunsChecked there is no guard: a currentSwitchIndex of 0 passes -1,
                         // which UpdateToolDisplay treats as "no tool" and leaves the text
                         // unchanged.
                         UpdateToolDisplay(true, currentSwitchIndex - 1);
                         break;
-                    case FormState.Phase9:
+                    case FormState.ReleaseArmed:
                         actionButton.Enabled = false;
                         armToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
@@ -199,7 +199,7 @@ namespace GunControl
                         abortButton.Enabled = true;
                         UpdateToolDisplay(true, currentSwitchIndex - 1);
                         break;
-                    case FormState.Phase6:
+                    case FormState.Aborting:
                         actionButton.Enabled = false;
                         armToggle.Enabled = false;
                         errorDialogButton.Enabled = false;
@@ -211,7 +211,7 @@ namespace GunControl
                         abortButton.Focus();
                         UpdateToolDisplay(commentTextBox.Visible, -1);
                         break;
-                    case FormState.Phase7:
+                    case FormState.FireEnabled:
                         actionButton.Enabled = false;
                         errorDialogButton.Enabled = false;
                         armToggle.Enabled = false;
@@ -222,7 +222,7 @@ namespace GunControl
                         abortButton.Enabled = false;
                         UpdateToolDisplay(true, -1);
                         break;
-                    case FormState.Phase11:
+                    case FormState.ReleaseEnabled:
                         actionButton.Enabled = false;
                         armToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
@@ -232,7 +232,7 @@ namespace GunControl
                         abortButton.Enabled = false;
                         UpdateToolDisplay(true, -1);
                         break;
-                    case FormState.Phase12:
+                    case FormState.AttachEnabled:
                         actionButton.Enabled = false;
                         armToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
@@ -340,37 +340,37 @@ namespace GunControl
             }
 
             // The caption depends on the form state, not on the arguments. States not listed here,
-            // such as Phase1 and Phase5, keep whatever caption was there before.
+            // such as OperationLocked and PlugArmed, keep whatever caption was there before.
             switch (CurrentFormState)
             {
-                case FormState.Phase0:
-                case FormState.Phase2:
-                case FormState.Phase3:
-                case FormState.Phase6:
+                case FormState.OperationInProgress:
+                case FormState.GunsNotChecked:
+                case FormState.GunsChecked:
+                case FormState.Aborting:
                     leftLamp.Caption = "Enable";
                     leftLamp.SubCaption = "";
                     break;
-                case FormState.Phase4:
+                case FormState.GunArmed:
                     leftLamp.Caption = "Enable";
                     leftLamp.SubCaption = "Fire";
                     break;
-                case FormState.Phase9:
+                case FormState.ReleaseArmed:
                     leftLamp.Caption = "Enable";
                     leftLamp.SubCaption = "Release";
                     break;
-                case FormState.Phase10:
+                case FormState.AttachArmed:
                     leftLamp.Caption = "Enable";
                     leftLamp.SubCaption = "Attach";
                     break;
-                case FormState.Phase7:
+                case FormState.FireEnabled:
                     leftLamp.Caption = "Fire";
                     leftLamp.SubCaption = "Enabled";
                     break;
-                case FormState.Phase11:
+                case FormState.ReleaseEnabled:
                     leftLamp.Caption = "Release";
                     leftLamp.SubCaption = "Enabled";
                     break;
-                case FormState.Phase12:
+                case FormState.AttachEnabled:
                     leftLamp.Caption = "Attach";
                     leftLamp.SubCaption = "Enabled";
                     break;
@@ -447,9 +447,9 @@ namespace GunControl
             currentSwitchIndex = 0;
             SelectedToolNumber = 0;
             sequencePassed = true;
-            // Phase8 has no layout of its own: the controls stay locked as in Phase0.
-            CurrentFormState = FormState.Phase0;
-            CurrentFormState = FormState.Phase8;
+            // Skipping has no layout of its own: the controls stay locked as in OperationInProgress.
+            CurrentFormState = FormState.OperationInProgress;
+            CurrentFormState = FormState.Skipping;
             ResetProgressBar();
             ResetReadings();
             ResetToolStates();
@@ -468,7 +468,7 @@ namespace GunControl
             isAttachRequested = true;
             HandleArmToolClick(this, EventArgs.Empty);
             // The arm did not start (declined), so the request is dropped.
-            if (CurrentFormState != FormState.Phase0)
+            if (CurrentFormState != FormState.OperationInProgress)
             {
                 isAttachRequested = false;
             }

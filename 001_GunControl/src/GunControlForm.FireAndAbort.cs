@@ -78,8 +78,8 @@ namespace GunControl
                         }
 
                         // Set before the sequence starts, so a later Abort click can replace it
-                        // with Phase6 before the Done handler reads it.
-                        this.CurrentFormState = FormState.Phase0;
+                        // with Aborting before the Done handler reads it.
+                        this.CurrentFormState = FormState.OperationInProgress;
                         if (activeNode is MotorizedReleaseToolNode)
                         {
                             AppContext.DataDisplay.WriteConsole("Open Contoso Release Tool - Electronic - Start");
@@ -159,7 +159,7 @@ namespace GunControl
                 // The index is read here, before it is cleared to 0 further down.
                 MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.SelectedToolNumber - 1];
 
-                this.CurrentFormState = FormState.Phase11;
+                this.CurrentFormState = FormState.ReleaseEnabled;
                 this.gunControlState.RefreshAllNodes();
                 // The string is saved before the modal window opens, so the refreshed node states
                 // are persisted even if the window is never closed normally.
@@ -185,7 +185,7 @@ namespace GunControl
                 System.GC.Collect(3, GCCollectionMode.Forced);
                 System.GC.WaitForPendingFinalizers();
 
-                this.CurrentFormState = FormState.Phase2;
+                this.CurrentFormState = FormState.GunsNotChecked;
                 // Tool states and the index are cleared only after releaseTool has been read and
                 // the window has closed.
                 ResetToolStates();
@@ -200,9 +200,9 @@ namespace GunControl
             {
                 Logger.WriteOperator(FileManager.Version, "Contoso Release Tool - Electronic");
 
-                // Phase6 means the operator pressed Abort while this sequence was running, so the
-                // Abort sequence is issued and OnAbortDone returns the form to Phase2.
-                if (this.CurrentFormState == FormState.Phase6)
+                // Aborting means the operator pressed Abort while this sequence was running, so the
+                // Abort sequence is issued and OnAbortDone returns the form to GunsNotChecked.
+                if (this.CurrentFormState == FormState.Aborting)
                 {
                     AppContext.Session.Abort(OnAbortDone);
                 }
@@ -212,7 +212,7 @@ namespace GunControl
                                     "Contoso Release Tool - Electronic",
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Hand);
-                    this.CurrentFormState = FormState.Phase2;
+                    this.CurrentFormState = FormState.GunsNotChecked;
                 }
 
                 Logger.WriteOperatorSequenceEnd("Open Contoso Release Tool - Electronic");
@@ -248,7 +248,7 @@ namespace GunControl
                 // MotorizedReleaseToolNode, and it is read before the index is cleared.
                 MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.SelectedToolNumber - 1];
 
-                this.CurrentFormState = FormState.Phase12;
+                this.CurrentFormState = FormState.AttachEnabled;
                 this.gunControlState.RefreshAllNodes();
                 AppContext.Session.ActiveString.Save();
 
@@ -271,7 +271,7 @@ namespace GunControl
                 System.GC.Collect(3, GCCollectionMode.Forced);
                 System.GC.WaitForPendingFinalizers();
 
-                this.CurrentFormState = FormState.Phase2;
+                this.CurrentFormState = FormState.GunsNotChecked;
                 ResetToolStates();
 
                 // Clear the current to fire value
@@ -284,7 +284,7 @@ namespace GunControl
             {
                 Logger.WriteOperator(FileManager.Version, "Contoso Release Tool - Electronic");
 
-                if (this.CurrentFormState == FormState.Phase6)
+                if (this.CurrentFormState == FormState.Aborting)
                 {
                     AppContext.Session.Abort(OnAbortDone);
                 }
@@ -294,7 +294,7 @@ namespace GunControl
                                     "Contoso Release Tool - Electronic",
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Hand);
-                    this.CurrentFormState = FormState.Phase2;
+                    this.CurrentFormState = FormState.GunsNotChecked;
                 }
 
                 Logger.WriteOperatorSequenceEnd("Open Contoso Release Tool - Electronic");
@@ -343,7 +343,7 @@ namespace GunControl
                     // the plot window fails.
                     node.SetFired();
 
-                    this.CurrentFormState = FormState.Phase7;
+                    this.CurrentFormState = FormState.FireEnabled;
                     this.gunControlState.RefreshAllNodes();
 
                     AppContext.Session.ActiveString.Save();
@@ -361,7 +361,7 @@ namespace GunControl
                         System.GC.Collect(3, GCCollectionMode.Forced);
                         System.GC.WaitForPendingFinalizers();
 
-                        this.CurrentFormState = FormState.Phase2;
+                        this.CurrentFormState = FormState.GunsNotChecked;
                         ResetToolStates();
 
                         // Clear the current to fire value
@@ -389,10 +389,10 @@ namespace GunControl
                     // Report the error.
                     Logger.WriteOperator(FileManager.Version, "Error found in the Gun Fire sequence. " + objEventArgs.ErrorMessage);
 
-                    // Phase6 is set only by AbortButtonClick, so a failure after the operator
+                    // Aborting is set only by AbortButtonClick, so a failure after the operator
                     // pressed Abort issues the Abort sequence, and OnAbortDone resets the
                     // form instead of an error box being shown.
-                    if (this.CurrentFormState == FormState.Phase6)
+                    if (this.CurrentFormState == FormState.Aborting)
                     {
                         AppContext.Session.Abort(OnAbortDone);
                     }
@@ -401,10 +401,10 @@ namespace GunControl
                         ErrorForm.ShowError("Enable Fire Error", objEventArgs.ErrorMessage, "", 0);
 
                         // Re-runs the on-the-fly toggle handler, so the controls it sets are
-                        // restored before the form goes back to Phase2.
+                        // restored before the form goes back to GunsNotChecked.
                         OnTheFlyToggled(this, EventArgs.Empty);
                         // Return the state of the form to neutral.
-                        this.CurrentFormState = FormState.Phase2;
+                        this.CurrentFormState = FormState.GunsNotChecked;
                     }
 
                     Logger.WriteOperatorSequenceEnd("Enable Fire");
@@ -422,15 +422,15 @@ namespace GunControl
             {
                 Logger.WriteOperator(FileManager.Version, "Error found in the Gun Fire sequence. " + ex.Message);
                 ErrorForm.ShowError("Enable Fire Error", ex.Message, "", 0);
-                this.CurrentFormState = FormState.Phase2;
+                this.CurrentFormState = FormState.GunsNotChecked;
             }
         }
 
         private void StartTimerControlAutomation()
         {
-            // The label shows the Phase0 name while the timer is pending, even though
-            // CurrentFormState is already Phase2.
-            this.automationLabel.Text = GetStateName(FormState.Phase0);
+            // The label shows the OperationInProgress name while the timer is pending, even though
+            // CurrentFormState is already GunsNotChecked.
+            this.automationLabel.Text = GetStateName(FormState.OperationInProgress);
             // The interval depends on whether the active string contains a SafetySubNode:
             // LongPollInterval if it does, HalfSecondDelayMs if
             // not.
@@ -454,7 +454,7 @@ namespace GunControl
                     this.SelectedToolNumber = 0;
 
                 // Save the abort state.
-                this.CurrentFormState = FormState.Phase6;
+                this.CurrentFormState = FormState.Aborting;
 
                 ResetProgressBar();
                 ResetReadings();
@@ -470,7 +470,7 @@ namespace GunControl
                 if (AppContext.Session.IsOperationInProgress)
                 {
                     // An operation in progress is cancelled instead. If that makes its sequence
-                    // fail, the Done handler sees Phase6 and issues the Abort sequence itself.
+                    // fail, the Done handler sees Aborting and issues the Abort sequence itself.
                     AppContext.Session.AbortOperation();
                 }
                 else
@@ -506,8 +506,8 @@ namespace GunControl
 
             // Clear the current to fire value
             this.SelectedToolNumber = 0;
-            // The form returns to Phase2 whether the abort passed or failed.
-            this.CurrentFormState = FormState.Phase2;
+            // The form returns to GunsNotChecked whether the abort passed or failed.
+            this.CurrentFormState = FormState.GunsNotChecked;
 
             ResetToolStates();
             
@@ -523,7 +523,7 @@ namespace GunControl
             else
             {
                 // report the error.
-                CurrentFormState = FormState.Phase2;
+                CurrentFormState = FormState.GunsNotChecked;
                 Logger.WriteOperator(FileManager.Version, "Error found in Abort Sequence. " + objEventArgs.ErrorMessage);
             }
 

@@ -320,7 +320,7 @@ namespace GunControl
                 AppContext.DataDisplay.ClearErrorOperation("End of Gun Check");
                 // In automated mode a complete check goes straight on to arming the selected tool.
                 if (AppContext.Session.AppSettings.Data.IsGunControlAutomated &&
-                    CurrentFormState == FormState.Phase3 &&
+                    CurrentFormState == FormState.GunsChecked &&
                     SelectedToolNumber > 0)
                 {
                     // Start of Arm Range Operation(s)
@@ -345,7 +345,7 @@ namespace GunControl
             {
                 Logger.WriteOperator(FileManager.Version, "Error found in Gun Check End Sequence. " + ex.Message);
                 ErrorForm.ShowError("Gun Check Error", ex.Message, MaxCurrentMilliamps);
-                CurrentFormState = FormState.Phase2;
+                CurrentFormState = FormState.GunsNotChecked;
             }
         }
         private void UpdateFormState()
@@ -353,7 +353,7 @@ namespace GunControl
             // Check if sequencePassed flag returned true and tool count is equal to the end of string destination.
             if (sequencePassed && currentSwitchIndex == armedToolIndex)
             {
-                CurrentFormState = FormState.Phase3;
+                CurrentFormState = FormState.GunsChecked;
                 // Refresh the tool string display
                 gunControlState.RefreshAllNodes();
 
@@ -370,24 +370,24 @@ namespace GunControl
                 return;
             }
 
-            // In Phase6 the check ends by aborting the whole string instead of falling back to
-            // Phase2.
-            if (CurrentFormState == FormState.Phase6)
+            // In the Aborting state the check ends by aborting the whole string instead of falling back to
+            // GunsNotChecked.
+            if (CurrentFormState == FormState.Aborting)
             {
                 // Send Abort Command (Full) to all H Switches in string
                 AppContext.Session.Abort(OnAbortDone);
                 return;
             }
             
-            CurrentFormState = FormState.Phase2;
+            CurrentFormState = FormState.GunsNotChecked;
         }
 
         private void ShowCheckResult()
         {
-            // Nothing is shown in Phase6, because that path is handled by the abort.
-            if (CurrentFormState != FormState.Phase6)
+            // Nothing is shown in the Aborting state, because that path is handled by the abort.
+            if (CurrentFormState != FormState.Aborting)
             {
-                if (CurrentFormState == FormState.Phase3)
+                if (CurrentFormState == FormState.GunsChecked)
                 {
                     // A valid string with no switches gets an information box. A valid string with
                     // switches shows nothing here.
@@ -409,7 +409,7 @@ namespace GunControl
 
                 // Log string and state
                 Logger.WriteOperator("Gun Check", errorText);
-                Logger.WriteOperator("Gun Check", CurrentFormState == FormState.Phase3 ? "=== VALID TOOL STRING === " : "=== INVALID END OF STRING ===");
+                Logger.WriteOperator("Gun Check", CurrentFormState == FormState.GunsChecked ? "=== VALID TOOL STRING === " : "=== INVALID END OF STRING ===");
             }
 
         }
@@ -441,12 +441,12 @@ namespace GunControl
 
                     // Arm Welcome Message
                     ToolNode t = AppContext.Session.ActiveString[SelectedToolNumber - 1];
-                    // The form goes back to Phase2 before the message, so it is not left waiting
+                    // The form goes back to GunsNotChecked before the message, so it is not left waiting
                     // for an arm.
                     if (t is SafetySubNode)
                     {
                         // SafetySub cannot be armed
-                        CurrentFormState = FormState.Phase2;
+                        CurrentFormState = FormState.GunsNotChecked;
                         MessageBox.Show(TextFormatter.Format("This tool cannot be armed: {0} '{1}'.", t.ToString(), t.Name), "ARM Tool",
                                         MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         return;
@@ -476,7 +476,7 @@ namespace GunControl
                         // Update Error Control
                         errorText = "";
 
-                        CurrentFormState = FormState.Phase0;
+                        CurrentFormState = FormState.OperationInProgress;
 
                         // Update Gun Gridview with default Values
                         ResetProgressBar();
@@ -504,7 +504,7 @@ namespace GunControl
             {
                 Logger.WriteOperator(FileManager.Version, "Error found in Gun Arm Start Sequence. " + ex.Message);
                 ErrorForm.ShowError("Gun Arm Error", ex.Message, MaxCurrentMilliamps);
-                CurrentFormState = FormState.Phase2;
+                CurrentFormState = FormState.GunsNotChecked;
             }
         }
         /// <summary>
@@ -603,12 +603,12 @@ namespace GunControl
 
                 if (t is MotorizedReleaseToolNode)
                 {
-                    CurrentFormState = isAttach ? FormState.Phase10 : FormState.Phase9;
+                    CurrentFormState = isAttach ? FormState.AttachArmed : FormState.ReleaseArmed;
                 }
                 else
                 {
                     UpdateReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
-                    CurrentFormState = (t is PlugNode || t is H1PlugNode) ? FormState.Phase5 : FormState.Phase4;
+                    CurrentFormState = (t is PlugNode || t is H1PlugNode) ? FormState.PlugArmed : FormState.GunArmed;
                 }
 
                 if (!depthTimer.Enabled)
@@ -631,7 +631,7 @@ namespace GunControl
                 Logger.WriteOperator(FileManager.Version, "Error found in Gun Arm Sequence. " + e.ErrorMessage);
 
                 // As after Enable Fire: an Abort pressed while arming ends in the Abort sequence.
-                if (CurrentFormState == FormState.Phase6)
+                if (CurrentFormState == FormState.Aborting)
                 {
                     AppContext.Session.Abort(OnAbortDone);
                 }
@@ -639,7 +639,7 @@ namespace GunControl
                 {
                     ErrorForm.ShowError("Gun Arm Error", errorText, MaxCurrentMilliamps);
                     OnTheFlyToggled(this, EventArgs.Empty);
-                    CurrentFormState = FormState.Phase2;
+                    CurrentFormState = FormState.GunsNotChecked;
                 }
             }
         }

@@ -98,18 +98,18 @@ namespace GunControl
         // Lookup table of states and their text
         private static readonly Dictionary<FormState, string> StateMessages = new Dictionary<FormState, string>()
 			{
-			 {FormState.Phase0, "Operation In Progress.."},
-			 {FormState.Phase2, "Guns Not Checked"},
-			 {FormState.Phase3, "Guns Checked"},
-			 {FormState.Phase4, "Gun Armed"},
-			 {FormState.Phase5, "Plug ready to be Set"},
-			 {FormState.Phase6, "Aborting Operation.."},
-			 {FormState.Phase7, "Fire Enabled"},
-			 {FormState.Phase9, "Release Armed"},
-			 {FormState.Phase10, "Attach Armed"},
-			 {FormState.Phase11, "Release Enabled"},
-			 {FormState.Phase12, "Attach Enabled"},
-			 {FormState.Phase8, "Skipping..."},
+			 {FormState.OperationInProgress, "Operation In Progress.."},
+			 {FormState.GunsNotChecked, "Guns Not Checked"},
+			 {FormState.GunsChecked, "Guns Checked"},
+			 {FormState.GunArmed, "Gun Armed"},
+			 {FormState.PlugArmed, "Plug ready to be Set"},
+			 {FormState.Aborting, "Aborting Operation.."},
+			 {FormState.FireEnabled, "Fire Enabled"},
+			 {FormState.ReleaseArmed, "Release Armed"},
+			 {FormState.AttachArmed, "Attach Armed"},
+			 {FormState.ReleaseEnabled, "Release Enabled"},
+			 {FormState.AttachEnabled, "Attach Enabled"},
+			 {FormState.Skipping, "Skipping..."},
 			};
         #endregion
         //--------------------------------------------------------------------------------------------------------------
@@ -226,7 +226,7 @@ namespace GunControl
                 InitializeToolString();
                 // Set after the tool string is initialized so the state layout applies to the
                 // loaded string.
-                CurrentFormState = FormState.Phase2;
+                CurrentFormState = FormState.GunsNotChecked;
                 ResetProgressBar();
                 ResetReadings();
                 // Subscribed on every load; the form must be a fresh instance per session or the
@@ -437,7 +437,7 @@ namespace GunControl
             try
             {
                 // ---------- initialize variables ----------
-                CurrentFormState = FormState.Phase2;
+                CurrentFormState = FormState.GunsNotChecked;
                 AppContext.DataDisplay.AddEvent("Gun Check - Start");
                 Logger.WriteEmptyLineOperator();
                 Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Gun Check");
@@ -454,7 +454,7 @@ namespace GunControl
                 // Assumed passed until a result handler reports otherwise.
                 sequencePassed = true;
                 lastComment = "";
-                CurrentFormState = FormState.Phase0;
+                CurrentFormState = FormState.OperationInProgress;
                 ResetProgressBar();
                 ResetReadings();
                 SetMotorizedReleaseStates();
@@ -474,7 +474,7 @@ namespace GunControl
             {
                 Logger.WriteOperator(FileManager.Version, "Error found in Gun Check Start Sequence. " + ex.Message);
                 ErrorForm.ShowError("Gun Check Error", ex.Message, MaxCurrentMilliamps);
-                CurrentFormState = FormState.Phase2;
+                CurrentFormState = FormState.GunsNotChecked;
             }
         }
         //--------------------------------------------------------------------------------------------------------------
@@ -546,12 +546,12 @@ namespace GunControl
         /// </summary>
         private void armedTimer_Tick(object sender, EventArgs e)
         {
-            bool isArmed = CurrentFormState == FormState.Phase4 || CurrentFormState == FormState.Phase5 || CurrentFormState == FormState.Phase9;
+            bool isArmed = CurrentFormState == FormState.GunArmed || CurrentFormState == FormState.PlugArmed || CurrentFormState == FormState.ReleaseArmed;
             if (depthTextBox.Visible)
             {
                 float depthInInches = AppContext.Session.WarriorDepth.DepthInInches;
                 depthTextBox.Text = AppContext.Session.AppSettings.ConvertInchesToUnit((int)depthInInches).ToString("0.0", TextFormatter.TextFormat);
-                if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled && isArmed && CurrentFormState != FormState.Phase9)
+                if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled && isArmed && CurrentFormState != FormState.ReleaseArmed)
                 {
                     bool isInRange = Math.Abs(depthInInches - AppContext.Session.ActiveString[SelectedToolNumber - 1].StopDepth) <= AppContext.Session.AppSettings.Data.DeltaWarriorDepthInInches;
                     if (isInRange != leftLamp.IsClickable)

@@ -176,7 +176,7 @@ public class GunControlTests : IDisposable
         Run(onTheFly, Guns(2), () =>
         {
             Logger.WriteOperator(Job, "Operator line");
-            Assert.Equal(FormState.Phase2, State);
+            Assert.Equal(FormState.GunsNotChecked, State);
             Assert.Equal(action, Gui.Text(form, "actionButton"));
             Assert.Equal(3, Tree.Nodes.Count);
             Assert.Contains("Operator line", Gui.Text(form, "statusTextBox"));
@@ -189,7 +189,7 @@ public class GunControlTests : IDisposable
         Run(false, Guns(3), () =>
         {
             File.Delete(Path.Combine(settings.JobFolderPath, Job + ".gsi"));
-            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
             Assert.All(Tools, tool => Assert.Equal(ToolState.QueryRangeStatus, tool.NodeState));
             Assert.Equal("25 V", Gui.Text(form, "infoLabel"));
             Assert.NotEqual("Max: 0 mA", Gui.Text(form, "depthLabel"));
@@ -210,24 +210,24 @@ public class GunControlTests : IDisposable
             Gui.Field<RadRadioButton>(simulator, isShort ? "radioButtonShort" : "radioButtonOpen").Checked = true;
             Gui.Field<RadDropDownList>(simulator, "dropDownList").SelectedIndex = 2;
             Gui.Field<RadToggleSwitch>(simulator, "toggleSwitch").Value = true;
-            Step("OnGunCheckClicked", FormState.Phase2);
+            Step("OnGunCheckClicked", FormState.GunsNotChecked);
             Assert.Equal(new[] { fault }, dialogs);
 
             simulator.Close();
-            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
         });
     }
 
     [Theory]
-    [InlineData(false, FormState.Phase2)]
-    [InlineData(true, FormState.Phase4)]
+    [InlineData(false, FormState.GunsNotChecked)]
+    [InlineData(true, FormState.GunArmed)]
     public void ArmArmsTheBottomSwitchForItsArmedTime(bool extended, FormState afterSixteenSeconds)
     {
         settings.IsArmTimerExtended = extended;
         Run(false, Guns(2), () =>
         {
-            Step("OnGunCheckClicked", FormState.Phase3);
-            Step("HandleArmToolClick", FormState.Phase4);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
+            Step("HandleArmToolClick", FormState.GunArmed);
             Assert.Equal("02", Gui.Field<string>(form, "armedSwitchId"));
 
             // The armed time counts from the end of the arm: 15 s, or 5 min when extended.
@@ -239,13 +239,13 @@ public class GunControlTests : IDisposable
     }
 
     [Theory]
-    [InlineData(typeof(SafetySubNode), FormState.Phase2)]
-    [InlineData(typeof(ReleaseToolBallisticNode), FormState.Phase4)]
+    [InlineData(typeof(SafetySubNode), FormState.GunsNotChecked)]
+    [InlineData(typeof(ReleaseToolBallisticNode), FormState.GunArmed)]
     public void ArmRefusesASafetySubAndAsksFirstForAReleaseTool(Type bottom, FormState armed)
     {
         Run(false, new[] { new GunNode(), (ToolNode)Activator.CreateInstance(bottom) }, () =>
         {
-            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
             Step("HandleArmToolClick", armed);
             Assert.Equal(new[] { "ARM Tool" }, dialogs);
         });
@@ -256,9 +256,9 @@ public class GunControlTests : IDisposable
     {
         Run(false, Guns(2), () =>
         {
-            Step("OnGunCheckClicked", FormState.Phase3);
-            Step("HandleArmToolClick", FormState.Phase4);
-            Step("ArmButtonClick", FormState.Phase2);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
+            Step("HandleArmToolClick", FormState.GunArmed);
+            Step("ArmButtonClick", FormState.GunsNotChecked);
             Assert.True(((GunNode)Tools[1]).IsFired);
             Assert.StartsWith("V/I Graph", dialogs.Single());
             Assert.True(File.Exists(Path.Combine(settings.JobFolderPath, Job + "_T1_01.csv")));
@@ -272,12 +272,12 @@ public class GunControlTests : IDisposable
     {
         Run(false, new[] { new GunNode(), release ? new MotorizedReleaseToolNode() : (ToolNode)new GunNode() }, () =>
         {
-            Step("OnGunCheckClicked", FormState.Phase3);
-            Step("HandleArmToolClick", release ? FormState.Phase9 : FormState.Phase4);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
+            Step("HandleArmToolClick", release ? FormState.ReleaseArmed : FormState.GunArmed);
             Do("ArmButtonClick");
             // The sequence ends while the window is busy, so its report comes after the Abort click.
             Thread.Sleep(3000);
-            Step("AbortButtonClick", FormState.Phase2);
+            Step("AbortButtonClick", FormState.GunsNotChecked);
             Assert.Contains(result, dialogs.Last());
             Assert.True(release || ((GunNode)Tools[1]).IsFired);
         });
@@ -290,10 +290,10 @@ public class GunControlTests : IDisposable
         {
             // The board's step from one switch to the next is 8 to 12 mA.
             Tools[1].DeltaCurrentLimit = 1;
-            Step("OnGunCheckClicked", FormState.Phase2);
+            Step("OnGunCheckClicked", FormState.GunsNotChecked);
             Assert.Equal(new[] { "CurrentLeakFault", "Delta Current Limits" }, dialogs);
             // Closing the limits dialog gives the string the saved limits again.
-            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
         });
     }
 
@@ -305,7 +305,7 @@ public class GunControlTests : IDisposable
             Do("OnGunCheckClicked");
             Wait(() => Tools[0].NodeState != ToolState.Disabled);
             Assert.True(AppContext.Session.IsOperationInProgress);
-            Step("AbortButtonClick", FormState.Phase2);
+            Step("AbortButtonClick", FormState.GunsNotChecked);
             Assert.EndsWith("PWR OFF", Tree.Nodes[0].Text);
             new SequenceGeneric(new PerfUnitComPort(""), CommandId.QueryWLVoltage, out SequenceGenericEventArgs power);
             Assert.Equal(0, ((CommandProtocolA)power.ReplyPacket).Data);
@@ -318,9 +318,9 @@ public class GunControlTests : IDisposable
     {
         Run(false, Guns(3), () =>
         {
-            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
             RightClick(1);
-            Wait(() => State == FormState.Phase3 && !AppContext.Session.IsOperationInProgress);
+            Wait(() => State == FormState.GunsChecked && !AppContext.Session.IsOperationInProgress);
             Assert.Equal(new[] { false, true, true }, Tools.Select(tool => tool.IsSkipped));
             Assert.Equal(1, Gui.Field<int>(form, "SelectedToolNumber"));
             Assert.Equal(new[] { "Skip" }, dialogs);
@@ -334,7 +334,7 @@ public class GunControlTests : IDisposable
     {
         Run(false, new ToolNode[] { new GunNode(), new MotorizedReleaseToolNode() }, () =>
         {
-            Step("OnGunCheckClicked", FormState.Phase3);
+            Step("OnGunCheckClicked", FormState.GunsChecked);
             if (attach)
             {
                 RightClick(1);
@@ -342,10 +342,10 @@ public class GunControlTests : IDisposable
             }
             else
             {
-                Step("HandleArmToolClick", FormState.Phase9);
+                Step("HandleArmToolClick", FormState.ReleaseArmed);
                 Do("ArmButtonClick");
             }
-            Wait(() => State == FormState.Phase2 && !AppContext.Session.IsOperationInProgress);
+            Wait(() => State == FormState.GunsNotChecked && !AppContext.Session.IsOperationInProgress);
             Assert.Contains(result, dialogs.Last());
         });
     }
@@ -360,13 +360,13 @@ public class GunControlTests : IDisposable
             using (var window = new MainForm())
                 Gui.Call(window, "buttonHistory_Click", window, EventArgs.Empty);
             AppContext.DataDisplay = display;
-            Step("OnGunCheckClicked", FormState.Phase4);
-            Step("ArmButtonClick", FormState.Phase4);
+            Step("OnGunCheckClicked", FormState.GunArmed);
+            Step("ArmButtonClick", FormState.GunArmed);
             Assert.True(((GunNode)Tools[1]).IsFired);
             Assert.StartsWith("V/I Graph", dialogs.Last());
             // The fired switch is out of the string: the check after the shot arms the one above.
             Assert.Equal("01", Gui.Field<string>(form, "armedSwitchId"));
-            Step("AbortButtonClick", FormState.Phase2);
+            Step("AbortButtonClick", FormState.GunsNotChecked);
         });
     }
 
@@ -378,7 +378,7 @@ public class GunControlTests : IDisposable
             Do("OnGunCheckClicked");
             form.Close();
             Assert.True(form.Visible && !finished);
-            Wait(() => State == FormState.Phase3 && !AppContext.Session.IsOperationInProgress);
+            Wait(() => State == FormState.GunsChecked && !AppContext.Session.IsOperationInProgress);
             form.Close();
             Assert.True(finished);
         });
@@ -389,13 +389,13 @@ public class GunControlTests : IDisposable
     /// clickable), and the Enable Fire caption.
     /// </summary>
     [Theory]
-    [InlineData(FormState.Phase0, false, true, false, false, "Enable")]
-    [InlineData(FormState.Phase2, true, false, false, false, "Enable")]
-    [InlineData(FormState.Phase3, true, false, true, false, "Enable")]
-    [InlineData(FormState.Phase4, false, true, false, true, "Enable Fire")]
-    [InlineData(FormState.Phase9, false, true, false, true, "Enable Release")]
-    [InlineData(FormState.Phase6, false, false, false, false, "Enable")]
-    [InlineData(FormState.Phase7, false, false, false, false, "Fire Enabled")]
+    [InlineData(FormState.OperationInProgress, false, true, false, false, "Enable")]
+    [InlineData(FormState.GunsNotChecked, true, false, false, false, "Enable")]
+    [InlineData(FormState.GunsChecked, true, false, true, false, "Enable")]
+    [InlineData(FormState.GunArmed, false, true, false, true, "Enable Fire")]
+    [InlineData(FormState.ReleaseArmed, false, true, false, true, "Enable Release")]
+    [InlineData(FormState.Aborting, false, false, false, false, "Enable")]
+    [InlineData(FormState.FireEnabled, false, false, false, false, "Fire Enabled")]
     public void EachPhaseEnablesItsButtons(FormState phase, bool check, bool abort, bool arm, bool fire, string fireCaption)
     {
         Run(false, Guns(1), () =>
