@@ -25,60 +25,60 @@ namespace GunControl
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GunControlForm));
             this.automationTimer = new System.Windows.Forms.Timer(this.components);
-            this.gunControlGroup = new Telerik.WinControls.UI.RadGroupBox();
+            this.operatorLogGroup = new Telerik.WinControls.UI.RadGroupBox();
             this.errorDialogButton = new Telerik.WinControls.UI.RadButton();
-            this.statusTextBox = new Telerik.WinControls.UI.RadTextBox();
+            this.operatorLogTextBox = new Telerik.WinControls.UI.RadTextBox();
             this.armPictureBox = new System.Windows.Forms.PictureBox();
             this.releasePictureBox = new System.Windows.Forms.PictureBox();
             this.operationGroup = new Telerik.WinControls.UI.RadGroupBox();
-            this.faultTextBox = new System.Windows.Forms.TextBox();
+            this.stopDepthTextBox = new System.Windows.Forms.TextBox();
             this.onTheFlyLabel = new Telerik.WinControls.UI.RadLabel();
-            this.armToggle = new Telerik.WinControls.UI.RadToggleSwitch();
-            this.titleLabel = new Telerik.WinControls.UI.RadLabel();
+            this.onTheFlyToggle = new Telerik.WinControls.UI.RadToggleSwitch();
+            this.stopDepthLabel = new Telerik.WinControls.UI.RadLabel();
             this.depthTextBox = new System.Windows.Forms.TextBox();
             this.warriorDepthLabel = new Telerik.WinControls.UI.RadLabel();
             this.abortButton = new Telerik.WinControls.UI.RadButton();
             this.armGroup = new Telerik.WinControls.UI.RadGroupBox();
-            this.leftLamp = new RoundButton();
-            this.hostControl = new RoundButton();
-            this.commentTextBox = new System.Windows.Forms.TextBox();
+            this.enableButton = new RoundButton();
+            this.armButton = new RoundButton();
+            this.switchToFireTextBox = new System.Windows.Forms.TextBox();
             this.actionButton = new Telerik.WinControls.UI.RadButton();
             this.statusStrip = new Telerik.WinControls.UI.RadStatusStrip();
-            this.automationLabel = new Telerik.WinControls.UI.RadLabelElement();
+            this.statusLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.firstSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
             this.progressBar = new Telerik.WinControls.UI.RadProgressBarElement();
             this.secondSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-            this.infoLabel = new Telerik.WinControls.UI.RadLabelElement();
+            this.voltageLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.thirdSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
             this.currentLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.fourthSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-            this.depthLabel = new Telerik.WinControls.UI.RadLabelElement();
+            this.maxCurrentLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.fifthSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-            this.cycleLabel = new Telerik.WinControls.UI.RadLabelElement();
+            this.toolVoltageLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.sixthSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-            this.hintLabel = new Telerik.WinControls.UI.RadLabelElement();
+            this.temperatureLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.seventhSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-            this.versionLabel = new Telerik.WinControls.UI.RadLabelElement();
+            this.armedTimeLeftLabel = new Telerik.WinControls.UI.RadLabelElement();
             this.depthTimer = new System.Windows.Forms.Timer(this.components);
             this.pollTimer = new System.Windows.Forms.Timer(this.components);
             this.officeTheme = new Telerik.WinControls.Themes.Office2010BlueTheme();
             this.skipContextMenu = new Telerik.WinControls.UI.RadContextMenu(this.components);
             this.skipSwitchItem = new Telerik.WinControls.UI.RadMenuItem();
-            this.skipAllItem = new Telerik.WinControls.UI.RadMenuItem();
-            this.progressTracker = new LegendControl();
-            this.gunControlState = new ToolStringDisplay();
+            this.attachItem = new Telerik.WinControls.UI.RadMenuItem();
+            this.gunLegend = new LegendControl();
+            this.toolStringDisplay = new ToolStringDisplay();
             this.windowsTheme = new Telerik.WinControls.Themes.Windows8Theme();
-            ((System.ComponentModel.ISupportInitialize)(this.gunControlGroup)).BeginInit();
-            this.gunControlGroup.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.operatorLogGroup)).BeginInit();
+            this.operatorLogGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorDialogButton)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.statusTextBox)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.operatorLogTextBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.armPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.releasePictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.operationGroup)).BeginInit();
             this.operationGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.onTheFlyLabel)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.armToggle)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.titleLabel)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.onTheFlyToggle)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.stopDepthLabel)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.warriorDepthLabel)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.abortButton)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.armGroup)).BeginInit();
@@ -91,22 +91,22 @@ namespace GunControl
             // automationTimer
             // 
             this.automationTimer.Interval = 1000;
-            this.automationTimer.Tick += new System.EventHandler(this.SystemTimer_Tick);
+            this.automationTimer.Tick += new System.EventHandler(this.automationTimer_Tick);
             // 
-            // gunControlGroup
+            // operatorLogGroup
             // 
-            this.gunControlGroup.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
-            this.gunControlGroup.Controls.Add(this.errorDialogButton);
-            this.gunControlGroup.Controls.Add(this.statusTextBox);
-            this.gunControlGroup.Controls.Add(this.armPictureBox);
-            this.gunControlGroup.Controls.Add(this.releasePictureBox);
-            this.gunControlGroup.Font = new System.Drawing.Font("Segoe UI", 12F);
-            this.gunControlGroup.HeaderText = "Operator Log";
-            this.gunControlGroup.Location = new System.Drawing.Point(244, 292);
-            this.gunControlGroup.Name = "groupBoxOperatorLog";
-            this.gunControlGroup.Size = new System.Drawing.Size(537, 192);
-            this.gunControlGroup.TabIndex = 3;
-            this.gunControlGroup.Text = "Operator Log";
+            this.operatorLogGroup.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
+            this.operatorLogGroup.Controls.Add(this.errorDialogButton);
+            this.operatorLogGroup.Controls.Add(this.operatorLogTextBox);
+            this.operatorLogGroup.Controls.Add(this.armPictureBox);
+            this.operatorLogGroup.Controls.Add(this.releasePictureBox);
+            this.operatorLogGroup.Font = new System.Drawing.Font("Segoe UI", 12F);
+            this.operatorLogGroup.HeaderText = "Operator Log";
+            this.operatorLogGroup.Location = new System.Drawing.Point(244, 292);
+            this.operatorLogGroup.Name = "groupBoxOperatorLog";
+            this.operatorLogGroup.Size = new System.Drawing.Size(537, 192);
+            this.operatorLogGroup.TabIndex = 3;
+            this.operatorLogGroup.Text = "Operator Log";
             // 
             // errorDialogButton
             // 
@@ -120,17 +120,17 @@ namespace GunControl
             this.errorDialogButton.ThemeName = "Windows8";
             this.errorDialogButton.Click += new System.EventHandler(this.buttonErrorGenerator_Click);
             // 
-            // statusTextBox
+            // operatorLogTextBox
             // 
-            this.statusTextBox.AutoSize = false;
-            this.statusTextBox.Font = new System.Drawing.Font("Segoe UI", 9.75F);
-            this.statusTextBox.Location = new System.Drawing.Point(7, 30);
-            this.statusTextBox.Multiline = true;
-            this.statusTextBox.Name = "textBoxOperatorLog";
-            this.statusTextBox.ReadOnly = true;
-            this.statusTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.statusTextBox.Size = new System.Drawing.Size(522, 155);
-            this.statusTextBox.TabIndex = 0;
+            this.operatorLogTextBox.AutoSize = false;
+            this.operatorLogTextBox.Font = new System.Drawing.Font("Segoe UI", 9.75F);
+            this.operatorLogTextBox.Location = new System.Drawing.Point(7, 30);
+            this.operatorLogTextBox.Multiline = true;
+            this.operatorLogTextBox.Name = "textBoxOperatorLog";
+            this.operatorLogTextBox.ReadOnly = true;
+            this.operatorLogTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.operatorLogTextBox.Size = new System.Drawing.Size(522, 155);
+            this.operatorLogTextBox.TabIndex = 0;
             // 
             // armPictureBox
             // 
@@ -155,10 +155,10 @@ namespace GunControl
             // operationGroup
             // 
             this.operationGroup.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
-            this.operationGroup.Controls.Add(this.faultTextBox);
+            this.operationGroup.Controls.Add(this.stopDepthTextBox);
             this.operationGroup.Controls.Add(this.onTheFlyLabel);
-            this.operationGroup.Controls.Add(this.armToggle);
-            this.operationGroup.Controls.Add(this.titleLabel);
+            this.operationGroup.Controls.Add(this.onTheFlyToggle);
+            this.operationGroup.Controls.Add(this.stopDepthLabel);
             this.operationGroup.Controls.Add(this.depthTextBox);
             this.operationGroup.Controls.Add(this.warriorDepthLabel);
             this.operationGroup.Controls.Add(this.abortButton);
@@ -172,26 +172,26 @@ namespace GunControl
             this.operationGroup.TabIndex = 1;
             this.operationGroup.Text = "Gun Control";
             // 
-            // faultTextBox
+            // stopDepthTextBox
             // 
-            this.faultTextBox.BackColor = System.Drawing.SystemColors.Control;
-            this.faultTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.faultTextBox.Font = new System.Drawing.Font("Segoe UI", 12F);
-            this.faultTextBox.ForeColor = System.Drawing.Color.Black;
-            this.faultTextBox.Location = new System.Drawing.Point(159, 240);
-            this.faultTextBox.MaximumSize = new System.Drawing.Size(110, 22);
-            this.faultTextBox.MaxLength = 32;
-            this.faultTextBox.MinimumSize = new System.Drawing.Size(110, 22);
-            this.faultTextBox.Name = "textBoxStopDepth";
-            this.faultTextBox.ReadOnly = true;
-            this.faultTextBox.ShortcutsEnabled = false;
-            this.faultTextBox.Size = new System.Drawing.Size(110, 22);
-            this.faultTextBox.TabIndex = 8;
-            this.faultTextBox.TabStop = false;
-            this.faultTextBox.Text = "NaN";
-            this.faultTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.faultTextBox.Visible = false;
-            this.faultTextBox.WordWrap = false;
+            this.stopDepthTextBox.BackColor = System.Drawing.SystemColors.Control;
+            this.stopDepthTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.stopDepthTextBox.Font = new System.Drawing.Font("Segoe UI", 12F);
+            this.stopDepthTextBox.ForeColor = System.Drawing.Color.Black;
+            this.stopDepthTextBox.Location = new System.Drawing.Point(159, 240);
+            this.stopDepthTextBox.MaximumSize = new System.Drawing.Size(110, 22);
+            this.stopDepthTextBox.MaxLength = 32;
+            this.stopDepthTextBox.MinimumSize = new System.Drawing.Size(110, 22);
+            this.stopDepthTextBox.Name = "textBoxStopDepth";
+            this.stopDepthTextBox.ReadOnly = true;
+            this.stopDepthTextBox.ShortcutsEnabled = false;
+            this.stopDepthTextBox.Size = new System.Drawing.Size(110, 22);
+            this.stopDepthTextBox.TabIndex = 8;
+            this.stopDepthTextBox.TabStop = false;
+            this.stopDepthTextBox.Text = "NaN";
+            this.stopDepthTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.stopDepthTextBox.Visible = false;
+            this.stopDepthTextBox.WordWrap = false;
             // 
             // onTheFlyLabel
             // 
@@ -205,30 +205,30 @@ namespace GunControl
             this.onTheFlyLabel.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
             this.onTheFlyLabel.TextWrap = false;
             // 
-            // armToggle
+            // onTheFlyToggle
             // 
-            this.armToggle.Location = new System.Drawing.Point(258, 1);
-            this.armToggle.Name = "toggleSwitchOnTheFly";
-            this.armToggle.Size = new System.Drawing.Size(50, 20);
-            this.armToggle.TabIndex = 1;
-            this.armToggle.TabStop = false;
-            this.armToggle.Text = "Automation";
-            this.armToggle.ThemeName = "Office2010Blue";
-            this.armToggle.ThumbTickness = 19;
-            this.armToggle.ValueChanged += new System.EventHandler(this.OnTheFlyToggled);
+            this.onTheFlyToggle.Location = new System.Drawing.Point(258, 1);
+            this.onTheFlyToggle.Name = "toggleSwitchOnTheFly";
+            this.onTheFlyToggle.Size = new System.Drawing.Size(50, 20);
+            this.onTheFlyToggle.TabIndex = 1;
+            this.onTheFlyToggle.TabStop = false;
+            this.onTheFlyToggle.Text = "Automation";
+            this.onTheFlyToggle.ThemeName = "Office2010Blue";
+            this.onTheFlyToggle.ThumbTickness = 19;
+            this.onTheFlyToggle.ValueChanged += new System.EventHandler(this.OnTheFlyToggled);
             // 
-            // titleLabel
+            // stopDepthLabel
             // 
-            this.titleLabel.Font = new System.Drawing.Font("Segoe UI", 9F);
-            this.titleLabel.ForeColor = System.Drawing.Color.Black;
-            this.titleLabel.Location = new System.Drawing.Point(180, 215);
-            this.titleLabel.Name = "labelStopDepth";
-            this.titleLabel.Size = new System.Drawing.Size(69, 19);
-            this.titleLabel.TabIndex = 7;
-            this.titleLabel.Text = "Stop Depth";
-            this.titleLabel.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
-            this.titleLabel.TextWrap = false;
-            this.titleLabel.Visible = false;
+            this.stopDepthLabel.Font = new System.Drawing.Font("Segoe UI", 9F);
+            this.stopDepthLabel.ForeColor = System.Drawing.Color.Black;
+            this.stopDepthLabel.Location = new System.Drawing.Point(180, 215);
+            this.stopDepthLabel.Name = "labelStopDepth";
+            this.stopDepthLabel.Size = new System.Drawing.Size(69, 19);
+            this.stopDepthLabel.TabIndex = 7;
+            this.stopDepthLabel.Text = "Stop Depth";
+            this.stopDepthLabel.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
+            this.stopDepthLabel.TextWrap = false;
+            this.stopDepthLabel.Visible = false;
             // 
             // depthTextBox
             // 
@@ -282,9 +282,9 @@ namespace GunControl
             // armGroup
             // 
             this.armGroup.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
-            this.armGroup.Controls.Add(this.leftLamp);
-            this.armGroup.Controls.Add(this.hostControl);
-            this.armGroup.Controls.Add(this.commentTextBox);
+            this.armGroup.Controls.Add(this.enableButton);
+            this.armGroup.Controls.Add(this.armButton);
+            this.armGroup.Controls.Add(this.switchToFireTextBox);
             this.armGroup.Enabled = false;
             this.armGroup.Font = new System.Drawing.Font("Segoe UI", 12F);
             this.armGroup.HeaderText = "Shooting";
@@ -294,66 +294,66 @@ namespace GunControl
             this.armGroup.TabIndex = 4;
             this.armGroup.Text = "Shooting";
             // 
-            // leftLamp
+            // enableButton
             // 
-            this.leftLamp.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.leftLamp.FillColor = System.Drawing.Color.Gray;
-            this.leftLamp.HoverButtonColor = System.Drawing.Color.Blue;
-            this.leftLamp.FontFamilyName = "Segoe UI";
-            this.leftLamp.CaptionSize = 12;
-            this.leftLamp.TextFontStyle = System.Drawing.FontStyle.Bold;
-            this.leftLamp.CaptionColor = System.Drawing.Color.DarkGray;
-            this.leftLamp.HoverTextColor = System.Drawing.Color.Red;
-            this.leftLamp.SubCaption = "Fire";
-            this.leftLamp.Caption = "Enable";
-            this.leftLamp.Enabled = false;
-            this.leftLamp.IsClickable = true;
-            this.leftLamp.Location = new System.Drawing.Point(169, 26);
-            this.leftLamp.Name = "buttonEnable";
-            this.leftLamp.Size = new System.Drawing.Size(78, 78);
-            this.leftLamp.TabIndex = 2;
-            this.leftLamp.Clicked += new System.EventHandler<System.EventArgs>(this.ArmButtonClick);
+            this.enableButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.enableButton.FillColor = System.Drawing.Color.Gray;
+            this.enableButton.HoverButtonColor = System.Drawing.Color.Blue;
+            this.enableButton.FontFamilyName = "Segoe UI";
+            this.enableButton.CaptionSize = 12;
+            this.enableButton.TextFontStyle = System.Drawing.FontStyle.Bold;
+            this.enableButton.CaptionColor = System.Drawing.Color.DarkGray;
+            this.enableButton.HoverTextColor = System.Drawing.Color.Red;
+            this.enableButton.SubCaption = "Fire";
+            this.enableButton.Caption = "Enable";
+            this.enableButton.Enabled = false;
+            this.enableButton.IsClickable = true;
+            this.enableButton.Location = new System.Drawing.Point(169, 26);
+            this.enableButton.Name = "buttonEnable";
+            this.enableButton.Size = new System.Drawing.Size(78, 78);
+            this.enableButton.TabIndex = 2;
+            this.enableButton.Clicked += new System.EventHandler<System.EventArgs>(this.EnableButtonClick);
             // 
-            // hostControl
+            // armButton
             // 
-            this.hostControl.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.hostControl.FillColor = System.Drawing.Color.Gray;
-            this.hostControl.HoverButtonColor = System.Drawing.Color.Blue;
-            this.hostControl.FontFamilyName = "Segoe UI";
-            this.hostControl.CaptionSize = 12;
-            this.hostControl.TextFontStyle = System.Drawing.FontStyle.Bold;
-            this.hostControl.CaptionColor = System.Drawing.Color.DarkGray;
-            this.hostControl.HoverTextColor = System.Drawing.Color.Red;
-            this.hostControl.SubCaption = "";
-            this.hostControl.Caption = "ARM";
-            this.hostControl.Enabled = false;
-            this.hostControl.IsClickable = true;
-            this.hostControl.Location = new System.Drawing.Point(54, 26);
-            this.hostControl.Name = "buttonArm";
-            this.hostControl.Size = new System.Drawing.Size(78, 78);
-            this.hostControl.TabIndex = 1;
-            this.hostControl.Clicked += new System.EventHandler<System.EventArgs>(this.HandleArmToolClick);
+            this.armButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.armButton.FillColor = System.Drawing.Color.Gray;
+            this.armButton.HoverButtonColor = System.Drawing.Color.Blue;
+            this.armButton.FontFamilyName = "Segoe UI";
+            this.armButton.CaptionSize = 12;
+            this.armButton.TextFontStyle = System.Drawing.FontStyle.Bold;
+            this.armButton.CaptionColor = System.Drawing.Color.DarkGray;
+            this.armButton.HoverTextColor = System.Drawing.Color.Red;
+            this.armButton.SubCaption = "";
+            this.armButton.Caption = "ARM";
+            this.armButton.Enabled = false;
+            this.armButton.IsClickable = true;
+            this.armButton.Location = new System.Drawing.Point(54, 26);
+            this.armButton.Name = "buttonArm";
+            this.armButton.Size = new System.Drawing.Size(78, 78);
+            this.armButton.TabIndex = 1;
+            this.armButton.Clicked += new System.EventHandler<System.EventArgs>(this.HandleArmToolClick);
             // 
-            // commentTextBox
+            // switchToFireTextBox
             // 
-            this.commentTextBox.BackColor = System.Drawing.SystemColors.Control;
-            this.commentTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.commentTextBox.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold);
-            this.commentTextBox.ForeColor = System.Drawing.Color.Red;
-            this.commentTextBox.Location = new System.Drawing.Point(110, 0);
-            this.commentTextBox.MaximumSize = new System.Drawing.Size(100, 22);
-            this.commentTextBox.MaxLength = 32;
-            this.commentTextBox.MinimumSize = new System.Drawing.Size(80, 22);
-            this.commentTextBox.Name = "textBoxSwitchToFire";
-            this.commentTextBox.ReadOnly = true;
-            this.commentTextBox.ShortcutsEnabled = false;
-            this.commentTextBox.Size = new System.Drawing.Size(80, 22);
-            this.commentTextBox.TabIndex = 0;
-            this.commentTextBox.TabStop = false;
-            this.commentTextBox.Text = "POS(FFh)";
-            this.commentTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.commentTextBox.Visible = false;
-            this.commentTextBox.WordWrap = false;
+            this.switchToFireTextBox.BackColor = System.Drawing.SystemColors.Control;
+            this.switchToFireTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.switchToFireTextBox.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold);
+            this.switchToFireTextBox.ForeColor = System.Drawing.Color.Red;
+            this.switchToFireTextBox.Location = new System.Drawing.Point(110, 0);
+            this.switchToFireTextBox.MaximumSize = new System.Drawing.Size(100, 22);
+            this.switchToFireTextBox.MaxLength = 32;
+            this.switchToFireTextBox.MinimumSize = new System.Drawing.Size(80, 22);
+            this.switchToFireTextBox.Name = "textBoxSwitchToFire";
+            this.switchToFireTextBox.ReadOnly = true;
+            this.switchToFireTextBox.ShortcutsEnabled = false;
+            this.switchToFireTextBox.Size = new System.Drawing.Size(80, 22);
+            this.switchToFireTextBox.TabIndex = 0;
+            this.switchToFireTextBox.TabStop = false;
+            this.switchToFireTextBox.Text = "POS(FFh)";
+            this.switchToFireTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.switchToFireTextBox.Visible = false;
+            this.switchToFireTextBox.WordWrap = false;
             // 
             // actionButton
             // 
@@ -373,21 +373,21 @@ namespace GunControl
             // 
             this.statusStrip.Font = new System.Drawing.Font("Segoe UI", 9.5F);
             this.statusStrip.Items.AddRange(new Telerik.WinControls.RadItem[] {
-            this.automationLabel,
+            this.statusLabel,
             this.firstSeparator,
             this.progressBar,
             this.secondSeparator,
-            this.infoLabel,
+            this.voltageLabel,
             this.thirdSeparator,
             this.currentLabel,
             this.fourthSeparator,
-            this.depthLabel,
+            this.maxCurrentLabel,
             this.fifthSeparator,
-            this.cycleLabel,
+            this.toolVoltageLabel,
             this.sixthSeparator,
-            this.hintLabel,
+            this.temperatureLabel,
             this.seventhSeparator,
-            this.versionLabel});
+            this.armedTimeLeftLabel});
             this.statusStrip.Location = new System.Drawing.Point(0, 496);
             this.statusStrip.MaximumSize = new System.Drawing.Size(0, 26);
             this.statusStrip.MinimumSize = new System.Drawing.Size(600, 26);
@@ -402,18 +402,18 @@ namespace GunControl
             this.statusStrip.TabStop = false;
             this.statusStrip.ThemeName = "Office2010Blue";
             // 
-            // automationLabel
+            // statusLabel
             // 
-            this.automationLabel.AccessibleDescription = "labelStatus";
-            this.automationLabel.AccessibleName = "labelStatus";
-            this.automationLabel.MaxSize = new System.Drawing.Size(170, 26);
-            this.automationLabel.MinSize = new System.Drawing.Size(170, 26);
-            this.automationLabel.Name = "labelStatus";
-            this.statusStrip.SetSpring(this.automationLabel, false);
-            this.automationLabel.Text = "Sequence in progress...";
-            this.automationLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleLeft;
-            this.automationLabel.TextWrap = true;
-            this.automationLabel.ToolTipText = "Shows the status of the string";
+            this.statusLabel.AccessibleDescription = "labelStatus";
+            this.statusLabel.AccessibleName = "labelStatus";
+            this.statusLabel.MaxSize = new System.Drawing.Size(170, 26);
+            this.statusLabel.MinSize = new System.Drawing.Size(170, 26);
+            this.statusLabel.Name = "labelStatus";
+            this.statusStrip.SetSpring(this.statusLabel, false);
+            this.statusLabel.Text = "Sequence in progress...";
+            this.statusLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleLeft;
+            this.statusLabel.TextWrap = true;
+            this.statusLabel.ToolTipText = "Shows the status of the string";
             // 
             // firstSeparator
             // 
@@ -457,16 +457,16 @@ namespace GunControl
             this.statusStrip.SetSpring(this.secondSeparator, false);
             this.secondSeparator.VisibleInOverflowMenu = false;
             // 
-            // infoLabel
+            // voltageLabel
             // 
-            this.infoLabel.MaxSize = new System.Drawing.Size(60, 26);
-            this.infoLabel.MinSize = new System.Drawing.Size(60, 26);
-            this.infoLabel.Name = "labelVoltage";
-            this.statusStrip.SetSpring(this.infoLabel, false);
-            this.infoLabel.Text = "0 volts";
-            this.infoLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.infoLabel.TextWrap = true;
-            this.infoLabel.ToolTipText = "W/L Power Supply Voltage";
+            this.voltageLabel.MaxSize = new System.Drawing.Size(60, 26);
+            this.voltageLabel.MinSize = new System.Drawing.Size(60, 26);
+            this.voltageLabel.Name = "labelVoltage";
+            this.statusStrip.SetSpring(this.voltageLabel, false);
+            this.voltageLabel.Text = "0 volts";
+            this.voltageLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.voltageLabel.TextWrap = true;
+            this.voltageLabel.ToolTipText = "W/L Power Supply Voltage";
             // 
             // thirdSeparator
             // 
@@ -496,18 +496,18 @@ namespace GunControl
             this.statusStrip.SetSpring(this.fourthSeparator, false);
             this.fourthSeparator.VisibleInOverflowMenu = false;
             // 
-            // depthLabel
+            // maxCurrentLabel
             // 
-            this.depthLabel.AccessibleDescription = "Max Current";
-            this.depthLabel.AccessibleName = "Max Current";
-            this.depthLabel.MaxSize = new System.Drawing.Size(87, 26);
-            this.depthLabel.MinSize = new System.Drawing.Size(87, 26);
-            this.depthLabel.Name = "labelMaxCurrent";
-            this.statusStrip.SetSpring(this.depthLabel, false);
-            this.depthLabel.Text = "Max: 0 mA";
-            this.depthLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.depthLabel.TextWrap = true;
-            this.depthLabel.ToolTipText = "Max W/L Power Supply Current";
+            this.maxCurrentLabel.AccessibleDescription = "Max Current";
+            this.maxCurrentLabel.AccessibleName = "Max Current";
+            this.maxCurrentLabel.MaxSize = new System.Drawing.Size(87, 26);
+            this.maxCurrentLabel.MinSize = new System.Drawing.Size(87, 26);
+            this.maxCurrentLabel.Name = "labelMaxCurrent";
+            this.statusStrip.SetSpring(this.maxCurrentLabel, false);
+            this.maxCurrentLabel.Text = "Max: 0 mA";
+            this.maxCurrentLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.maxCurrentLabel.TextWrap = true;
+            this.maxCurrentLabel.ToolTipText = "Max W/L Power Supply Current";
             // 
             // fifthSeparator
             // 
@@ -517,18 +517,18 @@ namespace GunControl
             this.statusStrip.SetSpring(this.fifthSeparator, false);
             this.fifthSeparator.VisibleInOverflowMenu = false;
             // 
-            // cycleLabel
+            // toolVoltageLabel
             // 
-            this.cycleLabel.AccessibleDescription = "labelToolVoltage";
-            this.cycleLabel.AccessibleName = "labelToolVoltage";
-            this.cycleLabel.MaxSize = new System.Drawing.Size(90, 26);
-            this.cycleLabel.MinSize = new System.Drawing.Size(90, 26);
-            this.cycleLabel.Name = "labelToolVoltage";
-            this.statusStrip.SetSpring(this.cycleLabel, false);
-            this.cycleLabel.Text = "Tool: NaN V";
-            this.cycleLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.cycleLabel.TextWrap = true;
-            this.cycleLabel.ToolTipText = "Tool Voltage";
+            this.toolVoltageLabel.AccessibleDescription = "labelToolVoltage";
+            this.toolVoltageLabel.AccessibleName = "labelToolVoltage";
+            this.toolVoltageLabel.MaxSize = new System.Drawing.Size(90, 26);
+            this.toolVoltageLabel.MinSize = new System.Drawing.Size(90, 26);
+            this.toolVoltageLabel.Name = "labelToolVoltage";
+            this.statusStrip.SetSpring(this.toolVoltageLabel, false);
+            this.toolVoltageLabel.Text = "Tool: NaN V";
+            this.toolVoltageLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.toolVoltageLabel.TextWrap = true;
+            this.toolVoltageLabel.ToolTipText = "Tool Voltage";
             // 
             // sixthSeparator
             // 
@@ -538,18 +538,18 @@ namespace GunControl
             this.statusStrip.SetSpring(this.sixthSeparator, false);
             this.sixthSeparator.VisibleInOverflowMenu = false;
             // 
-            // hintLabel
+            // temperatureLabel
             // 
-            this.hintLabel.AccessibleDescription = "temperature";
-            this.hintLabel.AccessibleName = "temperature";
-            this.hintLabel.MaxSize = new System.Drawing.Size(75, 26);
-            this.hintLabel.MinSize = new System.Drawing.Size(75, 26);
-            this.hintLabel.Name = "labelTemperature";
-            this.statusStrip.SetSpring(this.hintLabel, false);
-            this.hintLabel.Text = "NaN °C";
-            this.hintLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.hintLabel.TextWrap = true;
-            this.hintLabel.ToolTipText = "Tool Temperature";
+            this.temperatureLabel.AccessibleDescription = "temperature";
+            this.temperatureLabel.AccessibleName = "temperature";
+            this.temperatureLabel.MaxSize = new System.Drawing.Size(75, 26);
+            this.temperatureLabel.MinSize = new System.Drawing.Size(75, 26);
+            this.temperatureLabel.Name = "labelTemperature";
+            this.statusStrip.SetSpring(this.temperatureLabel, false);
+            this.temperatureLabel.Text = "NaN °C";
+            this.temperatureLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.temperatureLabel.TextWrap = true;
+            this.temperatureLabel.ToolTipText = "Tool Temperature";
             // 
             // seventhSeparator
             // 
@@ -559,36 +559,36 @@ namespace GunControl
             this.statusStrip.SetSpring(this.seventhSeparator, false);
             this.seventhSeparator.VisibleInOverflowMenu = false;
             // 
-            // versionLabel
+            // armedTimeLeftLabel
             // 
-            this.versionLabel.AccessibleDescription = "lblArmedTimer";
-            this.versionLabel.AccessibleName = "lblArmedTimer";
-            this.versionLabel.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Bold);
-            this.versionLabel.ForeColor = System.Drawing.Color.Red;
-            this.versionLabel.MaxSize = new System.Drawing.Size(0, 26);
-            this.versionLabel.MinSize = new System.Drawing.Size(0, 26);
-            this.versionLabel.Name = "labelArmedTimeLeft";
-            this.statusStrip.SetSpring(this.versionLabel, false);
-            this.versionLabel.Text = "";
-            this.versionLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.versionLabel.TextWrap = true;
-            this.versionLabel.Visibility = Telerik.WinControls.ElementVisibility.Hidden;
+            this.armedTimeLeftLabel.AccessibleDescription = "lblArmedTimer";
+            this.armedTimeLeftLabel.AccessibleName = "lblArmedTimer";
+            this.armedTimeLeftLabel.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Bold);
+            this.armedTimeLeftLabel.ForeColor = System.Drawing.Color.Red;
+            this.armedTimeLeftLabel.MaxSize = new System.Drawing.Size(0, 26);
+            this.armedTimeLeftLabel.MinSize = new System.Drawing.Size(0, 26);
+            this.armedTimeLeftLabel.Name = "labelArmedTimeLeft";
+            this.statusStrip.SetSpring(this.armedTimeLeftLabel, false);
+            this.armedTimeLeftLabel.Text = "";
+            this.armedTimeLeftLabel.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.armedTimeLeftLabel.TextWrap = true;
+            this.armedTimeLeftLabel.Visibility = Telerik.WinControls.ElementVisibility.Hidden;
             // 
             // depthTimer
             // 
             this.depthTimer.Interval = 10;
-            this.depthTimer.Tick += new System.EventHandler(this.armedTimer_Tick);
+            this.depthTimer.Tick += new System.EventHandler(this.depthTimer_Tick);
             // 
             // pollTimer
             // 
             this.pollTimer.Interval = 10;
-            this.pollTimer.Tick += new System.EventHandler(this.counterTimer_Tick);
+            this.pollTimer.Tick += new System.EventHandler(this.pollTimer_Tick);
             // 
             // skipContextMenu
             // 
             this.skipContextMenu.Items.AddRange(new Telerik.WinControls.RadItem[] {
             this.skipSwitchItem,
-            this.skipAllItem});
+            this.attachItem});
             // 
             // skipSwitchItem
             // 
@@ -597,36 +597,36 @@ namespace GunControl
             this.skipSwitchItem.Font = new System.Drawing.Font("Segoe UI", 12F);
             this.skipSwitchItem.Name = "menuItemSkip";
             this.skipSwitchItem.Text = "Skip the Corvan Release Tool - Electronic and all the switches below...";
-            this.skipSwitchItem.Click += new System.EventHandler(this.NavigationTreeExpand);
+            this.skipSwitchItem.Click += new System.EventHandler(this.menuItemSkip_Click);
             // 
-            // skipAllItem
+            // attachItem
             // 
-            this.skipAllItem.AccessibleDescription = "menuItemSkipResume";
-            this.skipAllItem.AccessibleName = "menuItemSkipResume";
-            this.skipAllItem.Font = new System.Drawing.Font("Segoe UI", 12F);
-            this.skipAllItem.Name = "menuItemAttach";
-            this.skipAllItem.Text = "Attach the fishing neck to the Corvan Release Tool - Electronic...";
-            this.skipAllItem.Click += new System.EventHandler(this.menuItemAttach_Click);
+            this.attachItem.AccessibleDescription = "menuItemSkipResume";
+            this.attachItem.AccessibleName = "menuItemSkipResume";
+            this.attachItem.Font = new System.Drawing.Font("Segoe UI", 12F);
+            this.attachItem.Name = "menuItemAttach";
+            this.attachItem.Text = "Attach the fishing neck to the Corvan Release Tool - Electronic...";
+            this.attachItem.Click += new System.EventHandler(this.menuItemAttach_Click);
             // 
-            // progressTracker
+            // gunLegend
             // 
-            this.progressTracker.Location = new System.Drawing.Point(565, 8);
-            this.progressTracker.Margin = new System.Windows.Forms.Padding(0);
-            this.progressTracker.Name = "gunLegend";
-            this.progressTracker.Size = new System.Drawing.Size(216, 273);
-            this.progressTracker.TabIndex = 2;
-            this.progressTracker.TabStop = false;
+            this.gunLegend.Location = new System.Drawing.Point(565, 8);
+            this.gunLegend.Margin = new System.Windows.Forms.Padding(0);
+            this.gunLegend.Name = "gunLegend";
+            this.gunLegend.Size = new System.Drawing.Size(216, 273);
+            this.gunLegend.TabIndex = 2;
+            this.gunLegend.TabStop = false;
             // 
-            // gunControlState
+            // toolStringDisplay
             // 
-            this.gunControlState.IsERTChecked = false;
-            this.gunControlState.Location = new System.Drawing.Point(12, 13);
-            this.gunControlState.Name = "controlToolString";
-            this.gunControlState.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.gunControlState.Size = new System.Drawing.Size(226, 472);
-            this.gunControlState.TabIndex = 0;
-            this.gunControlState.TabStop = false;
-            this.gunControlState.NodeContextMenuOpening += new System.EventHandler<Telerik.WinControls.UI.TreeViewContextMenuOpeningEventArgs>(this.OnContextMenuOpening);
+            this.toolStringDisplay.IsERTChecked = false;
+            this.toolStringDisplay.Location = new System.Drawing.Point(12, 13);
+            this.toolStringDisplay.Name = "controlToolString";
+            this.toolStringDisplay.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.toolStringDisplay.Size = new System.Drawing.Size(226, 472);
+            this.toolStringDisplay.TabIndex = 0;
+            this.toolStringDisplay.TabStop = false;
+            this.toolStringDisplay.NodeContextMenuOpening += new System.EventHandler<Telerik.WinControls.UI.TreeViewContextMenuOpeningEventArgs>(this.OnContextMenuOpening);
             // 
             // GunControlForm
             // 
@@ -635,11 +635,11 @@ namespace GunControl
             this.AutoScroll = true;
             this.BackColor = System.Drawing.SystemColors.Control;
             this.ClientSize = new System.Drawing.Size(792, 522);
-            this.Controls.Add(this.progressTracker);
+            this.Controls.Add(this.gunLegend);
             this.Controls.Add(this.statusStrip);
             this.Controls.Add(this.operationGroup);
-            this.Controls.Add(this.gunControlGroup);
-            this.Controls.Add(this.gunControlState);
+            this.Controls.Add(this.operatorLogGroup);
+            this.Controls.Add(this.toolStringDisplay);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
@@ -652,18 +652,18 @@ namespace GunControl
             this.ThemeName = "Office2010Blue";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GunForm_FormClosing);
             this.Load += new System.EventHandler(this.OnFormLoad);
-            ((System.ComponentModel.ISupportInitialize)(this.gunControlGroup)).EndInit();
-            this.gunControlGroup.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.operatorLogGroup)).EndInit();
+            this.operatorLogGroup.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.errorDialogButton)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.statusTextBox)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.operatorLogTextBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.armPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.releasePictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.operationGroup)).EndInit();
             this.operationGroup.ResumeLayout(false);
             this.operationGroup.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.onTheFlyLabel)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.armToggle)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.titleLabel)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.onTheFlyToggle)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.stopDepthLabel)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.warriorDepthLabel)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.abortButton)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.armGroup)).EndInit();

@@ -20,8 +20,8 @@ namespace GunControl
             bool isSafetySubFound = AppContext.Session.ActiveString.IsToolFound(typeof(Talvevex.Communication.SafetySubNode));
             bool isMotorizedReleaseToolFound = AppContext.Session.ActiveString.IsToolFound(typeof(Talvevex.Communication.MotorizedReleaseToolNode));
             ElementVisibility vis = (isSafetySubFound || isMotorizedReleaseToolFound) ? ElementVisibility.Visible : ElementVisibility.Collapsed;
-            cycleLabel.Visibility =
-                hintLabel.Visibility =
+            toolVoltageLabel.Visibility =
+                temperatureLabel.Visibility =
                     sixthSeparator.Visibility =
                         seventhSeparator.Visibility =
                             vis;
@@ -31,43 +31,43 @@ namespace GunControl
                 // Placeholders stay until a reading arrives through the six-argument
                 // UpdateReadings, which the tooltip tells the user is triggered by a Gun Check or
                 // Skip.
-                cycleLabel.Text = string.Format("Tool: {0} V", "NaN");
-                hintLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} {1}", "NaN", AppContext.Session.AppSettings.Data.IsTemperatureInCelsius ? "°C" : "°F");
+                toolVoltageLabel.Text = string.Format("Tool: {0} V", "NaN");
+                temperatureLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} {1}", "NaN", AppContext.Session.AppSettings.Data.IsTemperatureInCelsius ? "°C" : "°F");
 
                 // When both tools are present the labels show whichever reported last, so the
                 // tooltip says "most recent" instead of naming one tool.
                 if (isSafetySubFound && isMotorizedReleaseToolFound == true)
                 {
-                    cycleLabel.ToolTipText = "Most recent Voltage for Safety Sub/Talvevex Release Tool - Electronic.";
-                    hintLabel.ToolTipText = "Most recent Temperature for Safety Sub/Talvevex Release Tool - Electronic.";
+                    toolVoltageLabel.ToolTipText = "Most recent Voltage for Safety Sub/Talvevex Release Tool - Electronic.";
+                    temperatureLabel.ToolTipText = "Most recent Temperature for Safety Sub/Talvevex Release Tool - Electronic.";
                 }
                 else if (isSafetySubFound)
                 {
-                    cycleLabel.ToolTipText = "Safety Sub Voltage.";
-                    hintLabel.ToolTipText = "Safety Sub Temperature.";
+                    toolVoltageLabel.ToolTipText = "Safety Sub Voltage.";
+                    temperatureLabel.ToolTipText = "Safety Sub Temperature.";
                 }
                 else
                 {
-                    cycleLabel.ToolTipText = "Voltage for Talvevex Release Tool - Electronic.";
-                    hintLabel.ToolTipText = "Temperature for Talvevex Release Tool - Electronic.";
+                    toolVoltageLabel.ToolTipText = "Voltage for Talvevex Release Tool - Electronic.";
+                    temperatureLabel.ToolTipText = "Temperature for Talvevex Release Tool - Electronic.";
                 }
 
-                cycleLabel.ToolTipText += "\n\nInitiate a Gun Check or Skip to update this value.";
-                hintLabel.ToolTipText += "\n\nInitiate a Gun Check or Skip to update this value.";
+                toolVoltageLabel.ToolTipText += "\n\nInitiate a Gun Check or Skip to update this value.";
+                temperatureLabel.ToolTipText += "\n\nInitiate a Gun Check or Skip to update this value.";
             }
         }
 
         private void UpdateReadings(short safetySubVoltage, short safetySubCurrent, short maxCurrent, bool updateProgress = true)
         {
-            infoLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} V", safetySubVoltage);
+            voltageLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} V", safetySubVoltage);
             currentLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} mA", safetySubCurrent);
             // The max reading turns red only when it is strictly above the wireline current limit;
             // a value equal to the limit stays black.
-            depthLabel.ForeColor = maxCurrent > AppContext.Session.WLSettings.CurrentLimit ? Color.Red : Color.Black;
+            maxCurrentLabel.ForeColor = maxCurrent > AppContext.Session.WLSettings.CurrentLimit ? Color.Red : Color.Black;
             // The property is set before the label is formatted, so the text shows the stored
             // value rather than the raw argument.
             MaxCurrentMilliamps = maxCurrent;
-            depthLabel.Text = Talvevex.Communication.TextFormatter.Format("Max: {0} mA", MaxCurrentMilliamps);
+            maxCurrentLabel.Text = Talvevex.Communication.TextFormatter.Format("Max: {0} mA", MaxCurrentMilliamps);
             if (updateProgress)
             {
                 int value;
@@ -111,9 +111,9 @@ namespace GunControl
             // The value is rounded to two places before formatting. For example, 12.345 becomes
             // "Tool: 12.35 V" under default midpoint rounding, or 12.34 if binary representation
             // puts it just below the midpoint.
-            cycleLabel.Text = Talvevex.Communication.TextFormatter.Format("Tool: {0:0.00} V", Math.Round(voltage, 2));
+            toolVoltageLabel.Text = Talvevex.Communication.TextFormatter.Format("Tool: {0:0.00} V", Math.Round(voltage, 2));
             string suffix = AppContext.Session.AppSettings.Data.IsTemperatureInCelsius ? "°C" : "°F";
-            hintLabel.Text = Talvevex.Communication.TextFormatter.Format("{0:0.00} {1}", Math.Round(temperature, 2), suffix);
+            temperatureLabel.Text = Talvevex.Communication.TextFormatter.Format("{0:0.00} {1}", Math.Round(temperature, 2), suffix);
         }
 
         private void ApplyFormState()
@@ -128,7 +128,7 @@ namespace GunControl
                     case FormState.OperationLocked:
                         actionButton.Enabled = false;
                         errorDialogButton.Enabled = false;
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = false;
                         SetArmButtonState(false, false);
@@ -136,13 +136,13 @@ namespace GunControl
                         // OperationLocked shares this branch, but abort stays enabled only in OperationInProgress.
                         abortButton.Enabled = CurrentFormState == FormState.OperationInProgress;
                         abortButton.Focus();
-                        UpdateToolDisplay(commentTextBox.Visible, -1);
+                        UpdateToolDisplay(switchToFireTextBox.Visible, -1);
                         break;
                     case FormState.GunsNotChecked:
                         actionButton.Enabled = true;
                         actionButton.Focus();
-                        errorDialogButton.Enabled = toolStatusView == null;
-                        armToggle.Enabled = true;
+                        errorDialogButton.Enabled = errorSimulator == null;
+                        onTheFlyToggle.Enabled = true;
                         onTheFlyLabel.Enabled = true;
                         armGroup.Enabled = false;
                         SetArmButtonState(false, false);
@@ -150,13 +150,13 @@ namespace GunControl
                         abortButton.Enabled = false;
                         // Entering GunsNotChecked clears the gateway's tool list as a side effect, so
                         // calling ApplyFormState again in this state repeats that clear.
-                        gunControlState.ClearToolListOnGateway();
+                        toolStringDisplay.ClearToolListOnGateway();
                         UpdateToolDisplay(false, -1);
                         break;
                     case FormState.GunsChecked:
                         actionButton.Enabled = true;
-                        armToggle.Enabled = true;
-                        errorDialogButton.Enabled = toolStatusView == null;
+                        onTheFlyToggle.Enabled = true;
+                        errorDialogButton.Enabled = errorSimulator == null;
                         onTheFlyLabel.Enabled = true;
                         armGroup.Enabled = true;
                         SetArmButtonState(true, true);
@@ -172,8 +172,8 @@ namespace GunControl
                     case FormState.GunArmed:
                     case FormState.PlugArmed:
                         actionButton.Enabled = false;
-                        errorDialogButton.Enabled = toolStatusView == null;
-                        armToggle.Enabled = false;
+                        errorDialogButton.Enabled = errorSimulator == null;
+                        onTheFlyToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = true;
                         SetArmButtonState(true, false);
@@ -191,7 +191,7 @@ namespace GunControl
                         break;
                     case FormState.ReleaseArmed:
                         actionButton.Enabled = false;
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = true;
                         SetArmButtonState(true, false);
@@ -201,7 +201,7 @@ namespace GunControl
                         break;
                     case FormState.Aborting:
                         actionButton.Enabled = false;
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         errorDialogButton.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = false;
@@ -209,12 +209,12 @@ namespace GunControl
                         SetFireButtonState(false, false);
                         abortButton.Enabled = false;
                         abortButton.Focus();
-                        UpdateToolDisplay(commentTextBox.Visible, -1);
+                        UpdateToolDisplay(switchToFireTextBox.Visible, -1);
                         break;
                     case FormState.FireEnabled:
                         actionButton.Enabled = false;
                         errorDialogButton.Enabled = false;
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = true;
                         SetArmButtonState(false, false);
@@ -224,7 +224,7 @@ namespace GunControl
                         break;
                     case FormState.ReleaseEnabled:
                         actionButton.Enabled = false;
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = true;
                         SetArmButtonState(false, false);
@@ -234,7 +234,7 @@ namespace GunControl
                         break;
                     case FormState.AttachEnabled:
                         actionButton.Enabled = false;
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         onTheFlyLabel.Enabled = false;
                         armGroup.Enabled = true;
                         SetArmButtonState(false, false);
@@ -255,27 +255,27 @@ namespace GunControl
         {
             // The stop-depth title and value are shown only while warriorStopDepthActive is set;
             // the comment box follows the visible flag alone.
-            titleLabel.Visible = !warriorStopDepthActive ? false : visible;
-            faultTextBox.Visible = !warriorStopDepthActive ? false : visible;
-            commentTextBox.Visible = visible;
+            stopDepthLabel.Visible = !warriorStopDepthActive ? false : visible;
+            stopDepthTextBox.Visible = !warriorStopDepthActive ? false : visible;
+            switchToFireTextBox.Visible = visible;
             // An index of -1 changes only visibility and keeps the previous text.
             if (index >= 0)
             {
                 ToolNode toolNode = AppContext.Session.ActiveString[index];
                 if ((object)toolNode != null)
                 {
-                    commentTextBox.Text = toolNode.ToString();
+                    switchToFireTextBox.Text = toolNode.ToString();
                     // Release tools have no stop depth, so "Any" is shown and the unit conversion
                     // is skipped.
                     if (toolNode is ReleaseToolBallisticNode || toolNode is MotorizedReleaseToolNode)
                     {
-                        faultTextBox.Text = "Any";
+                        stopDepthTextBox.Text = "Any";
                         return;
                     }
                     // StopDepth is cast to int before conversion, so fractional inches are dropped
                     // before the value is shown with one decimal.
-                    float setback = AppContext.Session.AppSettings.ConvertInchesToUnit((int)toolNode.StopDepth);
-                    faultTextBox.Text = setback.ToString("0.0", Talvevex.Communication.TextFormatter.TextFormat);
+                    float stopDepth = AppContext.Session.AppSettings.ConvertInchesToUnit((int)toolNode.StopDepth);
+                    stopDepthTextBox.Text = stopDepth.ToString("0.0", Talvevex.Communication.TextFormatter.TextFormat);
                 }
             }
         }
@@ -288,55 +288,55 @@ namespace GunControl
         {
             if (enabled)
             {
-                hostControl.IsClickable = clickable;
+                armButton.IsClickable = clickable;
                 if (clickable)
                 {
-                    hostControl.Caption = "ARM";
-                    hostControl.CaptionColor = Color.White;
-                    hostControl.FillColor = Color.Blue;
+                    armButton.Caption = "ARM";
+                    armButton.CaptionColor = Color.White;
+                    armButton.FillColor = Color.Blue;
                 }
                 else
                 {
-                    hostControl.Caption = "ARMED";
-                    hostControl.CaptionColor = Color.Red;
-                    hostControl.FillColor = Color.Yellow;
+                    armButton.Caption = "ARMED";
+                    armButton.CaptionColor = Color.Red;
+                    armButton.FillColor = Color.Yellow;
                 }
             }
             else
             {
-                hostControl.IsClickable = false;
-                hostControl.Caption = "ARM";
-                hostControl.CaptionColor = Color.DarkGray;
-                hostControl.FillColor = Color.Gray;
+                armButton.IsClickable = false;
+                armButton.Caption = "ARM";
+                armButton.CaptionColor = Color.DarkGray;
+                armButton.FillColor = Color.Gray;
             }
-            hostControl.RefreshAppearance();
-            hostControl.Enabled = enabled;
+            armButton.RefreshAppearance();
+            armButton.Enabled = enabled;
         }
 
         private void SetFireButtonState(bool enabled, bool clickable)
         {
             if (enabled)
             {
-                leftLamp.IsClickable = clickable;
+                enableButton.IsClickable = clickable;
                 if (clickable)
                 {
-                    leftLamp.CaptionColor = Color.White;
-                    leftLamp.FillColor = Color.Blue;
-                    leftLamp.CaptionSize = 12;
+                    enableButton.CaptionColor = Color.White;
+                    enableButton.FillColor = Color.Blue;
+                    enableButton.CaptionSize = 12;
                 }
                 else
                 {
-                    leftLamp.CaptionColor = Color.Yellow;
-                    leftLamp.FillColor = Color.Red;
-                    leftLamp.CaptionSize = 10;
+                    enableButton.CaptionColor = Color.Yellow;
+                    enableButton.FillColor = Color.Red;
+                    enableButton.CaptionSize = 10;
                 }
             }
             else
             {
-                leftLamp.IsClickable = false;
-                leftLamp.CaptionColor = Color.DarkGray;
-                leftLamp.CaptionSize = 12;
-                leftLamp.FillColor = Color.Gray;
+                enableButton.IsClickable = false;
+                enableButton.CaptionColor = Color.DarkGray;
+                enableButton.CaptionSize = 12;
+                enableButton.FillColor = Color.Gray;
             }
 
             // The caption depends on the form state, not on the arguments. States not listed here,
@@ -347,36 +347,36 @@ namespace GunControl
                 case FormState.GunsNotChecked:
                 case FormState.GunsChecked:
                 case FormState.Aborting:
-                    leftLamp.Caption = "Enable";
-                    leftLamp.SubCaption = "";
+                    enableButton.Caption = "Enable";
+                    enableButton.SubCaption = "";
                     break;
                 case FormState.GunArmed:
-                    leftLamp.Caption = "Enable";
-                    leftLamp.SubCaption = "Fire";
+                    enableButton.Caption = "Enable";
+                    enableButton.SubCaption = "Fire";
                     break;
                 case FormState.ReleaseArmed:
-                    leftLamp.Caption = "Enable";
-                    leftLamp.SubCaption = "Release";
+                    enableButton.Caption = "Enable";
+                    enableButton.SubCaption = "Release";
                     break;
                 case FormState.AttachArmed:
-                    leftLamp.Caption = "Enable";
-                    leftLamp.SubCaption = "Attach";
+                    enableButton.Caption = "Enable";
+                    enableButton.SubCaption = "Attach";
                     break;
                 case FormState.FireEnabled:
-                    leftLamp.Caption = "Fire";
-                    leftLamp.SubCaption = "Enabled";
+                    enableButton.Caption = "Fire";
+                    enableButton.SubCaption = "Enabled";
                     break;
                 case FormState.ReleaseEnabled:
-                    leftLamp.Caption = "Release";
-                    leftLamp.SubCaption = "Enabled";
+                    enableButton.Caption = "Release";
+                    enableButton.SubCaption = "Enabled";
                     break;
                 case FormState.AttachEnabled:
-                    leftLamp.Caption = "Attach";
-                    leftLamp.SubCaption = "Enabled";
+                    enableButton.Caption = "Attach";
+                    enableButton.SubCaption = "Enabled";
                     break;
             }
-            leftLamp.RefreshAppearance();
-            leftLamp.Enabled = enabled;
+            enableButton.RefreshAppearance();
+            enableButton.Enabled = enabled;
         }
 
         /// <summary>
@@ -401,15 +401,15 @@ namespace GunControl
             {
                 // The node index is used as a one-based string position, hence the -1 below. A
                 // node at index 0 would look up position -1.
-                stepCount = e.Node.Index;
+                menuSwitchNumber = e.Node.Index;
                 // Motorized release tools get their own menu and skip the tree expansion.
-                if (AppContext.Session.ActiveString[stepCount - 1] is Talvevex.Communication.MotorizedReleaseToolNode)
+                if (AppContext.Session.ActiveString[menuSwitchNumber - 1] is Talvevex.Communication.MotorizedReleaseToolNode)
                 {
                     this.skipContextMenu.Show(System.Windows.Forms.Control.MousePosition.X, System.Windows.Forms.Control.MousePosition.Y);
                     return;
                 }
 
-                NavigationTreeExpand(this, EventArgs.Empty);
+                menuItemSkip_Click(this, EventArgs.Empty);
             }
         }
 
@@ -423,12 +423,12 @@ namespace GunControl
         }
 
         /// <summary>
-        /// Skips the switch at stepCount and all the switches below: they are marked skipped and
+        /// Skips the switch at menuSwitchNumber and all the switches below: they are marked skipped and
         /// the switches above are checked again (ControlFire.Skip), ending as a gun check does.
         /// </summary>
-        private void NavigationTreeExpand(object sender, EventArgs e)
+        private void menuItemSkip_Click(object sender, EventArgs e)
         {
-            ToolNode t = AppContext.Session.ActiveString[stepCount - 1];
+            ToolNode t = AppContext.Session.ActiveString[menuSwitchNumber - 1];
             if (MessageBox.Show(Talvevex.Communication.TextFormatter.Format("You are about to skip this switch and all the switches below: {0} '{1}'.\n\nDo you want to proceed?", t.ToString(), t.Name),
                                 "Skip", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
@@ -437,7 +437,7 @@ namespace GunControl
 
             Logger.WriteEmptyLineOperator();
             Logger.WriteOperator(Talvevex.CFSoftware.FileManager.AppGuiVersion, "Gun Control > Skip " + t.ToString() + " and below");
-            for (int index = stepCount - 1; index < AppContext.Session.ActiveString.Count; index++)
+            for (int index = menuSwitchNumber - 1; index < AppContext.Session.ActiveString.Count; index++)
             {
                 AppContext.Session.ActiveString[index].IsSkipped = true;
             }
@@ -453,7 +453,7 @@ namespace GunControl
             ResetProgressBar();
             ResetReadings();
             ResetToolStates();
-            AppContext.Session.Skip(stepCount,
+            AppContext.Session.Skip(menuSwitchNumber,
                 HandleGunCheckStart, HandleSwitchAndPsResult, HandleAllSwitchesResult,
                 HandleSequenceResult, HandlePsResult, HandleGunCheckEnd, DisableFireButton);
         }
@@ -464,7 +464,7 @@ namespace GunControl
         /// </summary>
         private void menuItemAttach_Click(object sender, EventArgs e)
         {
-            SelectedToolNumber = stepCount;
+            SelectedToolNumber = menuSwitchNumber;
             isAttachRequested = true;
             HandleArmToolClick(this, EventArgs.Empty);
             // The arm did not start (declined), so the request is dropped.

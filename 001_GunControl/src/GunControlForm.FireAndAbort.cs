@@ -20,7 +20,7 @@ namespace GunControl
         /// Prompts the user to confirm they wish to proceed with the Enable Fire sequence.
         /// Then initiates the Enable Fire sequence, if confirmed.
         /// </summary>
-        private void ArmButtonClick(object sender, EventArgs e)
+        private void EnableButtonClick(object sender, EventArgs e)
         {
             try
             {
@@ -59,7 +59,7 @@ namespace GunControl
                 // tools are checked only after the prompt has been answered.
                 if ((dlgRet == DialogResult.Yes) && !AreToolsBusy())
                 {
-                    SelectGunCtl_RdoB_None();
+                    DisableArmAndFire();
 
                     // Only the node whose Id matches armedSwitchId may
                     // proceed. Any other node gets the "cannot be fired" message.
@@ -136,7 +136,7 @@ namespace GunControl
                 return;
             }
             // Disable the Enable Fire button.
-            this.leftLamp.Enabled = false;
+            this.enableButton.Enabled = false;
 
         }
 
@@ -160,7 +160,7 @@ namespace GunControl
                 MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.SelectedToolNumber - 1];
 
                 this.CurrentFormState = FormState.ReleaseEnabled;
-                this.gunControlState.RefreshAllNodes();
+                this.toolStringDisplay.RefreshAllNodes();
                 // The string is saved before the modal window opens, so the refreshed node states
                 // are persisted even if the window is never closed normally.
                 AppContext.Session.ActiveString.Save();
@@ -249,7 +249,7 @@ namespace GunControl
                 MotorizedReleaseToolNode releaseTool = (MotorizedReleaseToolNode)AppContext.Session.ActiveString[this.SelectedToolNumber - 1];
 
                 this.CurrentFormState = FormState.AttachEnabled;
-                this.gunControlState.RefreshAllNodes();
+                this.toolStringDisplay.RefreshAllNodes();
                 AppContext.Session.ActiveString.Save();
 
                 using (ReleaseToolWindow display = new ReleaseToolWindow(false, releaseTool,
@@ -344,7 +344,7 @@ namespace GunControl
                     node.SetFired();
 
                     this.CurrentFormState = FormState.FireEnabled;
-                    this.gunControlState.RefreshAllNodes();
+                    this.toolStringDisplay.RefreshAllNodes();
 
                     AppContext.Session.ActiveString.Save();
                     Logger.WriteOperator("Enable Fire", "Switch " + node.ToString() + " - Fired");
@@ -376,7 +376,7 @@ namespace GunControl
                             // These two controls stay disabled while the automation timer is
                             // pending.
                             this.actionButton.Enabled = false;
-                            this.armToggle.Enabled = false;
+                            this.onTheFlyToggle.Enabled = false;
                             
                             StartTimerControlAutomation();
                         }
@@ -430,7 +430,7 @@ namespace GunControl
         {
             // The label shows the OperationInProgress name while the timer is pending, even though
             // CurrentFormState is already GunsNotChecked.
-            this.automationLabel.Text = GetStateName(FormState.OperationInProgress);
+            this.statusLabel.Text = GetStateName(FormState.OperationInProgress);
             // The interval depends on whether the active string contains a SafetySubNode:
             // LongPollInterval if it does, HalfSecondDelayMs if
             // not.
@@ -447,7 +447,7 @@ namespace GunControl
             try
             {
                 //Set the selection to "None"
-                SelectGunCtl_RdoB_None();
+                DisableArmAndFire();
                 // The index is kept while an operation runs: its Done handler still reads it if the
                 // sequence passes, and that handler or OnAbortDone clears it.
                 if (!AppContext.Session.IsOperationInProgress)
@@ -489,7 +489,7 @@ namespace GunControl
         {
             // Any control created on this form's thread answers InvokeRequired the same way, so
             // this checks a different control from the other handlers.
-            if (this.leftLamp.InvokeRequired)
+            if (this.enableButton.InvokeRequired)
             {
                 // It's on another thread, so we have to wrap in a delegate and call it.
                 EventHandler<AbortDoneEventArgs> objTmpEvent = OnAbortDone;
@@ -515,7 +515,7 @@ namespace GunControl
             {
                 // Power is marked off and readings are refreshed only on a passed abort. On
                 // failure the readouts keep their last values.
-                this.gunControlState.PowerOn = false;
+                this.toolStringDisplay.PowerOn = false;
 
                 // Update the power data
                 UpdateReadings(objEventArgs.Voltage, objEventArgs.CurrentNow, objEventArgs.CurrentMax, false);
@@ -537,7 +537,7 @@ namespace GunControl
 
         private void RefreshStateLabel()
         {
-            this.automationLabel.Text = GetStateName(CurrentFormState);
+            this.statusLabel.Text = GetStateName(CurrentFormState);
         }
 
         private void ResetProgressBar()
@@ -550,13 +550,13 @@ namespace GunControl
 
         private void ResetReadings()
         {
-            this.infoLabel.Text = TextFormatter.Format("0 V");
+            this.voltageLabel.Text = TextFormatter.Format("0 V");
             this.currentLabel.Text = TextFormatter.Format("0 mA");
-            this.depthLabel.ForeColor = Color.Black;
+            this.maxCurrentLabel.ForeColor = Color.Black;
             // The stored maximum is zeroed together with the "Max: 0 mA" text, so the label and
             // field stay in step.
             this.MaxCurrentMilliamps = 0;
-            this.depthLabel.Text = TextFormatter.Format("Max: 0 mA");
+            this.maxCurrentLabel.Text = TextFormatter.Format("Max: 0 mA");
         }
     }
 

@@ -38,7 +38,7 @@ namespace GunControl
 
             // Check if there was an Error
             if (sequencePassed)
-                gunControlState.PowerOn = true;
+                toolStringDisplay.PowerOn = true;
             else
             {
                 // Verify if it is the end of string not finding but still valid
@@ -281,7 +281,7 @@ namespace GunControl
 
                 // Power is shown as off only when the end sequence itself passed.
                 if (e.SequencePassed)
-                    gunControlState.PowerOn = false;
+                    toolStringDisplay.PowerOn = false;
 
                 // Save Error Message
                 if (!String.IsNullOrEmpty(e.ErrorMessage))
@@ -336,7 +336,7 @@ namespace GunControl
                         // cannot be started at the same time.
                         actionButton.Enabled = false;
                         SetArmButtonState(false, false);
-                        armToggle.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
                         StartStatePolling();
                     }
                 }
@@ -355,7 +355,7 @@ namespace GunControl
             {
                 CurrentFormState = FormState.GunsChecked;
                 // Refresh the tool string display
-                gunControlState.RefreshAllNodes();
+                toolStringDisplay.RefreshAllNodes();
 
                 // Check to see if the switch(s) strings queried are valid
                 if (SelectedToolNumber == 0)
@@ -513,9 +513,9 @@ namespace GunControl
         /// </summary>
         private void HandleArmStepPs(object sender, PSEventArgs e)
         {
-            // This handler checks hostControl rather than actionButton to decide whether to
+            // This handler checks armButton rather than actionButton to decide whether to
             // re-dispatch to the UI thread.
-            if (hostControl.InvokeRequired)
+            if (armButton.InvokeRequired)
             {
                 Invoke(new EventHandler<PSEventArgs>(HandleArmStepPs), new object[] { sender, e });
                 return;
@@ -531,7 +531,7 @@ namespace GunControl
             // Check if there was an Error
             if (sequencePassed)
             {
-                gunControlState.PowerOn = true;
+                toolStringDisplay.PowerOn = true;
 
                 // Update Voltage & Currents
                 UpdateReadings(e.Voltage, e.CurrentNow, 0, true);
@@ -551,7 +551,7 @@ namespace GunControl
         /// </summary>
         private void HandleGunArmVerify(object sender, SwitchAndPSEventArgs e)
         {
-            if (hostControl.InvokeRequired)
+            if (armButton.InvokeRequired)
             {
                 Invoke(new EventHandler<SwitchAndPSEventArgs>(HandleGunArmVerify), new object[] { sender, e });
                 return;
@@ -577,12 +577,12 @@ namespace GunControl
 
         /// <summary>
         /// End of arming. A pass keeps the armed switch id and state id that Enable Fire needs and
-        /// starts the armed time (armedTimer_Tick). A release tool then waits for Enable Release,
+        /// starts the armed time (depthTimer_Tick). A release tool then waits for Enable Release,
         /// or is attached at once when the attach menu asked for it.
         /// </summary>
         private void HandleGunArmEnd(object sender, GunArmEndEventArgs e)
         {
-            if (hostControl.InvokeRequired)
+            if (armButton.InvokeRequired)
             {
                 Invoke(new EventHandler<GunArmEndEventArgs>(HandleGunArmEnd), new object[] { sender, e });
                 return;

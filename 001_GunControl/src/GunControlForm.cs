@@ -35,7 +35,7 @@ namespace GunControl
         private int FiredGunIndex;
         private int armedToolIndex;
         private int SelectedToolNumber;
-        private int stepCount;
+        private int menuSwitchNumber;
         private bool sequencePassed = true;
         private string errorText = "";
         private byte gunCheckRetries;
@@ -48,49 +48,49 @@ namespace GunControl
         private FormState currentFormState;
         private Stopwatch depthStopwatch = new Stopwatch();
         private DateTime lastUpdateTime;
-        private ErrorSimulatorForm toolStatusView;
+        private ErrorSimulatorForm errorSimulator;
         private EventHandler<EventArgs> finishedHandlers;
         private IContainer components;
-        private ToolStringDisplay gunControlState;
+        private ToolStringDisplay toolStringDisplay;
         private System.Windows.Forms.Timer automationTimer;
-        private RadGroupBox gunControlGroup;
-        private RadTextBox statusTextBox;
+        private RadGroupBox operatorLogGroup;
+        private RadTextBox operatorLogTextBox;
         private RadGroupBox operationGroup;
         private RadButton actionButton;
         private RadGroupBox armGroup;
         private RadButton abortButton;
         private RadStatusStrip statusStrip;
-        private RadLabelElement automationLabel;
+        private RadLabelElement statusLabel;
         private CommandBarSeparator firstSeparator;
         private RadProgressBarElement progressBar;
         private CommandBarSeparator secondSeparator;
-        private RadLabelElement infoLabel;
+        private RadLabelElement voltageLabel;
         private CommandBarSeparator thirdSeparator;
         private RadLabelElement currentLabel;
         private CommandBarSeparator fourthSeparator;
-        private RadLabelElement depthLabel;
+        private RadLabelElement maxCurrentLabel;
         private CommandBarSeparator fifthSeparator;
-        private RadLabelElement versionLabel;
-        private RoundButton leftLamp;
-        private RoundButton hostControl;
-        private LegendControl progressTracker;
+        private RadLabelElement armedTimeLeftLabel;
+        private RoundButton enableButton;
+        private RoundButton armButton;
+        private LegendControl gunLegend;
         private System.Windows.Forms.Timer depthTimer;
         private RadLabel warriorDepthLabel;
         private TextBox depthTextBox;
         private System.Windows.Forms.Timer pollTimer;
-        private RadLabelElement cycleLabel;
+        private RadLabelElement toolVoltageLabel;
         private CommandBarSeparator sixthSeparator;
-        private RadLabelElement hintLabel;
+        private RadLabelElement temperatureLabel;
         private CommandBarSeparator seventhSeparator;
         private Office2010BlueTheme officeTheme;
-        private TextBox commentTextBox;
-        private RadLabel titleLabel;
+        private TextBox switchToFireTextBox;
+        private RadLabel stopDepthLabel;
         private RadContextMenu skipContextMenu;
         private RadMenuItem skipSwitchItem;
-        private RadMenuItem skipAllItem;
-        private RadToggleSwitch armToggle;
+        private RadMenuItem attachItem;
+        private RadToggleSwitch onTheFlyToggle;
         private RadLabel onTheFlyLabel;
-        private TextBox faultTextBox;
+        private TextBox stopDepthTextBox;
         private RadButton errorDialogButton;
         private PictureBox armPictureBox;
         private PictureBox releasePictureBox;
@@ -128,36 +128,36 @@ namespace GunControl
         {
             add
             {
-                EventHandler<EventArgs> localOnFinish;
-                EventHandler<EventArgs> loc_snapshot1;
-                localOnFinish = this.finishedHandlers;
+                EventHandler<EventArgs> current;
+                EventHandler<EventArgs> snapshot;
+                current = this.finishedHandlers;
                 do
                 {
-                    loc_snapshot1 = localOnFinish;
+                    snapshot = current;
                     // Lock-free add: combine onto the snapshot just read and publish only if the
                     // field still holds it; if another thread changed it meanwhile,
                     // CompareExchange returns the newer value and the loop retries, so no
                     // subscriber is lost.
-                    EventHandler<EventArgs> newValue = (EventHandler<EventArgs>)Delegate.Combine(loc_snapshot1, value);
-                    localOnFinish = Interlocked.CompareExchange(ref this.finishedHandlers, newValue, loc_snapshot1);
+                    EventHandler<EventArgs> newValue = (EventHandler<EventArgs>)Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange(ref this.finishedHandlers, newValue, snapshot);
                 }
-                while ((object)localOnFinish != (object)loc_snapshot1);
+                while ((object)current != (object)snapshot);
             }
             remove
             {
-                EventHandler<EventArgs> localOnFinish;
-                EventHandler<EventArgs> loc_snapshot1;
-                localOnFinish = this.finishedHandlers;
+                EventHandler<EventArgs> current;
+                EventHandler<EventArgs> snapshot;
+                current = this.finishedHandlers;
                 do
                 {
-                    loc_snapshot1 = localOnFinish;
+                    snapshot = current;
                     // Same compare-and-swap loop as add; Delegate.Remove leaves the list unchanged
                     // when the handler was never subscribed, so the swap still succeeds and the
                     // loop ends.
-                    EventHandler<EventArgs> newValue = (EventHandler<EventArgs>)Delegate.Remove(loc_snapshot1, value);
-                    localOnFinish = Interlocked.CompareExchange(ref this.finishedHandlers, newValue, loc_snapshot1);
+                    EventHandler<EventArgs> newValue = (EventHandler<EventArgs>)Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange(ref this.finishedHandlers, newValue, snapshot);
                 }
-                while ((object)localOnFinish != (object)loc_snapshot1);
+                while ((object)current != (object)snapshot);
             }
         }
         #endregion
@@ -169,8 +169,7 @@ namespace GunControl
             get
             {
                 // 300 seconds when the extended arm timer is selected in settings, otherwise 15.
-                int ArmTimeoutSec = AppContext.Session.AppSettings.Data.IsArmTimerExtended ? ExtendedArmTimeoutSec : DefaultArmTimeoutSec;
-                return ArmTimeoutSec;
+                return AppContext.Session.AppSettings.Data.IsArmTimerExtended ? ExtendedArmTimeoutSec : DefaultArmTimeoutSec;
             }
         }
         /// <summary>
@@ -220,7 +219,7 @@ namespace GunControl
                 Text = Text + " - " + FileManager.Version;
                 UpdateAutomationButtons();
                 SyncAutomationToggle();
-                gunControlState.IsERTChecked = true;
+                toolStringDisplay.IsERTChecked = true;
                 UpdateToolDisplay(false, -1);
                 SetMotorizedReleaseStates();
                 InitializeToolString();
@@ -261,7 +260,7 @@ namespace GunControl
                 // Automated mode steps the sequence every 10 ms; manual mode uses a 1000 ms
                 // interval.
                 automationTimer.Interval = 10;
-                automationLabel.Text = "Automation is enabled";
+                statusLabel.Text = "Automation is enabled";
             }
             else
             {
@@ -279,7 +278,7 @@ namespace GunControl
                 abortButton.Text = "Abor&t";
                 abortButton.TextAlignment = ContentAlignment.MiddleCenter;
                 automationTimer.Interval = 1000;
-                automationLabel.Text = "Automation is disabled";
+                statusLabel.Text = "Automation is disabled";
             }
             // Forces an immediate repaint so the resized and relabelled buttons show at once.
             Refresh();
@@ -290,26 +289,26 @@ namespace GunControl
             // If the toggle already matches the setting, setting Value would raise no
             // ValueChanged, so the handler is called directly to apply the voltage check, logging
             // and button layout; otherwise assigning Value raises it.
-            if (armToggle.Value == AppContext.Session.AppSettings.Data.IsGunControlAutomated)
+            if (onTheFlyToggle.Value == AppContext.Session.AppSettings.Data.IsGunControlAutomated)
             {
                 OnTheFlyToggled(this, EventArgs.Empty);
             }
             else
             {
-                armToggle.Value = AppContext.Session.AppSettings.Data.IsGunControlAutomated;
+                onTheFlyToggle.Value = AppContext.Session.AppSettings.Data.IsGunControlAutomated;
             }
         }
         private void OnTheFlyToggled(object sender, EventArgs e)
         {
             // On-the-Fly may only be switched on while the communication voltage is at or below
             // 45; above that the toggle is forced back off before the setting is saved below.
-            if (AppContext.Session.WLSettings.Voltage > 45 && armToggle.Value)
+            if (AppContext.Session.WLSettings.Voltage > 45 && onTheFlyToggle.Value)
             {
                 // Detach the handler while resetting the toggle so the change does not re-enter
                 // this method and log or rebuild the buttons twice.
-                armToggle.ValueChanged -= new EventHandler(OnTheFlyToggled);
-                armToggle.Value = false;
-                armToggle.ValueChanged += new EventHandler(OnTheFlyToggled);
+                onTheFlyToggle.ValueChanged -= new EventHandler(OnTheFlyToggled);
+                onTheFlyToggle.Value = false;
+                onTheFlyToggle.ValueChanged += new EventHandler(OnTheFlyToggled);
                 MessageBox.Show(
                     string.Format("On-the-Fly cannot be enabled because the Communication voltage is above {0}.", 45),
                     "On-the-Fly",
@@ -319,17 +318,17 @@ namespace GunControl
 
             // Runs in both branches: when the voltage check forced the toggle off, the saved
             // setting is stored as disabled.
-            AppContext.Session.AppSettings.Data.IsGunControlAutomated = armToggle.Value;
-            Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > On-the-Fly is " + (armToggle.Value ? "enabled" : "disabled"));
+            AppContext.Session.AppSettings.Data.IsGunControlAutomated = onTheFlyToggle.Value;
+            Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > On-the-Fly is " + (onTheFlyToggle.Value ? "enabled" : "disabled"));
             UpdateAutomationButtons();
             UpdateToolTips();
         }
         //--------------------------------------------------------------------------------------------------------------
         private void SetMotorizedReleaseStates()
         {
-            foreach (ToolNode ctool in AppContext.Session.ActiveString.Items)
+            foreach (ToolNode tool in AppContext.Session.ActiveString.Items)
             {
-                MotorizedReleaseToolNode release = ctool as MotorizedReleaseToolNode;
+                MotorizedReleaseToolNode release = tool as MotorizedReleaseToolNode;
                 if (release != null)
                 {
                     // Every motorized release starts each load and each gun check as detached,
@@ -379,7 +378,7 @@ namespace GunControl
         #region methods
         private void ResetToolStates()
         {
-            gunControlState.PowerOn = false;
+            toolStringDisplay.PowerOn = false;
             // Passes refresh = false for each node to avoid redrawing per tool.
             for (int index = 0; index < AppContext.Session.ActiveString.Items.Count; index++)
             {
@@ -393,7 +392,7 @@ namespace GunControl
             // check here.
             ToolNode tool = AppContext.Session.ActiveString[index];
             tool.NodeState = state;
-            gunControlState.RefreshNode(index, refresh);
+            toolStringDisplay.RefreshNode(index, refresh);
         }
         //--------------------------------------------------------------------------------------------------------------
         private void InitializeToolString()
@@ -401,14 +400,14 @@ namespace GunControl
             // Every switch starts disabled with power off, and the display is rebuilt for the
             // active string with the release tool states shown.
             ResetToolStates();
-            gunControlState.RebuildTree();
+            toolStringDisplay.RebuildTree();
         }
         //--------------------------------------------------------------------------------------------------------------
         /// <summary>
         /// Set the selection to None: neither ARM nor Enable Fire can be clicked until the next
         /// state enables them.
         /// </summary>
-        private void SelectGunCtl_RdoB_None()
+        private void DisableArmAndFire()
         {
             SetArmButtonState(false, false);
             SetFireButtonState(false, false);
@@ -421,7 +420,7 @@ namespace GunControl
         //--------------------------------------------------------------------------------------------------------------
         /// <summary>
         /// After a complete gun check in automated mode, pollTimer waits for the check to finish
-        /// and then arms the checked switch (counterTimer_Tick).
+        /// and then arms the checked switch (pollTimer_Tick).
         /// </summary>
         private void StartStatePolling()
         {
@@ -480,39 +479,39 @@ namespace GunControl
         //--------------------------------------------------------------------------------------------------------------
         private void OnOperatorLogDone(object sender, OperatorLogDoneEventArgs e)
         {
-            if (statusTextBox.InvokeRequired)
+            if (operatorLogTextBox.InvokeRequired)
             {
                 // BeginInvoke, so a sequence thread that writes the log never waits on the UI
                 // thread.
                 BeginInvoke(new EventHandler<OperatorLogDoneEventArgs>(OnOperatorLogDone), new object[] { sender, e });
                 return;
             }
-            statusTextBox.AppendText(e.Text + Environment.NewLine);
+            operatorLogTextBox.AppendText(e.Text + Environment.NewLine);
         }
         //--------------------------------------------------------------------------------------------------------------
         private void DisableFireButton(object sender, EventArgs e)
         {
-            if (leftLamp.InvokeRequired)
+            if (enableButton.InvokeRequired)
             {
                 Invoke(new EventHandler<EventArgs>(DisableFireButton), new object[] { sender, e });
                 return;
             }
             // The sequence is in its end steps; the next state enables the button again.
-            leftLamp.Enabled = false;
+            enableButton.Enabled = false;
         }
         //--------------------------------------------------------------------------------------------------------------
         private void buttonErrorGenerator_Click(object sender, EventArgs e)
         {
             // One simulator at a time: ApplyFormState enables the button only while none is open.
             // It is owned by this form, so it closes (and resets the fault) with it.
-            toolStatusView = new ErrorSimulatorForm(OnErrorSimulatorClosed);
+            errorSimulator = new ErrorSimulatorForm(OnErrorSimulatorClosed);
             errorDialogButton.Enabled = false;
-            toolStatusView.Show(this);
+            errorSimulator.Show(this);
         }
 
         private void OnErrorSimulatorClosed(object sender, EventArgs e)
         {
-            toolStatusView = null;
+            errorSimulator = null;
             ApplyFormState();
         }
         //--------------------------------------------------------------------------------------------------------------
@@ -520,7 +519,7 @@ namespace GunControl
         /// Automation step after a shot: once the previous operation has ended, the Gun Check runs
         /// again; a complete check then arms the next switch (StartStatePolling).
         /// </summary>
-        private void SystemTimer_Tick(object sender, EventArgs e)
+        private void automationTimer_Tick(object sender, EventArgs e)
         {
             if (!AppContext.Session.IsOperationInProgress)
             {
@@ -529,7 +528,7 @@ namespace GunControl
             }
         }
 
-        private void counterTimer_Tick(object sender, EventArgs e)
+        private void pollTimer_Tick(object sender, EventArgs e)
         {
             // The gun check thread is still ending when its end handler starts the polling.
             if (!AppContext.Session.IsOperationInProgress)
@@ -544,7 +543,7 @@ namespace GunControl
         /// range while stop depth is on, and counts down the armed time (ArmTimeoutSec); when that
         /// runs out the operation is aborted.
         /// </summary>
-        private void armedTimer_Tick(object sender, EventArgs e)
+        private void depthTimer_Tick(object sender, EventArgs e)
         {
             bool isArmed = CurrentFormState == FormState.GunArmed || CurrentFormState == FormState.PlugArmed || CurrentFormState == FormState.ReleaseArmed;
             if (depthTextBox.Visible)
@@ -554,7 +553,7 @@ namespace GunControl
                 if (AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled && isArmed && CurrentFormState != FormState.ReleaseArmed)
                 {
                     bool isInRange = Math.Abs(depthInInches - AppContext.Session.ActiveString[SelectedToolNumber - 1].StopDepth) <= AppContext.Session.AppSettings.Data.DeltaWarriorDepthInInches;
-                    if (isInRange != leftLamp.IsClickable)
+                    if (isInRange != enableButton.IsClickable)
                     {
                         AppContext.DataDisplay.EnableFireRelay(isInRange);
                         SetFireButtonState(true, isInRange);
@@ -562,11 +561,11 @@ namespace GunControl
                 }
             }
 
-            versionLabel.Visibility = isArmed ? Telerik.WinControls.ElementVisibility.Visible : Telerik.WinControls.ElementVisibility.Hidden;
+            armedTimeLeftLabel.Visibility = isArmed ? Telerik.WinControls.ElementVisibility.Visible : Telerik.WinControls.ElementVisibility.Hidden;
             if (isArmed)
             {
                 int timeLeftSec = ArmTimeoutSec - (int)DateTime.Now.Subtract(lastUpdateTime).TotalSeconds;
-                versionLabel.Text = TextFormatter.Format("Armed: {0} s", timeLeftSec);
+                armedTimeLeftLabel.Text = TextFormatter.Format("Armed: {0} s", timeLeftSec);
                 if (timeLeftSec <= 0)
                 {
                     Logger.WriteOperator(FileManager.AppGuiVersion, "Gun Control > Armed time expired");

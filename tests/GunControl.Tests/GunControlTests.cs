@@ -60,7 +60,7 @@ public class GunControlTests : IDisposable
 
     RadTreeView Tree
     {
-        get { return Gui.Field<RadTreeView>(Gui.Field<ToolStringDisplay>(form, "gunControlState"), "treeView"); }
+        get { return Gui.Field<RadTreeView>(Gui.Field<ToolStringDisplay>(form, "toolStringDisplay"), "treeView"); }
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ public class GunControlTests : IDisposable
     /// </summary>
     void RightClick(int tool)
     {
-        ToolStringDisplay display = Gui.Field<ToolStringDisplay>(form, "gunControlState");
+        ToolStringDisplay display = Gui.Field<ToolStringDisplay>(form, "toolStringDisplay");
         Tree.SelectedNode = Tree.Nodes[tool + 1];
         Gui.Call(display, "treeView_ContextMenuOpening", Tree, new TreeViewContextMenuOpeningEventArgs(Tree.SelectedNode));
     }
@@ -179,7 +179,7 @@ public class GunControlTests : IDisposable
             Assert.Equal(FormState.GunsNotChecked, State);
             Assert.Equal(action, Gui.Text(form, "actionButton"));
             Assert.Equal(3, Tree.Nodes.Count);
-            Assert.Contains("Operator line", Gui.Text(form, "statusTextBox"));
+            Assert.Contains("Operator line", Gui.Text(form, "operatorLogTextBox"));
         });
     }
 
@@ -191,8 +191,8 @@ public class GunControlTests : IDisposable
             File.Delete(Path.Combine(settings.JobFolderPath, Job + ".gsi"));
             Step("OnGunCheckClicked", FormState.GunsChecked);
             Assert.All(Tools, tool => Assert.Equal(ToolState.QueryRangeStatus, tool.NodeState));
-            Assert.Equal("25 V", Gui.Text(form, "infoLabel"));
-            Assert.NotEqual("Max: 0 mA", Gui.Text(form, "depthLabel"));
+            Assert.Equal("25 V", Gui.Text(form, "voltageLabel"));
+            Assert.NotEqual("Max: 0 mA", Gui.Text(form, "maxCurrentLabel"));
             Assert.True(File.Exists(Path.Combine(settings.JobFolderPath, Job + ".gsi")));
             Assert.Empty(dialogs);
         });
@@ -206,7 +206,7 @@ public class GunControlTests : IDisposable
         Run(false, Guns(3), () =>
         {
             Do("buttonErrorGenerator_Click");
-            ErrorSimulatorForm simulator = Gui.Field<ErrorSimulatorForm>(form, "toolStatusView");
+            ErrorSimulatorForm simulator = Gui.Field<ErrorSimulatorForm>(form, "errorSimulator");
             Gui.Field<RadRadioButton>(simulator, isShort ? "radioButtonShort" : "radioButtonOpen").Checked = true;
             Gui.Field<RadDropDownList>(simulator, "dropDownList").SelectedIndex = 2;
             Gui.Field<RadToggleSwitch>(simulator, "toggleSwitch").Value = true;
@@ -258,7 +258,7 @@ public class GunControlTests : IDisposable
         {
             Step("OnGunCheckClicked", FormState.GunsChecked);
             Step("HandleArmToolClick", FormState.GunArmed);
-            Step("ArmButtonClick", FormState.GunsNotChecked);
+            Step("EnableButtonClick", FormState.GunsNotChecked);
             Assert.True(((GunNode)Tools[1]).IsFired);
             Assert.StartsWith("V/I Graph", dialogs.Single());
             Assert.True(File.Exists(Path.Combine(settings.JobFolderPath, Job + "_T1_01.csv")));
@@ -274,7 +274,7 @@ public class GunControlTests : IDisposable
         {
             Step("OnGunCheckClicked", FormState.GunsChecked);
             Step("HandleArmToolClick", release ? FormState.ReleaseArmed : FormState.GunArmed);
-            Do("ArmButtonClick");
+            Do("EnableButtonClick");
             // The sequence ends while the window is busy, so its report comes after the Abort click.
             Thread.Sleep(3000);
             Step("AbortButtonClick", FormState.GunsNotChecked);
@@ -338,12 +338,12 @@ public class GunControlTests : IDisposable
             if (attach)
             {
                 RightClick(1);
-                Gui.Field<ToolStripItem>(Gui.Field<RadMenuItem>(form, "skipAllItem"), "Item").PerformClick();
+                Gui.Field<ToolStripItem>(Gui.Field<RadMenuItem>(form, "attachItem"), "Item").PerformClick();
             }
             else
             {
                 Step("HandleArmToolClick", FormState.ReleaseArmed);
-                Do("ArmButtonClick");
+                Do("EnableButtonClick");
             }
             Wait(() => State == FormState.GunsNotChecked && !AppContext.Session.IsOperationInProgress);
             Assert.Contains(result, dialogs.Last());
@@ -361,7 +361,7 @@ public class GunControlTests : IDisposable
                 Gui.Call(window, "buttonHistory_Click", window, EventArgs.Empty);
             AppContext.DataDisplay = display;
             Step("OnGunCheckClicked", FormState.GunArmed);
-            Step("ArmButtonClick", FormState.GunArmed);
+            Step("EnableButtonClick", FormState.GunArmed);
             Assert.True(((GunNode)Tools[1]).IsFired);
             Assert.StartsWith("V/I Graph", dialogs.Last());
             // The fired switch is out of the string: the check after the shot arms the one above.
@@ -401,8 +401,8 @@ public class GunControlTests : IDisposable
         Run(false, Guns(1), () =>
         {
             State = phase;
-            RoundButton armButton = Gui.Field<RoundButton>(form, "hostControl");
-            RoundButton fireButton = Gui.Field<RoundButton>(form, "leftLamp");
+            RoundButton armButton = Gui.Field<RoundButton>(form, "armButton");
+            RoundButton fireButton = Gui.Field<RoundButton>(form, "enableButton");
             Assert.Equal(new[] { check, abort, arm, fire },
                          new[] { Gui.Field<RadButton>(form, "actionButton").Enabled, Gui.Field<RadButton>(form, "abortButton").Enabled,
                                  armButton.Enabled && armButton.IsClickable, fireButton.Enabled && fireButton.IsClickable });
