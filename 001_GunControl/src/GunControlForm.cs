@@ -302,7 +302,7 @@ namespace GunControl
         {
             // On-the-Fly may only be switched on while the communication voltage is at or below
             // 45; above that the toggle is forced back off before the setting is saved below.
-            if (AppContext.Session.WLSettings.Voltage > 45 && onTheFlyToggle.Value)
+            if (AppContext.Session.WLSettings.Voltage > WirelineSettingsForm.MaxSafeVoltage && onTheFlyToggle.Value)
             {
                 // Detach the handler while resetting the toggle so the change does not re-enter
                 // this method and log or rebuild the buttons twice.
@@ -310,7 +310,7 @@ namespace GunControl
                 onTheFlyToggle.Value = false;
                 onTheFlyToggle.ValueChanged += new EventHandler(OnTheFlyToggled);
                 MessageBox.Show(
-                    string.Format("On-the-Fly cannot be enabled because the Communication voltage is above {0}.", 45),
+                    string.Format("On-the-Fly cannot be enabled because the Communication voltage is above {0}.", WirelineSettingsForm.MaxSafeVoltage),
                     "On-the-Fly",
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Asterisk);

@@ -801,7 +801,7 @@ namespace GunControl {
         private void menuItemAutomation_Click ( object sender, EventArgs e ) {
             // On-the-fly mode is refused above 45 V, and the saved flag is forced off even though
             // the checkbox has already toggled.
-            if ( sliderVoltage.Value > 45f && menuItemAutomation.IsChecked ) {
+            if ( sliderVoltage.Value > WirelineSettingsForm.MaxSafeVoltage && menuItemAutomation.IsChecked ) {
                 MessageBox.Show ( "ControlFire On-the-Fly cannot be enabled because the Communication Voltage is above 45 V.\n\nLower the voltage then try again.",
                     "Save Settings", MessageBoxButtons.OK, MessageBoxIcon.Error );
                 AppContext.Session.AppSettings.Data.IsGunControlAutomated = false;
