@@ -579,8 +579,8 @@ namespace GunControl {
                 if ( _fileInfos.Length > 0 ) {
                     var filePath = _fileInfos[_fileInfos.Length - 1].FullName;
                     // The node index is passed minus one, so the first node maps to -1.
-                    using ( var _formContinue = new ChartForm ( filePath, e.Node.Index - 1 ) ) {
-                        _formContinue.ShowDialog ();
+                    using ( var _formChart = new ChartForm ( filePath, e.Node.Index - 1 ) ) {
+                        _formChart.ShowDialog ();
                     }
                 } else {
                     // When there is no data, the cursor briefly changes to a cross as the only
@@ -725,7 +725,7 @@ namespace GunControl {
             }
         }
 
-        private void menuItemSPSBoardBootloader_Click ( object sender, EventArgs e ) {
+        private void menuItemPerfUnitBootloader_Click ( object sender, EventArgs e ) {
             if ( this._spsdbDataDisplay.IsDeviceOpen == true ) {
                 using ( var _formBootloader = new FirmwareUpdateForm2 () ) {
                     _formBootloader.ShowDialog ();
@@ -745,7 +745,7 @@ namespace GunControl {
             Application.Exit ();
         }
 
-        private void menuItemDownholdDeltaCurrentLimits_Click ( object sender, EventArgs e ) {
+        private void menuItemDownholeDeltaCurrentLimits_Click ( object sender, EventArgs e ) {
             Logger.WriteEmptyLineOperator ();
             Logger.WriteOperator ( FileManager.AppGuiVersion, "Main > Delta Current Settings" );
 
@@ -762,7 +762,7 @@ namespace GunControl {
             IsToolStringVerified = false;
         }
 
-        private void menuItemDownholdDepth_Click ( object sender, EventArgs e ) {
+        private void menuItemDownholeDepth_Click ( object sender, EventArgs e ) {
             Logger.WriteEmptyLineOperator ();
             Logger.WriteOperator ( FileManager.AppGuiVersion, "Main > Warrior Depth Settings" );
 
@@ -787,7 +787,7 @@ namespace GunControl {
             MessageBox.Show ( "The Armed timer is now " + s, "Arm Timer", MessageBoxButtons.OK, MessageBoxIcon.Information );
         }
 
-        private void menuItemEltronicReleaseTool_Click ( object sender, EventArgs e ) {
+        private void menuItemElectronicReleaseTool_Click ( object sender, EventArgs e ) {
             Logger.WriteEmptyLineOperator ();
             Logger.WriteOperator ( FileManager.AppGuiVersion, "Main > Contoso Release Tool - Electronic" );
 
@@ -834,7 +834,7 @@ namespace GunControl {
             this._spsdbDataDisplay.RequestFirmwareUpdate ();
         }
 
-        private void OnTimer_TIck ( object sender, EventArgs e ) {
+        private void OnTimer_Tick ( object sender, EventArgs e ) {
             this.SetConnectedStatus ( IsPortSelected );
         }
     } // class

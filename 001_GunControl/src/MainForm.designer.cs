@@ -62,7 +62,7 @@ namespace GunControl {
         protected override void Dispose ( bool disposing ) {
             if ( disposing && ( components != null ) ) {
 
-                timer.Tick -= OnTimer_TIck;
+                timer.Tick -= OnTimer_Tick;
                 buttonCreate.Click -= buttonCreate_Click;
                 buttonImport.Click -= buttonImport_Click;
                 buttonVerify.Click -= buttonVerifyStringClick;
@@ -467,7 +467,7 @@ namespace GunControl {
             // timer
             // 
             this.timer.Interval = 2000;
-            this.timer.Tick += new System.EventHandler ( this.OnTimer_TIck );
+            this.timer.Tick += new System.EventHandler ( this.OnTimer_Tick );
             // 
             // radGroupBoxSPS
             // 
@@ -578,14 +578,14 @@ namespace GunControl {
             ( ( Telerik.WinControls.VisualElement ) ( this._deltaCurrentLimitsMenuItem ) ).Font = new System.Drawing.Font ( "Segoe UI", 9.75F );
             this._deltaCurrentLimitsMenuItem.Name = "menuItemDeltaCurrent";
             this._deltaCurrentLimitsMenuItem.Text = "&Delta Current Limits...";
-            this._deltaCurrentLimitsMenuItem.Click += new System.EventHandler ( this.menuItemDownholdDeltaCurrentLimits_Click );
+            this._deltaCurrentLimitsMenuItem.Click += new System.EventHandler ( this.menuItemDownholeDeltaCurrentLimits_Click );
             // 
             // _depthMenuItem
             // 
             ( ( Telerik.WinControls.VisualElement ) ( this._depthMenuItem ) ).Font = new System.Drawing.Font ( "Segoe UI", 9.75F );
             this._depthMenuItem.Name = "menuItemDepth";
             this._depthMenuItem.Text = "De&pth Settings...";
-            this._depthMenuItem.Click += new System.EventHandler ( this.menuItemDownholdDepth_Click );
+            this._depthMenuItem.Click += new System.EventHandler ( this.menuItemDownholeDepth_Click );
             // 
             // menuItemTemperature
             // 
@@ -608,7 +608,7 @@ namespace GunControl {
             ( ( Telerik.WinControls.VisualElement ) ( this._ertMenuItem ) ).Font = new System.Drawing.Font ( "Segoe UI", 9.75F );
             this._ertMenuItem.Name = "menuItemERT";
             this._ertMenuItem.Text = "&Contoso Release Tool - Electronic...";
-            this._ertMenuItem.Click += new System.EventHandler ( this.menuItemEltronicReleaseTool_Click );
+            this._ertMenuItem.Click += new System.EventHandler ( this.menuItemElectronicReleaseTool_Click );
             // 
             // _menuSeparatorItem1
             // 
@@ -622,7 +622,7 @@ namespace GunControl {
             ( ( Telerik.WinControls.VisualElement ) ( this._perfBoardBootloaderMenuItem ) ).Font = new System.Drawing.Font ( "Segoe UI", 9.75F );
             this._perfBoardBootloaderMenuItem.Name = "menuItemPerfUnitBootloader";
             this._perfBoardBootloaderMenuItem.Text = "Update &ControlFire Board Firmware...";
-            this._perfBoardBootloaderMenuItem.Click += new System.EventHandler ( this.menuItemSPSBoardBootloader_Click );
+            this._perfBoardBootloaderMenuItem.Click += new System.EventHandler ( this.menuItemPerfUnitBootloader_Click );
             // 
             // _spsBoardBootloaderMenuItem
             // 

@@ -146,7 +146,7 @@ public class DialogTests
         {
             AppContext.Session.AppSettings.Data.ReleaseToolElectronicVoltage = 40;
             AppContext.Session.AppSettings.Save();
-            Gui.Call(main, "menuItemEltronicReleaseTool_Click", main, EventArgs.Empty);
+            Gui.Call(main, "menuItemElectronicReleaseTool_Click", main, EventArgs.Empty);
             file = File.ReadAllText(Path.Combine(FileManager.TitanDataPath, "AppSettings.xml"));
         }, form => form is VoltageSettingsForm ? Post(form, () =>
         {
@@ -186,7 +186,7 @@ public class DialogTests
         Gui.OnMain(main =>
         {
             AppContext.Session.AppSettings.Data.IsWarriorStopDepthEnabled = true;
-            Gui.Call(main, "menuItemDownholdDepth_Click", main, EventArgs.Empty);
+            Gui.Call(main, "menuItemDownholeDepth_Click", main, EventArgs.Empty);
             var data = AppContext.Session.AppSettings.Data;
             state = new object[] { data.IsDepthInFeet, data.IsWarriorDepthEnabled, data.IsWarriorStopDepthEnabled };
             data.IsDepthInFeet = true;
@@ -279,7 +279,7 @@ public class DialogTests
         var files = new List<string>();
         string log = null, other = Path.Combine(Path.GetTempPath(), "Board Firmware.hex");
         File.Copy(FileManager.AssemblyPath + "ControlFire Board Firmware v.6.2.hex", other, true);
-        Gui.OnMain(main => Gui.Call(main, "menuItemSPSBoardBootloader_Click", main, EventArgs.Empty), form =>
+        Gui.OnMain(main => Gui.Call(main, "menuItemPerfUnitBootloader_Click", main, EventArgs.Empty), form =>
         {
             if (form is FirmwareUpdateForm)
                 return Post(form, () =>
