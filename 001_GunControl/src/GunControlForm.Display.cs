@@ -148,9 +148,9 @@ namespace GunControl
                         SetArmButtonState(false, false);
                         SetFireButtonState(false, false);
                         abortButton.Enabled = false;
-                        // Entering GunsNotChecked clears the gateway's tool list as a side effect, so
+                        // Entering GunsNotChecked clears the tool string selection as a side effect, so
                         // calling ApplyFormState again in this state repeats that clear.
-                        toolStringDisplay.ClearToolListOnGateway();
+                        toolStringDisplay.ClearSelection();
                         UpdateToolDisplay(false, -1);
                         break;
                     case FormState.GunsChecked:

@@ -154,7 +154,7 @@ namespace GunControl
         /// <summary>
         /// Clears the selection, so no switch of the list is shown as the current one.
         /// </summary>
-        public void ClearToolListOnGateway()
+        public void ClearSelection()
         {
             treeView.SelectedNode = null;
         }
@@ -209,16 +209,16 @@ namespace GunControl
             }
             else if (node is MotorizedReleaseToolNode && IsERTChecked)
             {
-                MotorizedReleaseToolNode mert = node as MotorizedReleaseToolNode;
+                MotorizedReleaseToolNode releaseTool = node as MotorizedReleaseToolNode;
 
                 // The unknown and invalid icons apply only to nodes that are not skipped. A
                 // skipped ERT falls through to the closed or opened block with index 6, so it gets
                 // 36 or 45.
-                if (mert.ReleaseState == ERTState.Unknown && !node.IsSkipped)
+                if (releaseTool.ReleaseState == ERTState.Unknown && !node.IsSkipped)
                     index = ErtUnknownImageIndex;
-                else if (mert.ReleaseState == ERTState.Invalid && !node.IsSkipped)
+                else if (releaseTool.ReleaseState == ERTState.Invalid && !node.IsSkipped)
                     index = ErtInvalidImageIndex;
-                else if (mert.ReleaseState == ERTState.Closed)
+                else if (releaseTool.ReleaseState == ERTState.Closed)
                     index += ErtClosedImageOffset;
                 else
                     index += ErtOpenedImageOffset;
@@ -234,18 +234,18 @@ namespace GunControl
         {
             // The separator is added only when both a status and a positive depth will be printed.
             // This way the tooltip never starts or ends with ", ".
-            string s = !String.IsNullOrEmpty(node.Status) && node.ShotDepth > 0 ? ", " : "";
+            string separator = !String.IsNullOrEmpty(node.Status) && node.ShotDepth > 0 ? ", " : "";
             // The depth is truncated to whole inches before it is converted to the display unit.
-            float d = AppContext.Session.AppSettings.ConvertInchesToUnit((int)node.ShotDepth);
-            string tt = node.Status + s + (d > 0 ? TextFormatter.Format("Shot Depth = {0:0.#} {1}", d, AppContext.Session.AppSettings.Data.DepthUnit) : "");
+            float depth = AppContext.Session.AppSettings.ConvertInchesToUnit((int)node.ShotDepth);
+            string toolTip = node.Status + separator + (depth > 0 ? TextFormatter.Format("Shot Depth = {0:0.#} {1}", depth, AppContext.Session.AppSettings.Data.DepthUnit) : "");
             // The hint is written only if a handler is attached when the tooltip is built.
             // Handlers attached later show up only after the node is refreshed.
             if (NodeContextMenuOpening != null)
-                tt += "\n\nRight-click to skip this switch and all the switches below";
+                toolTip += "\n\nRight-click to skip this switch and all the switches below";
             // Trimming removes the leading blank lines when neither a status nor a depth was
             // written.
-            tt = tt.Trim();
-            return tt;
+            toolTip = toolTip.Trim();
+            return toolTip;
         }
 
         #endregion
