@@ -60,7 +60,7 @@ namespace GunControl
             {
                 // All handlers attached in the designer or in Load are detached here so the child
                 // controls hold no references back to this form.
-                controlToolString.NodeClicked -= treeView_SelectedItemChanged;
+                controlToolString.NodeClicked -= controlToolString_NodeClicked;
 
                 treeView.NodeCheckedChanged -= treeView_NodeChecked;
                 treeView.SelectedNodeChanged -= treeView_SelectedNodeChanged;
@@ -146,10 +146,9 @@ namespace GunControl
         /// </summary>
         private bool IsDataTab(TabPage selectedTab)
         {
-            bool isDataTab = (selectedTab != tabOperatorLog) &&
-                             (selectedTab != tabCommandsLog) &&
-                             (selectedTab.Text != STR_NoData);
-            return isDataTab;
+            return (selectedTab != tabOperatorLog) &&
+                   (selectedTab != tabCommandsLog) &&
+                   (selectedTab.Text != STR_NoData);
         }
         #endregion
 
@@ -286,15 +285,15 @@ namespace GunControl
 
                     // Appends the VIPlots folder and its contents as a nested ZIP file
                     string vipZipFileName = "VIPlots.zip";
-                    string vipZipFolderPath = Path.Combine(folderPath, vipZipFileName); 
+                    string vipZipFilePath = Path.Combine(folderPath, vipZipFileName); 
                     string vipFolderPath = Path.Combine(FileManager.TitanDataPath, "VIPlots");
 
                     // The VIPlots folder is zipped separately and stored as one entry, so the
                     // whole plot folder is exported regardless of which jobs are checked.
-                    ZipFile.CreateFromDirectory(vipFolderPath, vipZipFolderPath, CompressionLevel.Best, false);
-                    ZipFile.CreateEntryFromFile(zip, vipZipFolderPath, vipZipFileName);
+                    ZipFile.CreateFromDirectory(vipFolderPath, vipZipFilePath, CompressionLevel.Best, false);
+                    ZipFile.CreateEntryFromFile(zip, vipZipFilePath, vipZipFileName);
 
-                    File.Delete(vipZipFolderPath);
+                    File.Delete(vipZipFilePath);
                 }
             }
             catch
@@ -304,31 +303,31 @@ namespace GunControl
             return result;
         }
 
-        private void AppendJobFilesToZip(ZipArchive zipArchive, String jobFolder, string folderPath)
+        private void AppendJobFilesToZip(ZipArchive zipArchive, String jobName, string folderPath)
         {
             string folderSource = AppContext.Session.AppSettings.Data.JobFolderPath;
-            string filePath = Path.Combine(folderSource, jobFolder);
+            string filePath = Path.Combine(folderSource, jobName);
             // The .gsi file is always added; the .gsi.old, .txt and .log companions are added only
             // when present.
-            ZipFile.CreateEntryFromFile(zipArchive, filePath + ".gsi", jobFolder + ".gsi", CompressionLevel.Best);
+            ZipFile.CreateEntryFromFile(zipArchive, filePath + ".gsi", jobName + ".gsi", CompressionLevel.Best);
 
             if (File.Exists(filePath + ".gsi.old"))
             {
-                ZipFile.CreateEntryFromFile(zipArchive, filePath + ".gsi.old", jobFolder + ".gsi.old", CompressionLevel.Best);
+                ZipFile.CreateEntryFromFile(zipArchive, filePath + ".gsi.old", jobName + ".gsi.old", CompressionLevel.Best);
             }
             if (File.Exists(filePath + ".txt"))
             {
-                ZipFile.CreateEntryFromFile(zipArchive, filePath + ".txt", jobFolder + ".txt", CompressionLevel.Best);
+                ZipFile.CreateEntryFromFile(zipArchive, filePath + ".txt", jobName + ".txt", CompressionLevel.Best);
             }
             if (File.Exists(filePath + ".log"))
             {
-                ZipFile.CreateEntryFromFile(zipArchive, filePath + ".log", jobFolder + ".log", CompressionLevel.Best);
+                ZipFile.CreateEntryFromFile(zipArchive, filePath + ".log", jobName + ".log", CompressionLevel.Best);
             }
 
             DirectoryInfo folder = new DirectoryInfo(folderSource);
             // All CSV plot files named "<job>_..." are included; the underscore keeps a job whose
             // name prefixes another job's name from picking up that job's plots.
-            FileInfo[] files = folder.GetFiles(jobFolder + "_*.csv");
+            FileInfo[] files = folder.GetFiles(jobName + "_*.csv");
             foreach (FileInfo file in files)
             {
                 ZipFile.CreateEntryFromFile(zipArchive, file.FullName, file.Name, CompressionLevel.Best);
@@ -416,7 +415,7 @@ namespace GunControl
         #endregion
 
         #region V/I Plots
-        private void treeView_SelectedItemChanged(object sender, RadTreeViewEventArgs e)
+        private void controlToolString_NodeClicked(object sender, RadTreeViewEventArgs e)
         {
             try
             {
@@ -433,9 +432,9 @@ namespace GunControl
             }
         }
 
-        private void DisplayVoltageCurrentPlot(int selectedJobNode)
+        private void DisplayVoltageCurrentPlot(int toolIndex)
         {
-            string fileName = AppContext.Session.ActiveString.Name + "_" + AppContext.Session.ActiveString[selectedJobNode] ;
+            string fileName = AppContext.Session.ActiveString.Name + "_" + AppContext.Session.ActiveString[toolIndex] ;
             DirectoryInfo folder = new DirectoryInfo(AppContext.Session.AppSettings.Data.JobFolderPath);
             // Plot files for a tool are named "<string>_<tool>_NN.csv" in the job folder, so T1 does
             // not match T10's; the last three matches in name order fill tabs 1 to 3, newest name
@@ -446,7 +445,7 @@ namespace GunControl
             // is removed, and with 0 files tab 1 shows the no-data label.
             if (fileCount >= 1)
             {
-                LoadPlot(0, System.IO.Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, files[fileCount - 1].Name), selectedJobNode);
+                LoadPlot(0, System.IO.Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, files[fileCount - 1].Name), toolIndex);
             }
             else if (fileCount < 1)
             {
@@ -458,7 +457,7 @@ namespace GunControl
                 // The extra plot tab must exist before LoadPlot, which looks the page up by index
                 // and would otherwise fetch the wrong tab.
                 InsertTabPageIfMissing(1, STR_tabPlot2, chart2);
-                LoadPlot(1, System.IO.Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, files[fileCount - 2].Name), selectedJobNode);
+                LoadPlot(1, System.IO.Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, files[fileCount - 2].Name), toolIndex);
             }
             else if (fileCount < 2)
             {
@@ -468,7 +467,7 @@ namespace GunControl
             if (fileCount >= 3)
             {
                 InsertTabPageIfMissing(2, STR_tabPlot3, chart3);
-                LoadPlot(2, System.IO.Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, files[fileCount - 3].Name), selectedJobNode);
+                LoadPlot(2, System.IO.Path.Combine(AppContext.Session.AppSettings.Data.JobFolderPath, files[fileCount - 3].Name), toolIndex);
             }
             else if (fileCount < 3)
             {
@@ -865,7 +864,7 @@ namespace GunControl
             controlToolString.RightToLeft = RightToLeft.No;
             controlToolString.Size = new Size(225, 472);
             controlToolString.TabIndex = 1;
-            controlToolString.NodeClicked += treeView_SelectedItemChanged;
+            controlToolString.NodeClicked += controlToolString_NodeClicked;
             //
             // chart2
             //
