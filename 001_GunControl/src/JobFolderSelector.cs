@@ -20,12 +20,12 @@ namespace GunControl
       {
         // Matching is by the last folder name only and applies only if that directory exists; an
         // unmatched name leaves the selection as it is.
-        DirectoryInfo test = new DirectoryInfo(value);
-        if (test.Exists)
+        DirectoryInfo folder = new DirectoryInfo(value);
+        if (folder.Exists)
         {
           foreach (Telerik.WinControls.UI.RadListDataItem item in comboBox.Items)
           {
-            if (item.Text == test.Name)
+            if (item.Text == folder.Name)
             {
               comboBox.SelectedItem = item;
               break;
@@ -42,7 +42,7 @@ namespace GunControl
       InitializeComponent();
     }
 
-    private void Form1_Load(object sender, EventArgs e)
+    private void JobFolderSelector_Load(object sender, EventArgs e)
     {
       RefreshFolders();
     }
@@ -57,14 +57,14 @@ namespace GunControl
 
     public void RefreshFolders()
     {
-      DirectoryInfo test = new DirectoryInfo(FileManager.TitanDataPath);
-      if (test.Exists)
+      DirectoryInfo folder = new DirectoryInfo(FileManager.TitanDataPath);
+      if (folder.Exists)
       {
         // The shown text is captured before Clear and restored only if the same folder still
         // exists, so a refresh keeps the current choice.
         string currText = comboBox.Text;
         comboBox.Items.Clear();
-        DirectoryInfo[] dirInfo = test.GetDirectories();
+        DirectoryInfo[] dirInfo = folder.GetDirectories();
         foreach (DirectoryInfo dir in dirInfo)
         {
           //Don't list VIPlots or USBDriverFiles folders.
@@ -176,7 +176,7 @@ namespace GunControl
       this.Controls.Add(this.comboBox);
       this.Name = "ControlJobFolderSelector";
       this.Size = new System.Drawing.Size(165, 27);
-      this.Load += new System.EventHandler(this.Form1_Load);
+      this.Load += new System.EventHandler(this.JobFolderSelector_Load);
       ((System.ComponentModel.ISupportInitialize)(this.comboBox)).EndInit();
       this.ResumeLayout(false);
       this.PerformLayout();
