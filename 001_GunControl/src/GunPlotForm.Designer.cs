@@ -36,7 +36,7 @@ namespace GunControl
                 timerPlotData.Tick -= new System.EventHandler(timerPlotData_Tick);
                 timerArt.Tick -= new System.EventHandler(timerArt_Tick);
 
-                buttonAbortClose.Click -= new System.EventHandler(GunPlot_Click);
+                buttonAbortClose.Click -= new System.EventHandler(buttonAbortClose_Click);
 
                 if (components != null) { components.Dispose(); }
             }
@@ -159,7 +159,7 @@ namespace GunControl
             this.buttonAbortClose.TabIndex = 0;
             this.buttonAbortClose.Text = "Close && run &Gun Check";
             this.buttonAbortClose.ThemeName = "Office2010Blue";
-            this.buttonAbortClose.Click += new System.EventHandler(this.GunPlot_Click);
+            this.buttonAbortClose.Click += new System.EventHandler(this.buttonAbortClose_Click);
             // 
             // pictureBox2
             // 

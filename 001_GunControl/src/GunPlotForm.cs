@@ -105,13 +105,13 @@ namespace GunControl
                                          STRING_ABORT_WaitText;
 
                 //Add gun information to the chart.
-                string serialState = gun.Status.ToString(TextFormatter.TextFormat);
+                string statusText = gun.Status.ToString(TextFormatter.TextFormat);
                 // The status text is changed for display only, so "Fired" reads as "Fire Enabled"
                 // before the shot has been confirmed.
-                serialState = serialState.Replace("Fired", "Fire Enabled");
+                statusText = statusText.Replace("Fired", "Fire Enabled");
                 // The plot window length is 30 seconds or 12 seconds, matching the limit used by
                 // timerPlotData_Tick.
-                chart.RenderPlot(gun.ToString() + ": " + serialState,
+                chart.RenderPlot(gun.ToString() + ": " + statusText,
                                  m_IsDetoWin30Sec ? 30 : TIMER_PLOT_DATA_DELAY);
 
                 //Show EFI lines on the chart? 
@@ -214,15 +214,15 @@ namespace GunControl
                         labelStatus.Text = "Aborting..please wait.";
                         // The port work runs on a separate thread so the UI thread stays free to
                         // handle the Invoke calls the sequences make.
-                        Thread threadX = new Thread(ThreadMethod_AbortWaitForResponse);
-                        threadX.Start();
+                        Thread thread = new Thread(ThreadMethod_AbortWaitForResponse);
+                        thread.Start();
                     }
                     else
                     {
                         //Close ports.
                         labelStatus.Text = "Trying to communicate..please wait.";
-                        Thread threadX = new Thread(ThreadMethod_Recover);
-                        threadX.Start();
+                        Thread thread = new Thread(ThreadMethod_Recover);
+                        thread.Start();
                     }
                 }
                 else //Shooting V/I capture was canceled or failed
@@ -243,8 +243,8 @@ namespace GunControl
 
                     //Recover from error.
                     labelStatus.Text = "Recovering from error..please wait.";
-                    Thread threadX = new Thread(ThreadMethod_ErrorRecovery);
-                    threadX.Start();
+                    Thread thread = new Thread(ThreadMethod_ErrorRecovery);
+                    thread.Start();
                 }
             }
             catch (Exception x)
@@ -466,8 +466,8 @@ namespace GunControl
             //Check for cross thread operation.
             if (buttonAbortClose.InvokeRequired)
             {
-                EventHandler<SequenceEventArgs> progressEvent = new EventHandler<SequenceEventArgs>(EventHandler_Complete);
-                Invoke(progressEvent, progressEvent, e); return;
+                EventHandler<SequenceEventArgs> completeEvent = new EventHandler<SequenceEventArgs>(EventHandler_Complete);
+                Invoke(completeEvent, completeEvent, e); return;
             }
 
             timerArt.Stop();
@@ -524,13 +524,13 @@ namespace GunControl
                 if (m_ComPortNew != null) { m_ComPortNew.Close(); }
 
                 // An aborted sequence in automated mode closes the form right away.
-                // m_IsTimerExpired is already true at this point, so GunPlot_Click closes instead
+                // m_IsTimerExpired is already true at this point, so buttonAbortClose_Click closes instead
                 // of aborting again.
                 if (AppContext.Session.AppSettings.Data.IsGunControlAutomated && 
                     m_IsSequenceAborted)  //G6 - Force close and run GunCheck
                 {
                     //Force closing and gun check, broadside tone for current gun
-                    GunPlot_Click(this, System.EventArgs.Empty);
+                    buttonAbortClose_Click(this, System.EventArgs.Empty);
                 }
             }
 
@@ -550,11 +550,11 @@ namespace GunControl
         {
             // Closing is blocked 3 seconds before the plot window ends: after 9 seconds with the
             // 12 second delay, or after 27 seconds with the 30 second setting.
-            int DataTime = (m_IsDetoWin30Sec ? 30 : TIMER_PLOT_DATA_DELAY) - 3;
+            int closeCutoffSec = (m_IsDetoWin30Sec ? 30 : TIMER_PLOT_DATA_DELAY) - 3;
             int elapsedHPTTime = (int)DateTime.Now.Subtract(m_TimerStartHPT).TotalSeconds;
 
             // This only disables the button. It is enabled again only in EventHandler_Complete.
-            if (buttonAbortClose.Enabled && elapsedHPTTime >= DataTime)
+            if (buttonAbortClose.Enabled && elapsedHPTTime >= closeCutoffSec)
             {
                 buttonAbortClose.Enabled = false;  //Disable the close button.
             }
@@ -590,7 +590,7 @@ namespace GunControl
         /// </summary>
         /// <param name="sender">Object that triggered the event.</param>
         /// <param name="e">Event arguments.</param>
-        void GunPlot_Click(object sender, System.EventArgs e)
+        void buttonAbortClose_Click(object sender, System.EventArgs e)
         {
             if (m_IsTimerExpired)
             {
