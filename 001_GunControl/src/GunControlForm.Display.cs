@@ -57,10 +57,10 @@ namespace GunControl
             }
         }
 
-        private void UpdateReadings(short safetySubVoltage, short safetySubCurrent, short maxCurrent, bool updateProgress = true)
+        private void UpdateReadings(short voltage, short current, short maxCurrent, bool updateProgress = true)
         {
-            voltageLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} V", safetySubVoltage);
-            currentLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} mA", safetySubCurrent);
+            voltageLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} V", voltage);
+            currentLabel.Text = Talvevex.Communication.TextFormatter.Format("{0} mA", current);
             // The max reading turns red only when it is strictly above the wireline current limit;
             // a value equal to the limit stays black.
             maxCurrentLabel.ForeColor = maxCurrent > AppContext.Session.WLSettings.CurrentLimit ? Color.Red : Color.Black;
@@ -102,18 +102,18 @@ namespace GunControl
             }
         }
 
-        private void UpdateReadings(short safetySubVoltage, short safetySubCurrent, short maxCurrent, double voltage, double temperature, bool updateProgress = true)
+        private void UpdateReadings(short voltage, short current, short maxCurrent, double toolVoltage, double toolTemperature, bool updateProgress = true)
         {
             // The base overload runs first so current and progress are refreshed before the tool
             // voltage and temperature labels replace the "NaN" placeholders set by
             // UpdateToolStatus.
-            UpdateReadings(safetySubVoltage, safetySubCurrent, maxCurrent, updateProgress);
+            UpdateReadings(voltage, current, maxCurrent, updateProgress);
             // The value is rounded to two places before formatting. For example, 12.345 becomes
             // "Tool: 12.35 V" under default midpoint rounding, or 12.34 if binary representation
             // puts it just below the midpoint.
-            toolVoltageLabel.Text = Talvevex.Communication.TextFormatter.Format("Tool: {0:0.00} V", Math.Round(voltage, 2));
+            toolVoltageLabel.Text = Talvevex.Communication.TextFormatter.Format("Tool: {0:0.00} V", Math.Round(toolVoltage, 2));
             string suffix = AppContext.Session.AppSettings.Data.IsTemperatureInCelsius ? "°C" : "°F";
-            temperatureLabel.Text = Talvevex.Communication.TextFormatter.Format("{0:0.00} {1}", Math.Round(temperature, 2), suffix);
+            temperatureLabel.Text = Talvevex.Communication.TextFormatter.Format("{0:0.00} {1}", Math.Round(toolTemperature, 2), suffix);
         }
 
         private void ApplyFormState()
