@@ -28,8 +28,8 @@ namespace GunControl
             this.operatorLogGroup = new Telerik.WinControls.UI.RadGroupBox();
             this.errorDialogButton = new Telerik.WinControls.UI.RadButton();
             this.operatorLogTextBox = new Telerik.WinControls.UI.RadTextBox();
-            this.armPictureBox = new System.Windows.Forms.PictureBox();
-            this.releasePictureBox = new System.Windows.Forms.PictureBox();
+            this.logoPictureBox = new System.Windows.Forms.PictureBox();
+            this.controlFirePictureBox = new System.Windows.Forms.PictureBox();
             this.operationGroup = new Telerik.WinControls.UI.RadGroupBox();
             this.stopDepthTextBox = new System.Windows.Forms.TextBox();
             this.onTheFlyLabel = new Telerik.WinControls.UI.RadLabel();
@@ -72,8 +72,8 @@ namespace GunControl
             this.operatorLogGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorDialogButton)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.operatorLogTextBox)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.armPictureBox)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.releasePictureBox)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.controlFirePictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.operationGroup)).BeginInit();
             this.operationGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.onTheFlyLabel)).BeginInit();
@@ -98,8 +98,8 @@ namespace GunControl
             this.operatorLogGroup.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
             this.operatorLogGroup.Controls.Add(this.errorDialogButton);
             this.operatorLogGroup.Controls.Add(this.operatorLogTextBox);
-            this.operatorLogGroup.Controls.Add(this.armPictureBox);
-            this.operatorLogGroup.Controls.Add(this.releasePictureBox);
+            this.operatorLogGroup.Controls.Add(this.logoPictureBox);
+            this.operatorLogGroup.Controls.Add(this.controlFirePictureBox);
             this.operatorLogGroup.Font = new System.Drawing.Font("Segoe UI", 12F);
             this.operatorLogGroup.HeaderText = "Operator Log";
             this.operatorLogGroup.Location = new System.Drawing.Point(244, 292);
@@ -132,25 +132,25 @@ namespace GunControl
             this.operatorLogTextBox.Size = new System.Drawing.Size(522, 155);
             this.operatorLogTextBox.TabIndex = 0;
             // 
-            // armPictureBox
+            // logoPictureBox
             // 
-            this.armPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
-            this.armPictureBox.Location = new System.Drawing.Point(192, 1);
-            this.armPictureBox.Name = "pictureBox1";
-            this.armPictureBox.Size = new System.Drawing.Size(60, 25);
-            this.armPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-            this.armPictureBox.TabIndex = 29;
-            this.armPictureBox.TabStop = false;
+            this.logoPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
+            this.logoPictureBox.Location = new System.Drawing.Point(192, 1);
+            this.logoPictureBox.Name = "pictureBox1";
+            this.logoPictureBox.Size = new System.Drawing.Size(60, 25);
+            this.logoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.logoPictureBox.TabIndex = 29;
+            this.logoPictureBox.TabStop = false;
             // 
-            // releasePictureBox
+            // controlFirePictureBox
             // 
-            this.releasePictureBox.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxControlFire.Image")));
-            this.releasePictureBox.Location = new System.Drawing.Point(256, 1);
-            this.releasePictureBox.Name = "pictureBoxControlFire";
-            this.releasePictureBox.Size = new System.Drawing.Size(132, 25);
-            this.releasePictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-            this.releasePictureBox.TabIndex = 28;
-            this.releasePictureBox.TabStop = false;
+            this.controlFirePictureBox.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxControlFire.Image")));
+            this.controlFirePictureBox.Location = new System.Drawing.Point(256, 1);
+            this.controlFirePictureBox.Name = "pictureBoxControlFire";
+            this.controlFirePictureBox.Size = new System.Drawing.Size(132, 25);
+            this.controlFirePictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.controlFirePictureBox.TabIndex = 28;
+            this.controlFirePictureBox.TabStop = false;
             // 
             // operationGroup
             // 
@@ -656,8 +656,8 @@ namespace GunControl
             this.operatorLogGroup.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.errorDialogButton)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.operatorLogTextBox)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.armPictureBox)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.releasePictureBox)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.controlFirePictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.operationGroup)).EndInit();
             this.operationGroup.ResumeLayout(false);
             this.operationGroup.PerformLayout();

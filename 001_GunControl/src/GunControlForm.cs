@@ -92,8 +92,8 @@ namespace GunControl
         private RadLabel onTheFlyLabel;
         private TextBox stopDepthTextBox;
         private RadButton errorDialogButton;
-        private PictureBox armPictureBox;
-        private PictureBox releasePictureBox;
+        private PictureBox logoPictureBox;
+        private PictureBox controlFirePictureBox;
         private Windows8Theme windowsTheme;
         // Lookup table of states and their text
         private static readonly Dictionary<FormState, string> StateMessages = new Dictionary<FormState, string>()
