@@ -37,12 +37,10 @@ namespace GunControl
         public static SpsDataDisplay DataDisplay { get; set; }
 
         /// <summary>
-        /// One background colour that the forms read under several names.
+        /// The background colour of the forms; the licence agreement form reads it as GradientColor2.
         /// </summary>
         public static readonly Color FormBackColor = Color.FromArgb(219, 231, 245);
-        public static readonly Color AppColor = FormBackColor, formBackColor = FormBackColor, FormColor = FormBackColor,
-            BackgroundColor = FormBackColor, MainColor = FormBackColor, ForegroundNormalColor = FormBackColor,
-            GradientColor2 = FormBackColor, ChartBackColor = FormBackColor;
+        public static readonly Color GradientColor2 = FormBackColor;
         public static readonly Color ColorGreen = Color.FromArgb(222, 240, 222);
 
         /// <summary>

@@ -10,10 +10,10 @@ namespace GunControl {
 
         public FirmwareUpdateForm() {
             InitializeComponent();
-            this.BackColor = AppContext.ForegroundNormalColor;
+            this.BackColor = AppContext.FormBackColor;
         }
         void FormPerfPCCPBootloader_Load(object sender, EventArgs e) {
-            this.BackColor = AppContext.ForegroundNormalColor;
+            this.BackColor = AppContext.FormBackColor;
 
             //Get if we want to check that the firmware loaded is the same as the software
             checkBoxFirmware.CheckState = (AppContext.Session.AppSettings.Data.CheckPerfUnitFirmware == true) ? CheckState.Checked : CheckState.Unchecked;

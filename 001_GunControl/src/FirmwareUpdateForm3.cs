@@ -41,7 +41,7 @@ namespace GunControl
 
         private void FormLoad(object sender, EventArgs e)
         {
-            this.BackColor = AppContext.MainColor;
+            this.BackColor = AppContext.FormBackColor;
             // The bootloader must exist before SetHexFileName runs, because that method writes to
             // bootloader.HexFileName.
             this.bootloader = new PIC32(new EventHandler<ProgressEventArgs>(this.SerialPortUpdateComplete));

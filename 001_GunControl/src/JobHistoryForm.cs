@@ -110,11 +110,11 @@ namespace GunControl
         #region Form
         private void FormHistory_Load(object sender, EventArgs e)
         {
-            BackColor = AppContext.FormColor ;
-            tabPlot1.BackColor = AppContext.FormColor ;
-            tabOperatorLog.BackColor = AppContext.FormColor ;
-            tabCommandsLog.BackColor = AppContext.FormColor ;
-            tabSpsPlot.BackColor = AppContext.FormColor ;
+            BackColor = AppContext.FormBackColor ;
+            tabPlot1.BackColor = AppContext.FormBackColor ;
+            tabOperatorLog.BackColor = AppContext.FormBackColor ;
+            tabCommandsLog.BackColor = AppContext.FormBackColor ;
+            tabSpsPlot.BackColor = AppContext.FormBackColor ;
 
             Text = Text + " - " + FileManager.Version;
             ((RadDropDownButtonElement)buttonExport.DropDownButtonElement).ToolTipText = "Exports the job history for the selected job(s).";
@@ -507,7 +507,7 @@ namespace GunControl
                     break;
             }
             TabPage tabPage = tabControl.TabPages[tabPageIndex];
-            tabPage.BackColor = AppContext.FormColor;
+            tabPage.BackColor = AppContext.FormBackColor;
             tabPage.Text = System.IO.Path.GetFileNameWithoutExtension(fileName);
             string dateTimeLabel = File.GetLastWriteTime(fileName).ToString(TextFormatter.TextFormat) + ", " + BuildToolDescription(itemIndex);
             chart.LoadCsvPlot(fileName, dateTimeLabel, GetDetonationDelay(itemIndex));
@@ -541,7 +541,7 @@ namespace GunControl
             if (chart != null)
             {
                 TabPage tabPage = tabControl.SelectedTab;
-                tabPage.BackColor = AppContext.FormColor;
+                tabPage.BackColor = AppContext.FormBackColor;
                 tabPage.Text = System.IO.Path.GetFileNameWithoutExtension(chart.FileName);
             }
         }

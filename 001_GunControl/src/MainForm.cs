@@ -101,7 +101,7 @@ namespace GunControl {
         private void FormMain_Load ( object sender, EventArgs e ) {
 
             this.SetToolTips ();
-            BackColor = AppContext.AppColor;
+            BackColor = AppContext.FormBackColor;
             Text += " - " + FileManager.Version;
 
             CheckDisplayDpiIsStandard ();

@@ -114,7 +114,7 @@ namespace GunControl
             this.timer.Interval = OutOfRangeTimeSpan.Seconds * 1000;
             this.timer.Start();
             ConfigureDevice();
-            this.chart.BackColor = AppContext.ChartBackColor;
+            this.chart.BackColor = AppContext.FormBackColor;
             ConfigureChart();
             this.DisplayV_I = true;
             InitializeChart();

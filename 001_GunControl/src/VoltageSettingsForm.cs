@@ -33,7 +33,7 @@ namespace GunControl
 
         private void SettingsReleaseToolElectronicForm_Load(object sender, EventArgs e)
         {
-            this.BackColor = AppContext.formBackColor;
+            this.BackColor = AppContext.FormBackColor;
             toolTipControls();
         }
 

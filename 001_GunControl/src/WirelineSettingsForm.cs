@@ -16,7 +16,7 @@ namespace GunControl
         public WirelineSettingsForm()
         {
             InitializeComponent();
-            this.BackColor = AppContext.BackgroundColor;
+            this.BackColor = AppContext.FormBackColor;
             SetToolTips();
         }
 
