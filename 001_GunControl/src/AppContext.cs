@@ -92,10 +92,5 @@ namespace GunControl
             }
             return form != null;
         }
-
-        public static bool ActivateFormPdf(string path, out Form form)
-        {
-            return DocumentOpen(path, out form);
-        }
     }
 }

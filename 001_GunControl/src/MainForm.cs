@@ -700,7 +700,7 @@ namespace GunControl {
         private void buttonHelp_Click ( object sender, EventArgs e ) {
             Form form = null;
             var pdf = FileManager.TitanDataPath + "ControlFire_User_Manual.pdf";
-            if ( AppContext.ActivateFormPdf ( pdf, out form ) == true ) {
+            if ( AppContext.DocumentOpen ( pdf, out form ) == true ) {
                 form.BringToFront ();
             } else {
                 FileManager.OpenFile ( pdf );
@@ -718,7 +718,7 @@ namespace GunControl {
         private void menuItemTroubleshootingGuide_Click ( object sender, EventArgs e ) {
             Form form = null;
             var pdf = FileManager.TitanDataPath + "Controlfire_Troubleshooting_Guide.pdf";
-            if ( AppContext.ActivateFormPdf ( pdf, out form ) == true ) {
+            if ( AppContext.DocumentOpen ( pdf, out form ) == true ) {
                 form.BringToFront ();
             } else {
                 FileManager.OpenFile ( pdf );
