@@ -1,9 +1,0 @@
-using System.IO.Ports;
-using System.Windows.Forms;
-using Talvevex.ControlFire.Resources;
-using Talvevex.Communication;
-
-
-namespace Talvevex.ControlFire
-{
-}
