@@ -23,18 +23,18 @@ namespace Talvevex.CFSoftware
         private event EventHandler<PSEventArgs> DeltaDone;
         private event EventHandler<SequenceEventArgs> EndDone;
 
-        private bool _sequenceStatus;
         private bool _sequenceDone;
+        private bool _sequencePassed;
         private bool _safetySubVerified;
         private bool _stopBtnReset;
-        private bool _switchHibernated;
+        private bool _endOfStringExpected;
 
         private ToolString _toolstring;
         private AppSettings _appSettings;
         private WirelineSettingCollection _wlPsSettings;
         private short _sequenceCurrent;
         private int _gunCountChecked;  // can only be odd. i.e. 1, 3, n
-        private PerfUnitComPort psTool;
+        private PerfUnitComPort _port;
 
         public SkipTool(int gunCheckCount, AppSettings appSettings, WirelineSettingCollection wlPsSettings,
             ToolString toolString, EventHandler<PSEventArgs> startDone,
@@ -76,7 +76,7 @@ namespace Talvevex.CFSoftware
                 string caption = _gunCountChecked - 1 == 1 ? " switch" : " switches";
 
                 Logger.WriteOperator(Name, "Searching for " + TextFormatter.Format("{0}", _gunCountChecked - 1) + caption);
-                psTool = new PerfUnitComPort(_appSettings.ComPort);
+                _port = new PerfUnitComPort(_appSettings.ComPort);
 
                 if (!StartSequence())
                 {
@@ -86,7 +86,7 @@ namespace Talvevex.CFSoftware
 
                 int switchIndex = 0;
 
-                _switchHibernated = false;
+                _endOfStringExpected = false;
                 // The last position reached is checked outside the loop with Delta(false), so the
                 // loop stops two short of the gun count. For example, a gun count of 5 gives
                 // checkIndex 3: positions 0 to 2 are checked in the loop and position 3 after it.
@@ -111,7 +111,7 @@ namespace Talvevex.CFSoftware
 
                 // From here on Hibernate accepts an end-of-string reply as a pass, because the
                 // final position is expected to be the end of the string.
-                _switchHibernated = true;
+                _endOfStringExpected = true;
                 // This is true only when the loop ran to completion without a break. After a
                 // failure the final check is skipped.
                 if (switchIndex == checkIndex)
@@ -149,10 +149,10 @@ namespace Talvevex.CFSoftware
                     DisableAbort(this, new EventArgs());
                 }
 
-                if (psTool != null)
+                if (_port != null)
                 {
-                    psTool.Close();
-                    psTool = null;
+                    _port.Close();
+                    _port = null;
                 }
 
                 if (EndDone != null)
@@ -172,21 +172,21 @@ namespace Talvevex.CFSoftware
         private bool StartSequence()
         {
             // This value is only a default. OnStartDone overwrites it before the wait below ends.
-            _sequenceDone = true;
-            _sequenceStatus = false;
+            _sequencePassed = true;
+            _sequenceDone = false;
 
 
-            new SequenceStart(psTool, _wlPsSettings.Voltage, _wlPsSettings.CurrentLimit, OnStartDone, true);
+            new SequenceStart(_port, _wlPsSettings.Voltage, _wlPsSettings.CurrentLimit, OnStartDone, true);
 
-            // This blocks the calling thread until the callback sets _sequenceStatus. The flag is
+            // This blocks the calling thread until the callback sets _sequenceDone. The flag is
             // cleared above first so a value left over from an earlier step cannot end the wait
             // early.
-            while (!_sequenceStatus)
+            while (!_sequenceDone)
             {
                 Thread.Sleep(5);
             }
 
-            return _sequenceDone;
+            return _sequencePassed;
         }
 
         private void OnStartDone(object sender, PSEventArgs e)
@@ -200,8 +200,8 @@ namespace Talvevex.CFSoftware
             // that value.
             _sequenceCurrent = e.SequencePassed ? e.CurrentNow : (short)0;
 
-            _sequenceDone = e.SequencePassed;
-            _sequenceStatus = true;
+            _sequencePassed = e.SequencePassed;
+            _sequenceDone = true;
         }
 
         /// <returns>returns false when fails.</returns>
@@ -209,8 +209,8 @@ namespace Talvevex.CFSoftware
         {
             // This is false only for position 0 and true for every later position.
             bool firstTime = xpos > 0;
+            _sequencePassed = false;
             _sequenceDone = false;
-            _sequenceStatus = false;
 
             ToolNode tn = _toolstring[xpos];
 
@@ -225,32 +225,32 @@ namespace Talvevex.CFSoftware
             // _safetySubVerified is set, later safety subs go through SequenceVerify.
             if (tn is SafetySubNode && !_safetySubVerified)
             {
-                new QuerySafetySub(tn, psTool, firstTime, _sequenceCurrent, _appSettings, OnVerifyAllDone);
+                new QuerySafetySub(tn, _port, firstTime, _sequenceCurrent, _appSettings, OnSafetySubDone);
 
             }
             else if (tn is MotorizedReleaseToolNode)
             {
-                // Release tools use the same query but finish in OnVerifyAllDone2. That handler
-                // never sets _safetySubVerified.
-                new QuerySafetySub(tn, psTool, firstTime, _sequenceCurrent, _appSettings, OnVerifyAllDone2);
+                // Release tools use the same query but finish in OnMotorizedReleaseDone. That
+                // handler never sets _safetySubVerified.
+                new QuerySafetySub(tn, _port, firstTime, _sequenceCurrent, _appSettings, OnMotorizedReleaseDone);
             }
             else
             {
-                new SequenceVerify(tn, psTool, firstTime, _sequenceCurrent, OnVerifyDone);
+                new SequenceVerify(tn, _port, firstTime, _sequenceCurrent, OnVerifyDone);
             }
 
-            while (!_sequenceStatus)
+            while (!_sequenceDone)
             {
                 Thread.Sleep(5);
             }
 
             // A node is put to sleep only after a successful verify.
-            if (_sequenceDone)
+            if (_sequencePassed)
             {
                 Hibernate(tn);
             }
 
-            return _sequenceDone;
+            return _sequencePassed;
         }
 
 
@@ -258,17 +258,17 @@ namespace Talvevex.CFSoftware
         {
             SequenceGenericEventArgs hibernateSg;
             // This call fills hibernateSg before it returns, so no wait loop is needed.
-            new SequenceGeneric(tn, psTool, CommandId.Hibernate, 0x01, out hibernateSg);
+            new SequenceGeneric(tn, _port, CommandId.Hibernate, 0x01, out hibernateSg);
 
             if (!hibernateSg.SequencePassed)
             {
-                if (_switchHibernated)
+                if (_endOfStringExpected)
                 {
                     if (hibernateSg.EndOfStringDetected)
                     {
                         Logger.WriteOperator(Name, hibernateSg.ErrorMessage + " - Correct End of String Found");
-                        // An end-of-string reply counts as a pass only once _switchHibernated is
-                        // set. Before that it is logged as incorrect and left failing.
+                        // An end-of-string reply counts as a pass only once _endOfStringExpected
+                        // is set. Before that it is logged as incorrect and left failing.
                         hibernateSg.SequencePassed = true;
                     }
                 }
@@ -283,9 +283,9 @@ namespace Talvevex.CFSoftware
 
             // This overwrites the verify result, so VerifySwitch returns false when the hibernate
             // fails.
-            _sequenceDone = hibernateSg.SequencePassed;
+            _sequencePassed = hibernateSg.SequencePassed;
 
-            if (_sequenceDone)
+            if (_sequencePassed)
             {
                 // The reply packet is cast only on success, when a reply is expected to exist.
                 CommandProtocolB pB = (CommandProtocolB)hibernateSg.ReplyPacket;
@@ -298,7 +298,7 @@ namespace Talvevex.CFSoftware
             }
         }
 
-        private void OnVerifyAllDone(object sender, AllSwitchesEventArgs e)
+        private void OnSafetySubDone(object sender, AllSwitchesEventArgs e)
         {
             if (e.SequencePassed)
             {
@@ -317,16 +317,16 @@ namespace Talvevex.CFSoftware
                 VerifySafetySubDone(this, e);
             }
 
-            _sequenceDone = e.SequencePassed;
+            _sequencePassed = e.SequencePassed;
 
             if (e.SequencePassed)
             {
                 _safetySubVerified = true;
             }
-            _sequenceStatus = true;
+            _sequenceDone = true;
         }
 
-        private void OnVerifyAllDone2(object sender, AllSwitchesEventArgs e)
+        private void OnMotorizedReleaseDone(object sender, AllSwitchesEventArgs e)
         {
             if (e.SequencePassed)
             {
@@ -345,8 +345,8 @@ namespace Talvevex.CFSoftware
                 VerifySafetySubDone(this, e);
             }
 
-            _sequenceDone = e.SequencePassed;
-            _sequenceStatus = true;
+            _sequencePassed = e.SequencePassed;
+            _sequenceDone = true;
         }
 
         private void OnVerifyDone(object sender, SwitchAndPSEventArgs e)
@@ -368,8 +368,8 @@ namespace Talvevex.CFSoftware
                 VerifyDone(this, e);
             }
 
-            _sequenceDone = e.SequencePassed;
-            _sequenceStatus = true;
+            _sequencePassed = e.SequencePassed;
+            _sequenceDone = true;
         }
 
         /// <returns>returns false when fails.</returns>
@@ -388,18 +388,18 @@ namespace Talvevex.CFSoftware
                 deltaLimit = first && xpos + 1 < _toolstring.Count ? _toolstring[xpos + 1].DeltaCurrentLimit : 150;
             }
 
+            _sequencePassed = false;
             _sequenceDone = false;
-            _sequenceStatus = false;
 
-            new SequenceDelta(psTool, first, deltaLimit,
+            new SequenceDelta(_port, first, deltaLimit,
                 _sequenceCurrent, OnDeltaDone, true);
 
-            while (!_sequenceStatus)
+            while (!_sequenceDone)
             {
                 Thread.Sleep(5);
             }
 
-            return _sequenceDone;
+            return _sequencePassed;
         }
 
 
@@ -417,8 +417,8 @@ namespace Talvevex.CFSoftware
                 DeltaDone(this, e);
             }
 
-            _sequenceDone = e.SequencePassed;
-            _sequenceStatus = true;
+            _sequencePassed = e.SequencePassed;
+            _sequenceDone = true;
         }
 
 
@@ -430,10 +430,10 @@ namespace Talvevex.CFSoftware
             {
                 DisableAbort(this, new EventArgs());
             }
-            _sequenceStatus = false;
-            new SequenceEnd(psTool, OnEndDone);
+            _sequenceDone = false;
+            new SequenceEnd(_port, OnEndDone);
 
-            while (!_sequenceStatus)
+            while (!_sequenceDone)
             {
                 Thread.Sleep(5);
             }
@@ -442,7 +442,7 @@ namespace Talvevex.CFSoftware
         private void OnEndDone(object sender, SequenceEventArgs e)
         {
             // Only the wait is released here. The result of the end sequence is not checked.
-            _sequenceStatus = true;
+            _sequenceDone = true;
         }
         #endregion
     }
