@@ -18,14 +18,14 @@ namespace Talvevex.CFSoftware
         private double tooltemp = double.NaN;
         private ERTState releaseState = ERTState.Open;
 
-        private bool abort;
+        private bool passed;
         private bool delayCheck;
-        private bool gunSwitchErrorFlag;
+        private bool isDeltaChecked;
         private byte toolUnitId;
         
         private short capV;
-        private short ihit;
-        private short imax;
+        private short currentNow;
+        private short currentMax;
         private ToolNode node;
         private PerfUnitComPort port;
    
@@ -34,8 +34,8 @@ namespace Talvevex.CFSoftware
        {
            this.node = tool;
            this.port = port;
-           this.gunSwitchErrorFlag = isDeltaChecked;
-           this.ihit = lastCurrent;
+           this.isDeltaChecked = isDeltaChecked;
+           this.currentNow = lastCurrent;
            this.appSettings = appSettings;
            this.SequenceDone += sequenceDone;
            StartSequence();
@@ -66,9 +66,8 @@ namespace Talvevex.CFSoftware
             {
                 if (this.SequenceDone != null)
                 {
-                    // abort here holds the pass flag of the last step that ran, not an abort
-                    // request.
-                    this.SequenceDone(this, new AllSwitchesEventArgs(abort, errorMessage, toolUnitId, this.ihit, this.imax, this.capV, releaseState, this.cap, tooltemp));
+                    // passed holds the pass flag of the last step that ran.
+                    this.SequenceDone(this, new AllSwitchesEventArgs(passed, errorMessage, toolUnitId, this.currentNow, this.currentMax, this.capV, releaseState, this.cap, tooltemp));
                 }
             }
         }
@@ -88,7 +87,7 @@ namespace Talvevex.CFSoftware
             {
                 Thread.Sleep(5);
             }
-            return abort;
+            return passed;
         }
 
         private void ReceivedSafetyValues(object sender, SafetySubEventArgs e)
@@ -105,19 +104,19 @@ namespace Talvevex.CFSoftware
                 // converted, for example 100 C gives 212 F.
                 if (e.SafetySubTemperature >= -40 && e.SafetySubTemperature <= 220)
                 {
-                    this.tooltemp = this.appSettings.IsTemperatureInCelsius ? e.SafetySubTemperature : ConvertCelciusToFehr(e.SafetySubTemperature);
+                    this.tooltemp = this.appSettings.IsTemperatureInCelsius ? e.SafetySubTemperature : ConvertCelsiusToFahrenheit(e.SafetySubTemperature);
                 }
             }
             else
             {
-                this.abort = false;
+                this.passed = false;
             }
             this.delayCheck = true;
         }
 
-        private static double ConvertCelciusToFehr(double celcium)
+        private static double ConvertCelsiusToFahrenheit(double celsius)
         {
-            return (1.8 * celcium) + 32;
+            return (1.8 * celsius) + 32;
         }
 
         private bool GetUnitId()
@@ -126,15 +125,15 @@ namespace Talvevex.CFSoftware
             new SequenceGeneric(node, port, CommandId.GET_UNITID, 0, out sendArgs);
             // Throws when the reply is null or not a CommandProtocolB, and the exception ends the
             // whole query in StartSequence.
-            CommandProtocolB tempReply = (CommandProtocolB)sendArgs.ReplyPacket;
-            this.toolUnitId = tempReply.ToolUnitId;
-            this.abort = sendArgs.SequencePassed;
+            CommandProtocolB reply = (CommandProtocolB)sendArgs.ReplyPacket;
+            this.toolUnitId = reply.ToolUnitId;
+            this.passed = sendArgs.SequencePassed;
 
-            if (!tempReply.ToolTimeoutNoResponse)
+            if (!reply.ToolTimeoutNoResponse)
             {
                 Logger.WriteOperator("Gun Check", "Switch: " + TextFormatter.UnitIdToString(this.toolUnitId) + " - Found");
             }
-            return abort;
+            return passed;
         }
 
         /// <summary>
@@ -144,25 +143,25 @@ namespace Talvevex.CFSoftware
         private bool DoActualDeltaCheck()
         {
             this.delayCheck = false;
-            this.abort = true;
-            // ihit is passed in as the previous current and is replaced with the new current when
-            // DeltaDone runs.
-            new SequenceDelta(port, gunSwitchErrorFlag, node.DeltaCurrentLimit, this.ihit, this.DeltaDone, true);
+            this.passed = true;
+            // currentNow is passed in as the previous current and is replaced with the new current
+            // when DeltaDone runs.
+            new SequenceDelta(port, isDeltaChecked, node.DeltaCurrentLimit, this.currentNow, this.DeltaDone, true);
 
             //Loop until done
             while (this.delayCheck == false)
             {
                 Thread.Sleep(5);
             }
-            return abort;
+            return passed;
         }
 
         private void DeltaDone(object sender, PSEventArgs e)
         {
             this.capV = e.Voltage;
-            this.ihit = e.CurrentNow;
-            this.imax = e.CurrentMax;
-            this.abort = e.SequencePassed;
+            this.currentNow = e.CurrentNow;
+            this.currentMax = e.CurrentMax;
+            this.passed = e.SequencePassed;
             this.delayCheck = true;
         }
 
@@ -176,17 +175,17 @@ namespace Talvevex.CFSoftware
             new SequenceGeneric(node, port, CommandId.GET_RELEASETOOL_STATE, 1, out sendArgs);
             if (sendArgs.SequencePassed)
             {
-                CommandProtocolB temp = (sendArgs.ReplyPacket as CommandProtocolB);
-                if (temp != null)
+                CommandProtocolB reply = (sendArgs.ReplyPacket as CommandProtocolB);
+                if (reply != null)
                 {
                     // Equal flags give Closed when both are set and Open when both are clear;
                     // shorted but not armed gives Unknown, and armed but not shorted gives Armed.
-                    if (temp.DetoShorted == temp.DetoArmed)
+                    if (reply.DetoShorted == reply.DetoArmed)
                     {
-                        releaseState = temp.DetoShorted ? ERTState.Closed : ERTState.Open;
+                        releaseState = reply.DetoShorted ? ERTState.Closed : ERTState.Open;
                         message = "The Talvevex Release Tool - Electronic status is: " + releaseState.ToString().ToUpperInvariant();
                     }
-                    else if (temp.DetoShorted == true)
+                    else if (reply.DetoShorted == true)
                     {
                         releaseState = ERTState.Unknown;
                     }
@@ -197,8 +196,8 @@ namespace Talvevex.CFSoftware
 
                     // The cast cannot be null because this method runs only when the node is a
                     // MotorizedReleaseToolNode.
-                    MotorizedReleaseToolNode tempToolSting = (node as MotorizedReleaseToolNode);
-                    tempToolSting.ReleaseState = releaseState;
+                    MotorizedReleaseToolNode releaseTool = (node as MotorizedReleaseToolNode);
+                    releaseTool.ReleaseState = releaseState;
                 }
             }
             else
