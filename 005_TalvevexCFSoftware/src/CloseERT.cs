@@ -17,7 +17,7 @@ namespace Talvevex.CFSoftware
         private AppSettings appSettings;
         private WirelineSettingCollection wlSettings;
         private SequenceGenericEventArgs sendArgs;
-        private bool delayCheck;
+        private bool isDone;
         private event EventHandler<SequenceGenericEventArgs> SequenceDone;
 
         public CloseERT(ToolNode node, byte armedSwitchStateId, AppSettings appSettings, WirelineSettingCollection wlSettings,
@@ -46,9 +46,9 @@ namespace Talvevex.CFSoftware
                     if (sendArgs.SequencePassed)
                     {
                         new SequenceSetVoltage(port, appSettings.ReleaseToolElectronicVoltage, Cpulse_Done);
-                        // Blocks the calling thread until Cpulse_Done sets delayCheck; if the
+                        // Blocks the calling thread until Cpulse_Done sets isDone; if the
                         // voltage sequence never calls back, this loop does not end.
-                        while (delayCheck == false)
+                        while (isDone == false)
                         {
                             Thread.Sleep(10);
                         }
@@ -81,7 +81,7 @@ namespace Talvevex.CFSoftware
             // Only the pass flag is taken from the voltage result; the message and reply of the
             // GET_EXTRADREGS step stay in sendArgs.
             sendArgs.SequencePassed = e.SequencePassed;
-            delayCheck = true;
+            isDone = true;
         }
    }
 }

@@ -14,7 +14,7 @@ namespace Talvevex.CFSoftware
         public const string Name = "Enable Fire";
         private bool abort;
         public event EventHandler<EventArgs> DisableAbort;
-        private bool delayCheck;
+        private bool isDone;
 
         private byte fireArmedStateId;
         private int gunCheckCount;
@@ -93,7 +93,7 @@ namespace Talvevex.CFSoftware
 
         private void EnableFireMainSequenceA()
         {
-            this.delayCheck = false;
+            this.isDone = false;
             List<ToolNode> tempNodes = (List<ToolNode>)toolString;
             // gunCheckCount is 1-based: a count of 1 selects the first node, and 0 or a count
             // above the node count throws.
@@ -102,7 +102,7 @@ namespace Talvevex.CFSoftware
 
             // Waits for FireDone; an abort on this thread is the way out if the callback never
             // comes.
-            while (this.delayCheck == false)
+            while (this.isDone == false)
             {
                 Thread.Sleep(5);
             }
@@ -111,7 +111,7 @@ namespace Talvevex.CFSoftware
         private void FireDone(object sender, PSEventArgs e)
         {
             fireArgs = e;
-            this.delayCheck = true;
+            this.isDone = true;
         }
     }
 }

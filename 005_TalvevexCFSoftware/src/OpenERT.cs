@@ -16,7 +16,7 @@ namespace Talvevex.CFSoftware
         private AppSettings appSettings;
         private WirelineSettingCollection wlSettings;
         private SequenceGenericEventArgs sendArgs;
-        private bool delayCheck;
+        private bool isDone;
         private event EventHandler<SequenceGenericEventArgs> SequenceDone;
 
         public OpenERT(ToolNode node, byte armedSwitchStateId, AppSettings appSettings, WirelineSettingCollection wlSettings,
@@ -44,8 +44,8 @@ namespace Talvevex.CFSoftware
                     if (sendArgs.SequencePassed)
                     {
                         new SequenceSetVoltage(port, appSettings.ReleaseToolElectronicVoltage, Cpulse_Done);
-                        // Blocks until Cpulse_Done sets delayCheck; there is no timeout.
-                        while (delayCheck == false)
+                        // Blocks until Cpulse_Done sets isDone; there is no timeout.
+                        while (isDone == false)
                         {
                             Thread.Sleep(10);
                         }
@@ -73,7 +73,7 @@ namespace Talvevex.CFSoftware
         {
             // Copies only the voltage step's pass flag into the result sent by Start.
             sendArgs.SequencePassed = e.SequencePassed;
-            delayCheck = true;
+            isDone = true;
         }
     }
 }

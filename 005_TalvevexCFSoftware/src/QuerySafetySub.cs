@@ -19,7 +19,7 @@ namespace Talvevex.CFSoftware
         private ERTState releaseState = ERTState.Open;
 
         private bool passed;
-        private bool delayCheck;
+        private bool isDone;
         private bool isDeltaChecked;
         private byte toolUnitId;
         
@@ -79,11 +79,11 @@ namespace Talvevex.CFSoftware
         private bool RunSafetySubQuery()
         {
             // The flag keeps the delta check's result unless the safety sub query fails.
-            this.delayCheck = false;
+            this.isDone = false;
             new SequenceSafetySubQuery(node, port, this.ReceivedSafetyValues);
 
             //Loop until done
-            while (this.delayCheck == false)
+            while (this.isDone == false)
             {
                 Thread.Sleep(5);
             }
@@ -111,7 +111,7 @@ namespace Talvevex.CFSoftware
             {
                 this.passed = false;
             }
-            this.delayCheck = true;
+            this.isDone = true;
         }
 
         private static double ConvertCelsiusToFahrenheit(double celsius)
@@ -142,14 +142,14 @@ namespace Talvevex.CFSoftware
         /// <returns>True if the delta check sequence passed</returns>
         private bool DoActualDeltaCheck()
         {
-            this.delayCheck = false;
+            this.isDone = false;
             this.passed = true;
             // currentNow is passed in as the previous current and is replaced with the new current
             // when DeltaDone runs.
             new SequenceDelta(port, isDeltaChecked, node.DeltaCurrentLimit, this.currentNow, this.DeltaDone, true);
 
             //Loop until done
-            while (this.delayCheck == false)
+            while (this.isDone == false)
             {
                 Thread.Sleep(5);
             }
@@ -162,7 +162,7 @@ namespace Talvevex.CFSoftware
             this.currentNow = e.CurrentNow;
             this.currentMax = e.CurrentMax;
             this.passed = e.SequencePassed;
-            this.delayCheck = true;
+            this.isDone = true;
         }
 
         /// <summary>
