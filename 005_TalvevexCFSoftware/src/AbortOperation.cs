@@ -70,7 +70,7 @@ namespace Talvevex.CFSoftware
 
             // The constructed sequence is not kept; completion arrives only through sa_done, which
             // sets the flag this loop polls.
-            SequenceAbort sa = new SequenceAbort(_port, _wireline.CurrentLimit, sa_done);
+            new SequenceAbort(_port, _wireline.CurrentLimit, sa_done);
 
             while (!_done)
             {

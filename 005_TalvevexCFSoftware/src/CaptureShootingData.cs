@@ -103,7 +103,6 @@ namespace Talvevex.CFSoftware
         {
             isWaiting = false;
             passed = false;
-            bool status = false;
             // The same 30 or 12 choice is made in ReadShootingData, so the two stay in step. The
             // value must fit in a byte for the sequence.
             int detoWinDelay = ((GunNode)node).IsDetoWin30Sec ? 30 : 12;
@@ -116,8 +115,7 @@ namespace Talvevex.CFSoftware
                 System.Threading.Thread.Sleep(5);
             }
             Logger.WriteOperatorSequenceEnd("Sequence Shooting Capture Start");
-            status = passed;
-            return status;
+            return passed;
         }
 
         private void ShootingCaptureStartLongSequenceDelegate(object sender, SequenceEventArgs e)

@@ -159,7 +159,7 @@ namespace Talvevex.CFSoftware
             isDone = false;   //  Default wait to done
             sequencePassed = false;   //  Default sequence failed
 
-            SequenceStart start = new SequenceStart(comPort, wlPsSettings.Voltage, wlPsSettings.CurrentLimit, OnStartDone, true);
+            new SequenceStart(comPort, wlPsSettings.Voltage, wlPsSettings.CurrentLimit, OnStartDone, true);
             // The sequence reports through OnStartDone on another thread, and this busy-wait polls
             // isDone every 5 ms until that callback runs. isDone must be cleared before the
             // sequence is created, or a fast callback would be lost.
@@ -209,15 +209,15 @@ namespace Talvevex.CFSoftware
             // falls through to the plain verify path.
             if (node is SafetySubNode && safetySubVerified == false)
             {
-                QuerySafetySub bog = new QuerySafetySub(node, comPort, queryOnly, lastCurrent, appSettings, OnSafetySubDone);
+                new QuerySafetySub(node, comPort, queryOnly, lastCurrent, appSettings, OnSafetySubDone);
             }
             else if (node is MotorizedReleaseToolNode)
             {
-                QuerySafetySub bog = new QuerySafetySub(node, comPort, queryOnly, lastCurrent, appSettings, OnMotorizedReleaseDone);
+                new QuerySafetySub(node, comPort, queryOnly, lastCurrent, appSettings, OnMotorizedReleaseDone);
             }
             else
             {
-                SequenceVerify bob = new SequenceVerify(node, comPort, queryOnly, lastCurrent, OnVerifyDone);
+                new SequenceVerify(node, comPort, queryOnly, lastCurrent, OnVerifyDone);
             }
 
             while (isDone == false)
@@ -374,7 +374,7 @@ namespace Talvevex.CFSoftware
                 isDone = false;   //  Default wait to done
                 sequencePassed = false;   //  Default sequence failed
 
-                SequenceDelta delta = new SequenceDelta(comPort, moreTools, deltaCurrentLimit, lastCurrent, OnDeltaDone, true);
+                new SequenceDelta(comPort, moreTools, deltaCurrentLimit, lastCurrent, OnDeltaDone, true);
                 while (isDone == false)
                 {
                     System.Threading.Thread.Sleep(5);
@@ -455,7 +455,7 @@ namespace Talvevex.CFSoftware
 
             isDone = false;   //  Default wait to done
 
-            SequenceEnd end = new SequenceEnd(comPort, OnEndDone);
+            new SequenceEnd(comPort, OnEndDone);
             while (isDone == false)
             {
                 System.Threading.Thread.Sleep(5);

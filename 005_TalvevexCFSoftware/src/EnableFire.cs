@@ -2,7 +2,6 @@ namespace Talvevex.CFSoftware
 {
     using Talvevex.Communication;
     using System;
-    using System.Collections.Generic;
     using System.Threading;
 
     /// <summary>
@@ -94,10 +93,9 @@ namespace Talvevex.CFSoftware
         private void EnableFireMainSequenceA()
         {
             this.isDone = false;
-            List<ToolNode> tempNodes = (List<ToolNode>)toolString;
             // gunCheckCount is 1-based: a count of 1 selects the first node, and 0 or a count
             // above the node count throws.
-            new SequenceEnableFire(tempNodes[gunCheckCount - 1], port, wlSettings.Voltage, wlSettings.FireCurrentLimit,
+            new SequenceEnableFire(toolString[gunCheckCount - 1], port, wlSettings.Voltage, wlSettings.FireCurrentLimit,
                 fireArmedStateId, FireDone);
 
             // Waits for FireDone; an abort on this thread is the way out if the callback never

@@ -46,8 +46,8 @@ namespace Talvevex.CFSoftware
                     }
                     if (performArgs.ReplyPacket != null)
                     {
-                        CommandProtocolA temp = (CommandProtocolA)performArgs.ReplyPacket;
-                        revision = TextFormatter.RevisionToString((short)temp.Revision);
+                        CommandProtocolA reply = (CommandProtocolA)performArgs.ReplyPacket;
+                        revision = TextFormatter.RevisionToString(reply.Revision);
                         // Counts as connected only if the sequence passed and the formatted
                         // revision does not start with '0'.
                         connected = performArgs.SequencePassed && revision[0] != '0';

@@ -158,7 +158,7 @@ namespace Talvevex.CFSoftware
 
         static bool GetBit(byte data, int ndx)
         {
-            bool bit = (((int)data & (1 << ndx)) != 0);
+            bool bit = ((data & (1 << ndx)) != 0);
             return bit;
         }
 
