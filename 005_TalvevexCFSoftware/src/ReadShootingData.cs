@@ -17,14 +17,14 @@ namespace Talvevex.CFSoftware
     {
         #region Constants
         public const string Name = "Read Shooting Data";
-        private const float ConvertWattsTimeToBitValue = 0.01f;
-        private const float ShootingPowerSupplyOVervoltage = 500;
+        private const float SecondsPerPoint = 0.01f;
+        private const float ShootingPowerSupplyOvervoltage = 500;
         private const int MaxPoints = 700;
         #endregion
 
         #region Private Fields
-        private bool gotAbortCommand;
-        private bool isCapturing;
+        private bool isTimedOut;
+        private bool isAbortRequested;
         private int captureLength;
         private int totalCaptured;
         private ToolNode node;
@@ -79,7 +79,7 @@ namespace Talvevex.CFSoftware
             {
                 Logger.WriteOperatorSequenceStart(Name);
                 InitializeTimer();
-                gotAbortCommand = false;
+                isTimedOut = false;
                 // Counts down one per sample, so MaxPoints - totalCaptured is the sample index.
                 totalCaptured = MaxPoints;
 
@@ -98,8 +98,8 @@ namespace Talvevex.CFSoftware
                 // Starts plot capture
                 timeOutTimer.Start();
 
-                // Spins without sleeping and ends only when the timer sets gotAbortCommand.
-                while (!gotAbortCommand)
+                // Spins without sleeping and ends only when the timer sets isTimedOut.
+                while (!isTimedOut)
                 {
                     byte[] serverRecord = demoReader.GetNextPoint();
                     if (serverRecord != null)
@@ -109,14 +109,14 @@ namespace Talvevex.CFSoftware
             }
             catch (ThreadAbortException)
             {
-                // isCapturing is false on the first abort, so that abort is reset and counted as a
-                // pass. Setting isCapturing true then marks it as an abort in the result.
-                if (!isCapturing)
+                // isAbortRequested is false on the first abort, so that abort is reset and counted
+                // as a pass. Setting isAbortRequested true then marks it as an abort in the result.
+                if (!isAbortRequested)
                 {
                     Thread.ResetAbort();
                 }
                 passed = true;
-                isCapturing = true;
+                isAbortRequested = true;
             }
             catch (Exception exp)
             {
@@ -126,7 +126,7 @@ namespace Talvevex.CFSoftware
             finally
             {
                 CleanUp();
-                eArgs = new ShootingCaptureEventArgs(isCapturing,
+                eArgs = new ShootingCaptureEventArgs(isAbortRequested,
                     passed, errorMessage);
 
                 Logger.WriteOperator(Name, string.Format("{0} V/I points captured.", curvePoints.Count));
@@ -156,7 +156,7 @@ namespace Talvevex.CFSoftware
             if (timeOutTimer != null)
             {
                 // Cleared so the next Start is not ended at once by a leftover flag.
-                gotAbortCommand = false;
+                isTimedOut = false;
                 // Stop the timer
                 timeOutTimer.Stop();
                 timeOutTimer.Elapsed -= TimeOutTimerDelegate;
@@ -169,7 +169,7 @@ namespace Talvevex.CFSoftware
         #region Timer Delegate
         private void TimeOutTimerDelegate(object sender, ElapsedEventArgs e)
         {
-            gotAbortCommand = true;
+            isTimedOut = true;
         }
         #endregion
 
@@ -178,30 +178,30 @@ namespace Talvevex.CFSoftware
         {
             string error = "";
 
-            CommandProtocolA newByteArray = new CommandProtocolA(serverRecord);
+            CommandProtocolA packet = new CommandProtocolA(serverRecord);
 
-            float watts = newByteArray.Data;
-            float volts = newByteArray.DataAD2;
+            float voltage = packet.Data;
+            float current = packet.DataAD2;
 
             totalCaptured--;
             // Each sample adds 0.01 to the time value. The first sample gives (700 - 699) * 0.01 =
             // 0.01, and the 700th gives 7.0.
-            float fTime = (MaxPoints - totalCaptured) * ConvertWattsTimeToBitValue;
+            float fTime = (MaxPoints - totalCaptured) * SecondsPerPoint;
 
-            // The volts value is stored times 10.
-            VIPoint captured = warrior == null ? new VIPoint(fTime, watts, volts * 10) :
-                new VIPoint(fTime, watts, volts * 10, warrior.DepthInInches);
+            // The current value is stored times 10.
+            VIPoint captured = warrior == null ? new VIPoint(fTime, voltage, current * 10) :
+                new VIPoint(fTime, voltage, current * 10, warrior.DepthInInches);
             curvePoints.Add(captured);
 
             // An overvoltage flag and a positive-voltage flag are joined into one message.
             // Throwing ends the capture as a failure after the bad point has already been stored.
-            if (newByteArray.ShootingPSOvervoltageDetected ||
-                watts >= ShootingPowerSupplyOVervoltage)
+            if (packet.ShootingPSOvervoltageDetected ||
+                voltage >= ShootingPowerSupplyOvervoltage)
             {
                 error = "Shooting PS Overvoltage Detected. ";
             }
 
-            if (newByteArray.ShootingPSVoltPosDetected)
+            if (packet.ShootingPSVoltPosDetected)
             {
                 error += "Positive Shooting PS Voltage Detected - Use Negative Voltage.";
             }
