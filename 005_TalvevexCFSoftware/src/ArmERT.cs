@@ -126,8 +126,8 @@ namespace Talvevex.CFSoftware
                     wirelineResistance *= _slopeBuffer;
                     // Bounds grow linearly from a 40 base, e.g. a buffered 108 ohm line gives max
                     // 94 and min 52 after truncation to short.
-                    short maxResistance = (short)(40 + (0.5f * wirelineResistance));
-                    short minResistance = (short)(40 + (0.12f * wirelineResistance));
+                    short maxResistance = (short)(_resistanceTolerance + (_slopeB * wirelineResistance));
+                    short minResistance = (short)(_resistanceTolerance + (_slopeA * wirelineResistance));
                     Logger.WriteOperator("Arm Motorized Tool", TextFormatter.Format("Wireline Resistance={0} ohm, Voltage Surface={1} V, Voltage Top Tool={2} V", new object[] { wirelineResistance, surfaceResistance, primaryVoltage }));
                     // _results is set only on this path, so the finally block in Start treats a
                     // null value as failure.
@@ -157,12 +157,12 @@ namespace Talvevex.CFSoftware
 
                 if (this.Step1_runSequenceStart())
                 {
-                    int toolNumbr;
+                    int toolNumber;
                     // Switches 0 to _expectedTools - 2 are verified in order; the loop stops at
                     // the first failure.
-                    for (toolNumbr = 0; toolNumbr < (_expectedTools - 1); toolNumbr++)
+                    for (toolNumber = 0; toolNumber < (_expectedTools - 1); toolNumber++)
                     {
-                        bool res = this.Step2_runSequenceVerify(toolNumbr);
+                        bool res = this.Step2_runSequenceVerify(toolNumber);
                         if (!res)
                         {
                             break;
@@ -171,9 +171,9 @@ namespace Talvevex.CFSoftware
                     // The counter reaches _expectedTools - 1 only when every earlier switch
                     // passed, so the query runs on the last tool alone; an expected count of zero
                     // or less skips it.
-                    if (toolNumbr == (_expectedTools - 1))
+                    if (toolNumber == (_expectedTools - 1))
                     {
-                        this.Step3_runSequenceQuery(_toolString[toolNumbr]);
+                        this.Step3_runSequenceQuery(_toolString[toolNumber]);
                     }
                 }
             }
