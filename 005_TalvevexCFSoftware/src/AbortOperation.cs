@@ -40,7 +40,7 @@ namespace Talvevex.CFSoftware
 
                 // Blocks the calling thread until the abort sequence reports back, so the port is
                 // still open when the finally block runs.
-                runSequenceFeedConductivity();
+                runSequenceAbort();
             }
             catch (Exception ex)
             {
@@ -64,7 +64,7 @@ namespace Talvevex.CFSoftware
             }
         }
 
-        private void runSequenceFeedConductivity()
+        private void runSequenceAbort()
         {
             _done = false;
 
