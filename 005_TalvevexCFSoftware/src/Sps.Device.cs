@@ -115,7 +115,7 @@ namespace Talvevex.CFSoftware
 
                 if (m_spsDevice != null)
                 {
-                    m_spsDevice.DataReceived += m_spdDevice_DataReceived;
+                    m_spsDevice.DataReceived += m_spsDevice_DataReceived;
                     m_isOpen = true;
                 }
             }
@@ -129,7 +129,7 @@ namespace Talvevex.CFSoftware
         {
             if (m_spsDevice != null)
             {
-                m_spsDevice.DataReceived -= m_spdDevice_DataReceived;
+                m_spsDevice.DataReceived -= m_spsDevice_DataReceived;
             }
             m_isOpen = false;
         }
@@ -236,7 +236,7 @@ namespace Talvevex.CFSoftware
 
         #endregion
 
-        private void m_spdDevice_DataReceived(object sender, DataReceivedEventArgs e)
+        private void m_spsDevice_DataReceived(object sender, DataReceivedEventArgs e)
         {
             SPSPanelData panelData = new SPSPanelData(e.Data);
     
@@ -308,7 +308,7 @@ namespace Talvevex.CFSoftware
                         {
                             m_spsDevice.Close();
                         }
-                        m_spsDevice.DataReceived -= m_spdDevice_DataReceived;
+                        m_spsDevice.DataReceived -= m_spsDevice_DataReceived;
                     }
                 }
                 disposed = true;

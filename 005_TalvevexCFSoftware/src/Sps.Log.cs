@@ -16,7 +16,7 @@ namespace Talvevex.CFSoftware
     {
         bool disposed;
 
-        const string m_publicKeysong = "<RSAKeyValue><Modulus>0yuL5UUJqQSE79hVVtqTPRLvsqJF3cY3LtkE0Vf+JWOerDoeOSEsmnnfEFf1P1YmjSmaQhkTEYZ5Cd3y3uK//GEV72Ut7j7sZZ/L7RbHU98=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+        const string m_publicKey = "<RSAKeyValue><Modulus>0yuL5UUJqQSE79hVVtqTPRLvsqJF3cY3LtkE0Vf+JWOerDoeOSEsmnnfEFf1P1YmjSmaQhkTEYZ5Cd3y3uK//GEV72Ut7j7sZZ/L7RbHU98=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
         string m_fileName = "";
         UTF8Encoding m_encoder = new UTF8Encoding();
         const int m_keySize = 80;
@@ -24,7 +24,7 @@ namespace Talvevex.CFSoftware
 
         public LogEncryptor()
         {
-            m_rsa.FromXmlString(m_publicKeysong);
+            m_rsa.FromXmlString(m_publicKey);
             m_fileName = Path.Combine(FileManager.TitanDataPath, "SPSPanel.log");
         }
 
