@@ -69,19 +69,19 @@ namespace Talvevex.CFSoftware
                 {
                     if (!Directory.Exists(appSettings.JobFolderPath))
                     {
-                        string s1 = TextFormatter.Format("The Job Folder {0} does not exist. The software will default to {1}.", appSettings.JobFolderPath, defaultPath);
+                        string message = TextFormatter.Format("The Job Folder {0} does not exist. The software will default to {1}.", appSettings.JobFolderPath, defaultPath);
                         // Resets to the default folder after building the message, so the dialog
                         // still shows the missing path.
                         appSettings.JobFolderPath = TitanDataPath + DefaultFolder;
-                        MessageBox.Show(s1, "Job Folder Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(message, "Job Folder Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                     {
                         string wscSettings = appSettings.JobFolderPath + "\\" + WLSettingsFileName;
                         if (!File.Exists(wscSettings))
                         {
-                            string s2 = TextFormatter.Format("The Job Folder {0} is missing the settings file. The software will use the default settings.", appSettings.JobFolderPath);
-                            MessageBox.Show(s2, "Job Folder Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            string message = TextFormatter.Format("The Job Folder {0} is missing the settings file. The software will use the default settings.", appSettings.JobFolderPath);
+                            MessageBox.Show(message, "Job Folder Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             File.Copy(AssemblyPath + WLSettingsFileName, wscSettings);
                         }
                     }
