@@ -40,7 +40,7 @@ namespace Talvevex.CFSoftware
 
                 // Blocks the calling thread until the abort sequence reports back, so the port is
                 // still open when the finally block runs.
-                runSequenceFeedConductivity();
+                runSequenceAbort();
             }
             catch (Exception ex)
             {
@@ -64,13 +64,13 @@ namespace Talvevex.CFSoftware
             }
         }
 
-        private void runSequenceFeedConductivity()
+        private void runSequenceAbort()
         {
             _done = false;
 
             // The constructed sequence is not kept; completion arrives only through sa_done, which
             // sets the flag this loop polls.
-            SequenceAbort sa = new SequenceAbort(_port, _wireline.CurrentLimit, sa_done);
+            new SequenceAbort(_port, _wireline.CurrentLimit, sa_done);
 
             while (!_done)
             {

@@ -2,7 +2,6 @@ namespace Talvevex.CFSoftware
 {
     using Talvevex.Communication;
     using System;
-    using System.Collections.Generic;
     using System.Threading;
 
     /// <summary>
@@ -14,7 +13,7 @@ namespace Talvevex.CFSoftware
         public const string Name = "Enable Fire";
         private bool abort;
         public event EventHandler<EventArgs> DisableAbort;
-        private bool delayCheck;
+        private bool isDone;
 
         private byte fireArmedStateId;
         private int gunCheckCount;
@@ -93,16 +92,15 @@ namespace Talvevex.CFSoftware
 
         private void EnableFireMainSequenceA()
         {
-            this.delayCheck = false;
-            List<ToolNode> tempNodes = (List<ToolNode>)toolString;
+            this.isDone = false;
             // gunCheckCount is 1-based: a count of 1 selects the first node, and 0 or a count
             // above the node count throws.
-            new SequenceEnableFire(tempNodes[gunCheckCount - 1], port, wlSettings.Voltage, wlSettings.FireCurrentLimit,
+            new SequenceEnableFire(toolString[gunCheckCount - 1], port, wlSettings.Voltage, wlSettings.FireCurrentLimit,
                 fireArmedStateId, FireDone);
 
             // Waits for FireDone; an abort on this thread is the way out if the callback never
             // comes.
-            while (this.delayCheck == false)
+            while (this.isDone == false)
             {
                 Thread.Sleep(5);
             }
@@ -111,7 +109,7 @@ namespace Talvevex.CFSoftware
         private void FireDone(object sender, PSEventArgs e)
         {
             fireArgs = e;
-            this.delayCheck = true;
+            this.isDone = true;
         }
     }
 }
