@@ -1,5 +1,5 @@
 using System;
-namespace A
+namespace Talvevex.CFSoftware
 {
     /// <summary>
     /// Attribute that takes one string and stores nothing from it.
